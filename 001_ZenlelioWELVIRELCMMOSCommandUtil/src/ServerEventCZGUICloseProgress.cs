@@ -1,0 +1,24 @@
+using System;
+
+namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
+{
+    /// <summary>
+    /// Closes the progress indicator whose Guid matches.
+    /// </summary>
+    public class ServerEventCZGUICloseProgress : ServerEventCZGUI
+    {
+        public ServerEventCZGUICloseProgress(Guid guid) : base("ServerEventCZGUICloseProgress", guid)
+        {
+        }
+
+        /// <summary>
+        /// Used for the trace line when the event is raised.
+        /// </summary>
+        public override string ToString()
+        {
+            string message = "ServerEventCZGUICloseProgress [Guid=" + _Guid.ToString() + "]";
+            return message;
+        }
+
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using Zenlelio.WELVIREL.CMMOS.DMEInterface;
+
+// This is the "connection error dialog"
+namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
+{
+  /// <summary>
+  /// Opens the connection error dialog; the answer comes back through
+  /// CZGUIEventResponseConnectionErrorDialog.
+  /// </summary>
+  public class ServerEventCZGUIShowConnectionErrorDialog : ServerEventCZGUI
+  {
+
+    public ServerEventCZGUIShowConnectionErrorDialog( Guid guid ) : base( "ServerEventCZGUIShowConnectionErrorDialog", guid )
+    {
+
+    }    
+  }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using Zenlelio.WELVIREL.CMMOS.DMEInterface;
+
+namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
+{
+    /// <summary>
+    /// Dialog for the migration assistant with an instruction, a text and button choices.
+    /// </summary>
+    sealed class ServerEventCZGUIShowMigrationAssistent : ServerEventCZGUI
+    {
+        public ServerEventCZGUIShowMigrationAssistent(Guid guid, String message, String instruction, String text, List<CZDialogResult> possibleResults, string questionText = null)
+          : base("ServerEventCZGUIShowMigrationAssistent", guid)
+        {
+            _MessageText = message;
+            _Instruction = instruction;
+            // This overwrites the message set just above, so only the text parameter ends up in
+            // _MessageText.
+            _MessageText = text;
+            _PossibleAnswers = possibleResults;
+            _QuestionText = questionText;
+        }
+
+        public override string ToString()
+        {
+            return "ServerEventCZGUIShowMigrationAssistent [Guid=" + _Guid.ToString() + "]";
+        }
+
+        protected override JobResponse CreateResponse(IJobExecutionInformationStorage informationStorage)
+        {
+            List<Property> properties = new List<Property>();
+
+            properties.Add(new PropertyStringValue(_KeyGuid, _Guid.ToString()));
+
+            if (!String.IsNullOrEmpty(_MessageText))
+            {
+                properties.Add(new PropertyStringValue(_KeyMessageText, _MessageText));
+            }
+
+            if (!String.IsNullOrEmpty(_Instruction))
+            {
+                properties.Add(new PropertyStringValue(_KeyInstruction, _Instruction));
+            }
+
+            // With a non-empty text the message key is added twice, the second time with all
+            // double quotes removed.
+            if (!String.IsNullOrEmpty(_MessageText))
+            {
+                properties.Add(new PropertyStringValue(_KeyMessageText, _MessageText.Replace("\"", "")));
+            }
+
+            // Without possible answers no button property is sent.
+            if (_PossibleAnswers != null)
+            {
+                properties.Add(GetButtonChoices());
+            }
+
+            return new JobResponseEventProperties(JobTag.CreateEventTag(9683), Name, properties.ToArray());
+        }
+
+    }
+}
