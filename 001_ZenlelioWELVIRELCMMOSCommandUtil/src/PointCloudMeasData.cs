@@ -86,7 +86,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
                 //Holds the actual acquisition surface
                 BaseCalibScanSurface surface = ((BaseCalibScanSet)_ActualPointCloud)[0];
                 //Gets the actual reached position
-                int pos = (int)_ActualPointCloud.GetNumOfElements();
+                int pos = surface.GetNumOfElements();
                 //clones the acquired line 
                 BaseCalibScanSetTools.BaseCalibScanLineClone(line, surface[pos]);
             }
