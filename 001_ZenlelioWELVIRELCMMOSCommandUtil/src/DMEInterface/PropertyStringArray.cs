@@ -1,0 +1,33 @@
+using System.Linq;
+
+namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
+{
+    /// <summary>
+    /// Several texts: "Name("a", "b")".
+    /// </summary>
+    public class PropertyStringArray : Property
+    {
+        private readonly string[] _Values;
+
+        public PropertyStringArray(string name, string[] values)
+            : base(name, PropertyType.PropertyStringArray)
+        {
+            _Values = values;
+        }
+
+        public override int ValueCount
+        {
+            get { return _Values.Length; }
+        }
+
+        public override object this[int index]
+        {
+            get { return _Values[index]; }
+        }
+
+        protected override string ValueText
+        {
+            get { return Join(_Values.Select(Quote)); }
+        }
+    }
+}
