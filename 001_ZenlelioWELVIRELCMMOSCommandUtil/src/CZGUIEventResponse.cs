@@ -4,6 +4,7 @@ using System.Collections;
 using System.Threading;
 
 using Zenlelio.WELVIREL.CMMOS.ErrorHandling;
+using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsCZGUI;
 
 namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 {

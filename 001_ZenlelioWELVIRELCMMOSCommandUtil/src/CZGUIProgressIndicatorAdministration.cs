@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsCZGUI;
 
 namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 {

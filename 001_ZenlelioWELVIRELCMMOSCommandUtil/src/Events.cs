@@ -6,8 +6,8 @@ using System.Globalization;
 
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;
 using Zenlelio.WELVIREL.CMMOS.ErrorHandling;
-using Zenlelio.WELVIREL.CMMOS.CommandUtility.WrappedDelegates;
 using Zenlelio.WELVIREL.Math;
+using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsCZGUI;
 
 namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 {

@@ -26,7 +26,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             CommandParameter[] fooParameters, fooUnknown;
             // The name "Force" is matched without regard to case. Any other name ends up in
             // fooUnknown.
-            ParameterUtility.ExtractNamedParameters(parameters, new[] { "Force" }, ignoreCase: true, ignoreOtherParameters: true, knownParameters: out fooParameters, otherParameters: out fooUnknown);
+            ParameterUtility.ExtractNamedParameters(parameters, new[] { "Force" }, true, true, out fooParameters, out fooUnknown);
 
             if (fooUnknown.Length != 0)
             {

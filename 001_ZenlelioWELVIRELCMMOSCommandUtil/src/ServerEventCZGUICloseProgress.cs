@@ -1,4 +1,5 @@
 using System;
+using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsCZGUI;
 
 namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 {

@@ -1,5 +1,6 @@
 using System;
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;
+using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsCZGUI;
 
 namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;
+using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsCZGUI;
 
 // This is the MessageBox
 namespace Zenlelio.WELVIREL.CMMOS.CommandUtility

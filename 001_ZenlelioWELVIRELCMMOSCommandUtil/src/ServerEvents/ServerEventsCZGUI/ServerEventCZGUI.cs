@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents;
-using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsJob;
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;
 
 namespace Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsCZGUI
@@ -50,7 +49,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsCZGUI
         /// The guid is the dialog ID the client answers with. It must match the ID of the
         /// registered response.
         /// </summary>
-        public ServerEventCZGUI(string name, Guid guid) : base(name, waitForResponse: true, sendResister: false, reactOnServerEvent: true, handleInUi: true, new List<UsageRoles> { UsageRoles.UserInterfaceControl })
+        public ServerEventCZGUI(string name, Guid guid) : base(name, true, false, true, true, new List<UsageRoles> { UsageRoles.UserInterfaceControl })
         {
             _Guid = guid;
         }

@@ -4,4 +4,11 @@ namespace Zenlelio.WELVIREL.CMMOS.DynamicExtensionInterface
     /// The handler type for extension type events.
     /// </summary>
     public delegate void ExtensionTypeEventHandler(object sender, ExtensionTypeEventArgs args);
+
+    /// <summary>
+    /// The arguments of an extension type event.
+    /// </summary>
+    public class ExtensionTypeEventArgs : System.EventArgs
+    {
+    }
 }
