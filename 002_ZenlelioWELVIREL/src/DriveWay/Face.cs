@@ -809,9 +809,9 @@ namespace Zenlelio.WELVIREL.DriveWay
           {
             if (start.Points[1] == e.Points[1])
               e.NegateOrientation(this);
-            // Exact vector comparison; if the winding disagrees with the given normal even
-            // slightly, both edges are flipped, so the normal should be exactly the normalized
-            // cross product.
+            // Vector == compares within the MathTools tolerance, so rounding between the given
+            // normal and the normalized cross product does not flip the edges; a real mismatch
+            // flips both.
             if (Vector.Normalize(Vector.Cross(start.GetEndPoint(this) - start.GetStartPoint(this), e.GetEndPoint(this) - e.GetStartPoint(this))) != _Normale)
             {
               start.NegateOrientation(this);
