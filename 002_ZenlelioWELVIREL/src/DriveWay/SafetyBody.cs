@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Zenlelio.WELVIREL.Collections;
 using Zenlelio.WELVIREL.Math;
-using Zenlelio.WELVIREL.Patterns.Adapter;
 
 namespace Zenlelio.WELVIREL.DriveWay;
 
@@ -487,11 +486,11 @@ public class SafetyBody : ICloneable
 	/// A mirror flips handedness. Each face's edge order is reversed and each edge's two points are
 	/// swapped, so the winding stays consistent with the mirrored normals.
 	/// </summary>
-	public void Transform(Reflection reflection)
+	public void Transform(Math.Reflection reflection)
 	{
 		// The identity reflection returns early: no orientation update, no event, and the routing
 		// cache is kept.
-		if (!(reflection != Reflection.Identity))
+		if (!(reflection != Math.Reflection.Identity))
 		{
 			return;
 		}

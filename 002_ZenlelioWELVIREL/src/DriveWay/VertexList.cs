@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
-using Zenlelio.WELVIREL.DriveWay.Analysis;
-using Zenlelio.WELVIREL.Macro;
 using Zenlelio.WELVIREL.Math;
 
 namespace Zenlelio.WELVIREL.DriveWay

@@ -180,7 +180,7 @@ namespace Zenlelio.WELVIREL.Expressions
                         }
                     }
 
-                    return Expression.Constant(value);
+                    return System.Linq.Expressions.Expression.Constant(value);
                 }
 
                 // Missing or incomplete elements fall through to the base handling instead of
@@ -230,7 +230,7 @@ namespace Zenlelio.WELVIREL.Expressions
                         var parameterType = deserializer.GetTypeFromTypeInfo(parameter);
                         if (parameterType != null)
                         {
-                            value = Expression.Parameter(parameterType, name);
+                            value = System.Linq.Expressions.Expression.Parameter(parameterType, name);
                             Context[name] = value;
                             return value;
                         }
@@ -285,7 +285,7 @@ namespace Zenlelio.WELVIREL.Expressions
                     {
                         MemberInfo memberInfo = SerializableMemberInfo.Deserialize(member, deserializer);
 
-                        return Expression.MakeMemberAccess(operand.Expression, memberInfo);
+                        return System.Linq.Expressions.Expression.MakeMemberAccess(operand.Expression, memberInfo);
                     }
                 }
 
@@ -335,7 +335,7 @@ namespace Zenlelio.WELVIREL.Expressions
 
                         // The operator comes from the common header read into info, not from this
                         // element.
-                        return Expression.MakeBinary(info.Operation.Value, left.Expression,
+                        return System.Linq.Expressions.Expression.MakeBinary(info.Operation.Value, left.Expression,
                                                      right.Expression);
                     }
                 }
@@ -404,7 +404,7 @@ namespace Zenlelio.WELVIREL.Expressions
                     SerializableExpression body = new SerializableExpression(deserializationContext);
                     body.DeserializeData(bodyElement, deserializer);
 
-                    return Expression.Lambda(body.Expression, deserializationContext.Parameters.ToArray());
+                    return System.Linq.Expressions.Expression.Lambda(body.Expression, deserializationContext.Parameters.ToArray());
                 }
 
                 return base.Deserialize(e, deserializer, info);

@@ -8,9 +8,8 @@ using System.Windows;
 using System.Windows.Media.Imaging;
 using System.Windows.Media;
 using System.Windows.Interop;
-using Win32;
+using Zenlelio.WELVIREL.Win32;
 using System.Runtime.InteropServices;
-using Zenlelio.WELVIREL.Drawing;
 using Size = System.Drawing.Size;
 using Color = System.Drawing.Color;
 

@@ -1,5 +1,4 @@
 using System;
-using Zenlelio.WELVIREL.Helpers;
 
 namespace Zenlelio.WELVIREL.Messaging
 {

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Reactive.Subjects;
 using Zenlelio.WELVIREL.Collections;
-using Zenlelio.WELVIREL.Helpers;
 
 namespace Zenlelio.WELVIREL.Messaging
 {

@@ -1,6 +1,5 @@
 using log4net;
 using System;
-using Zenlelio.WELVIREL.Helpers;
 using System.Reactive.Subjects;
 
 namespace Zenlelio.WELVIREL.Messaging

@@ -6,7 +6,6 @@ using System.Reactive.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Zenlelio.WELVIREL.Threading;
-using Zenlelio.WELVIREL.Threading.Extensions;
 
 namespace Zenlelio.WELVIREL.Reactive
 {

@@ -158,7 +158,7 @@ namespace Zenlelio.WELVIREL.Reflection
         /// </summary>
         public static ITypeNameResolver Concat(this ITypeNameResolver first, ITypeNameResolver second)
         {
-            return new ConcatTypeNameResolver(new[] {first, second}.From());
+            return new ConcatTypeNameResolver(EnumerableExtensions.From(first, second));
         }
 
         public static ITypeNameResolver Concat(IEnumerable<ITypeNameResolver> sources)
@@ -222,7 +222,7 @@ namespace Zenlelio.WELVIREL.Reflection
         /// </summary>
         public static ITypeResolver Concat(this ITypeResolver first, ITypeResolver second)
         {
-            return new ConcatTypeResolver(new[] {first, second}.From());
+            return new ConcatTypeResolver(EnumerableExtensions.From(first, second));
         }
 
         public static ITypeResolver Concat(IEnumerable<ITypeResolver> sources)

@@ -8,7 +8,7 @@ namespace Zenlelio.WELVIREL.Threading
 	/// <summary>
 	/// Immutable bundle of a cancellation token and a parallelism limit handed to each execution.
 	/// </summary>
-	public sealed class ExecutionTraits
+	public sealed class ExecutionTraits : IExecutionTraits
 	{
 		public ExecutionTraits()
 			: this(CancellationToken.None)

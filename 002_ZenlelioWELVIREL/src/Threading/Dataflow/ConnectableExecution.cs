@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Zenlelio.WELVIREL.Threading.Helpers;
 
 namespace Zenlelio.WELVIREL.Threading.Dataflow
 {

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Zenlelio.WELVIREL.Threading.Helpers;
-using Zenlelio.WELVIREL.Core.PatternMatch;
 
 namespace Zenlelio.WELVIREL.Threading.Dataflow
 {

@@ -1,4 +1,3 @@
-using Zenlelio.WELVIREL.Threading.Helpers;
 
 namespace Zenlelio.WELVIREL.Threading.Dataflow
 {

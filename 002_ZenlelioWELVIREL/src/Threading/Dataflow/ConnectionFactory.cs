@@ -1,5 +1,3 @@
-using Zenlelio.WELVIREL.Core.PatternMatch;
-using Zenlelio.WELVIREL.Threading.Helpers;
 
 namespace Zenlelio.WELVIREL.Threading.Dataflow
 {

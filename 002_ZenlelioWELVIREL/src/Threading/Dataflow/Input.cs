@@ -1,6 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using Zenlelio.WELVIREL.Threading.Helpers;
 
 namespace Zenlelio.WELVIREL.Threading.Dataflow
 {

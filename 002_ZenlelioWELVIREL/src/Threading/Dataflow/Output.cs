@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using Zenlelio.WELVIREL.Threading.Helpers;
 
 namespace Zenlelio.WELVIREL.Threading.Dataflow
 {

@@ -4,7 +4,7 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
     /// ExecutionTraits is the first type argument of the IExecutable base, so Execute takes traits,
     /// then a T1 and a T2 value. FirstInput and SecondInput carry those same types.
     /// </summary>
-    public interface IConnectable<T1, T2, TResult> : Zenlelio.WELVIREL.Threading.Dataflow.IConnectableBase<TResult>, Zenlelio.WELVIREL.Threading.Dataflow.IConnectableBase, Zenlelio.WELVIREL.Threading.Dataflow.IExecutable<Zenlelio.WELVIREL.Threading.Dataflow.ExecutionTraits, T1, T2, TResult>
+    public interface IConnectable<T1, T2, TResult> : Zenlelio.WELVIREL.Threading.Dataflow.IConnectableBase<TResult>, Zenlelio.WELVIREL.Threading.Dataflow.IConnectableBase, Zenlelio.WELVIREL.Threading.Dataflow.IExecutable<Zenlelio.WELVIREL.Threading.ExecutionTraits, T1, T2, TResult>
     {
         Zenlelio.WELVIREL.Threading.Dataflow.Output<TResult> Output { get; }
         Zenlelio.WELVIREL.Threading.Dataflow.Input<T1> FirstInput { get; }
@@ -14,7 +14,7 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
     /// As with the two-input form, the ExecutionTraits argument comes first and the three inputs
     /// follow in the order T1, T2, T3.
     /// </summary>
-    public interface IConnectable<T1, T2, T3, TResult> : Zenlelio.WELVIREL.Threading.Dataflow.IConnectableBase<TResult>, Zenlelio.WELVIREL.Threading.Dataflow.IConnectableBase, Zenlelio.WELVIREL.Threading.Dataflow.IExecutable<Zenlelio.WELVIREL.Threading.Dataflow.ExecutionTraits, T1, T2, T3, TResult>
+    public interface IConnectable<T1, T2, T3, TResult> : Zenlelio.WELVIREL.Threading.Dataflow.IConnectableBase<TResult>, Zenlelio.WELVIREL.Threading.Dataflow.IConnectableBase, Zenlelio.WELVIREL.Threading.Dataflow.IExecutable<Zenlelio.WELVIREL.Threading.ExecutionTraits, T1, T2, T3, TResult>
     {
         Zenlelio.WELVIREL.Threading.Dataflow.Output<TResult> Output { get; }
         Zenlelio.WELVIREL.Threading.Dataflow.Input<T1> FirstInput { get; }
@@ -51,7 +51,7 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
         /// The result is returned directly as TResult, so the caller gets the value produced for
         /// this output under the given traits.
         /// </summary>
-        TResult Execute<TResult>(Zenlelio.WELVIREL.Threading.Dataflow.Output<TResult> output, Zenlelio.WELVIREL.Threading.Dataflow.ExecutionTraits traits);
+        TResult Execute<TResult>(Zenlelio.WELVIREL.Threading.Dataflow.Output<TResult> output, Zenlelio.WELVIREL.Threading.ExecutionTraits traits);
     }
 }
 
