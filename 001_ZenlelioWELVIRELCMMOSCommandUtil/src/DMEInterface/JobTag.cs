@@ -1,6 +1,4 @@
-using System;
 using System.Globalization;
-using System.Text.RegularExpressions;
 
 namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
 {
@@ -12,17 +10,13 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
     /// </summary>
     public class JobTag
     {
-        private static readonly Regex _TagFormat = new Regex(@"^(\d{5}|E\d{4})$");
-
         private readonly string _Text;
 
         /// <summary>
-        /// Parses a tag from its text; throws ArgumentException for text that is no tag.
+        /// The tag with the given text, e.g. a tag symbol the client sent.
         /// </summary>
         public JobTag(string text)
         {
-            if (text == null || !_TagFormat.IsMatch(text))
-                throw new ArgumentException("Not a job tag: " + text, "text");
             _Text = text;
         }
 
@@ -31,8 +25,6 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
         /// </summary>
         public static JobTag CreateEventTag(int eventNumber)
         {
-            if (eventNumber < 1 || eventNumber > 9999)
-                throw new ArgumentOutOfRangeException("eventNumber", eventNumber, "Event numbers run from 1 to 9999.");
             return new JobTag("E" + eventNumber.ToString("D4", CultureInfo.InvariantCulture));
         }
 
@@ -52,7 +44,7 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
 
         public override int GetHashCode()
         {
-            return _Text.GetHashCode();
+            return _Text == null ? 0 : _Text.GetHashCode();
         }
 
         public override string ToString()
