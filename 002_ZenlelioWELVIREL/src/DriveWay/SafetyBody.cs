@@ -741,6 +741,10 @@ public class SafetyBody : ICloneable
 		{
 			safetyBody = new SafetyCube();
 		}
+		else if (this is SafetyEllipsoid)
+		{
+			safetyBody = new SafetyEllipsoid();
+		}
 		else if (this is SafetyFacets)
 		{
 			safetyBody = new SafetyFacets();
@@ -882,6 +886,6 @@ public class SafetyBody : ICloneable
 				break;
 			}
 		}
-		SendChangedEvent(new SafetyBodyChangedEventArgs(part, SafetyBodyChangedEventArgs.EChangeType.eFacesChanged, sender, e));
+		SendChangedEvent(new SafetyBodyChangedEventArgs(part, SafetyBodyChangedEventArgs.EChangeType.eEdgesChanged, sender, e));
 	}
 }

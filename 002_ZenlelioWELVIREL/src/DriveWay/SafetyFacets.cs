@@ -29,11 +29,12 @@ namespace Zenlelio.WELVIREL.DriveWay
             BinaryReader br = new BinaryReader(stream);
 
             // The file has an 80-character header that must start with "facets". Otherwise the
-            // method returns with the body reset and events still suspended.
+            // method returns with the body reset.
             string str = new string(br.ReadChars(80));
             if (!str.StartsWith("facets"))
             {
                 br.Close();
+                ResumeEvents();
                 return;
             }
             int numFacets = br.ReadInt32();

@@ -64,6 +64,7 @@ namespace Zenlelio.WELVIREL.DriveWay
                 Unwind(_Tree, _Goal as RouteNode);
                 OptimizePath(_Tree, _Goal as RouteNode);
                 route = CreateRoute();
+                Filter(route);
             }
 
             return route;
