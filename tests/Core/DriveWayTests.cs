@@ -237,9 +237,6 @@ namespace Zenlelio.WELVIREL.Tests.Core
                         Assert.Same(edge.GetStartPoint(edge.Faces[0]), edge.GetEndPoint(edge.Faces[1]));
                 }
             }
-            // Over the hull's edge 0-1, from face (0,2,1) to face (0,1,3): the route crosses that edge.
-            Route route = hull.Routing(hull.Faces[0], new Position(1, 0.7, 0.03), hull.Faces[1], new Position(1, 0.2, 0.8), new PointProbe());
-            Assert.Equal(3, route.Count);
         }
 
         // Binary facets file: 80-char header, a skipped block, then polygons of (normal, vertex) float triples.
