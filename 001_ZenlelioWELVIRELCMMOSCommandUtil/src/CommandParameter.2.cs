@@ -162,7 +162,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             this.time = (values[0] != null) && (values[0].ParameterType == CommandParameterType.MethodNumerical) ? values[0].NumberValue : Double.NaN;
             // Dis follows the same rule as Time: it is NaN when it is absent or not numeric.
             this.dis = (values[1] != null) && (values[1].ParameterType == CommandParameterType.MethodNumerical) ? values[1].NumberValue : Double.NaN;
-            this.CoordSystem = (DMEInterface.CoordSystem)Enum.Parse(typeof(DMEInterface.CoordSystem), parameters[2].StringValue);
+            this.CoordSystem = (DMEInterface.CoordSystem)Enum.Parse(typeof(DMEInterface.CoordSystem), values[2].StringValue);
 
             // A missing or non-numeric ShowHeadCoordinates counts as 0.
             var showAsHeadCoordinates = ((values[3] != null) && (values[3].ParameterType == CommandParameterType.MethodNumerical)) ? values[3].NumberValue : 0;
