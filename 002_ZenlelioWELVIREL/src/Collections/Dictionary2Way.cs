@@ -347,24 +347,13 @@ namespace Zenlelio.WELVIREL.Collections
                 throw new ArgumentNullException(new Guid("{cffbc116-3c60-4330-b48b-b0f6d1b1e392}").ToString());
             if (arrayIndex < 0)
                 throw new ArgumentOutOfRangeException(new Guid("{0685de9f-9ec4-4f8c-b81c-0a6b6f5fbca6}").ToString());
-            // With Count 0, every arrayIndex is at least Count, so copying an empty table always
-            // throws here.
-            if (arrayIndex >= Count || array.Rank > 1 || array.Length < Count - arrayIndex)
+            if (array.Rank > 1 || array.Length - arrayIndex < Count)
                 throw new ArgumentException(new Guid("{a2c0f7bb-a208-4970-8577-90d452e8c2a8}").ToString());
-            var i = 0; var j = 0;
             // The output follows the enumeration order of the forward table, which is the same
-            // order GetEnumerator yields.
+            // order GetEnumerator yields, and starts at array[arrayIndex].
             foreach (var obj in _OriginalDictionary)
             {
-                // The first arrayIndex pairs in enumeration order are skipped, and the rest are
-                // written from array index 0. For example, with Count 5 and arrayIndex 2, pairs 2
-                // to 4 land in array[0] to array[2], so the array needs length 3 or more.
-                if (i >= arrayIndex)
-                {
-                    array.SetValue(obj, j);
-                    j++;
-                }
-                i++;
+                array.SetValue(obj, arrayIndex++);
             }
         }
 

@@ -277,7 +277,7 @@ namespace Zenlelio.WELVIREL.Collections
         {
             Type enumerableType = typeof(IEnumerable<>).MakeGenericType(type);
             ConstructorBuilder constructorBuilder = typeBuilder.DefineConstructor(
-                MethodAttributes.FamORAssem | MethodAttributes.Family | MethodAttributes.HideBySig | MethodAttributes.SpecialName | MethodAttributes.RTSpecialName,
+                MethodAttributes.Public | MethodAttributes.HideBySig | MethodAttributes.SpecialName | MethodAttributes.RTSpecialName,
                 CallingConventions.HasThis,
                 new Type[] { enumerableType });
             ILGenerator il = constructorBuilder.GetILGenerator();

@@ -69,17 +69,16 @@ namespace Zenlelio.WELVIREL.Events
 		{
 			public WeakDelegate(EventHandler<T> handler)
 			{
-				// Static handlers have a null target, so their weak reference is never alive and
-				// they are never invoked.
-				_Target = new WeakReference(handler.Target);
+				// Static handlers have a null target; they keep no weak reference and stay alive.
+				_Target = handler.Target == null ? null : new WeakReference(handler.Target);
 				_Method = handler.Method;
 			}
 
 			#region Properties
 
-			public object Target => _Target.Target;
+			public object Target => _Target?.Target;
 
-			public bool IsAlive => _Target.IsAlive;
+			public bool IsAlive => _Target == null || _Target.IsAlive;
 
 			public MethodInfo Method => _Method;
 
@@ -91,8 +90,10 @@ namespace Zenlelio.WELVIREL.Events
 			{
 				// The target is read into a local before the alive check so it cannot be collected
 				// between the check and the call.
-				var target = _Target.Target;
-				if (_Target.IsAlive)
+				var target = Target;
+				if (_Target == null)
+					_Method.Invoke(null, new object[] { sender, e });
+				else if (_Target.IsAlive)
 				{
 					if (_Delegate == null)
 						_Delegate = Compile(target.GetType(), _Method);
@@ -102,8 +103,8 @@ namespace Zenlelio.WELVIREL.Events
 
 			public bool Equals(EventHandler<T> handler)
 			{
-				var target = _Target.Target;
-				return _Target.IsAlive && target == handler.Target && _Method == handler.Method;
+				var target = Target;
+				return IsAlive && target == handler.Target && _Method == handler.Method;
 			}
 
 			#region static methods

@@ -158,21 +158,22 @@ namespace Zenlelio.WELVIREL.Extensions
                 return false;
             }
             int bits = Image.GetPixelFormatSize(first.PixelFormat);
-            // Formats below 8 bits per pixel are rounded up to 1 byte, and the byte count is taken
-            // as Width*Height*bytes_per_pixel, e.g. 10x10 at 32bpp gives 400 bytes.
+            // Formats below 8 bits per pixel are rounded up to 1 byte. Rows are Stride bytes apart,
+            // so the padding after Width*bytes_per_pixel bytes in each row is skipped.
             int bytes_per_pixel = System.Math.Max(1, bits / 8);
-            int bytes = first.Width * first.Height * bytes_per_pixel;
-            Byte[] first_bits = new Byte[bytes];
-            Byte[] second_bits = new Byte[bytes];
+            int row_bytes = first.Width * bytes_per_pixel;
             var first_data = first.LockBits(new Rectangle(0, 0, first.Width, first.Height), System.Drawing.Imaging.ImageLockMode.ReadOnly, first.PixelFormat);
             var second_data = second.LockBits(new Rectangle(0, 0, second.Width, second.Height), System.Drawing.Imaging.ImageLockMode.ReadOnly, second.PixelFormat);
+            int bytes = first_data.Stride * first.Height;
+            Byte[] first_bits = new Byte[bytes];
+            Byte[] second_bits = new Byte[bytes];
             Marshal.Copy(first_data.Scan0, first_bits, 0, bytes);
             Marshal.Copy(second_data.Scan0, second_bits, 0, bytes);
             bool equals = true;
             // The first differing byte ends the comparison.
             for (int pixel = 0; pixel <= bytes - 1; pixel++)
             {
-                if (first_bits[pixel] != second_bits[pixel])
+                if (pixel % first_data.Stride < row_bytes && first_bits[pixel] != second_bits[pixel])
                 {
                     equals = false;
                     break;

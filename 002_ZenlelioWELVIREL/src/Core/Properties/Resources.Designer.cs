@@ -62,7 +62,7 @@ namespace Zenlelio.WELVIREL.Core.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to All Files (*.*).
+        ///   Looks up a localized string similar to All Files.
         /// </summary>
         internal static string FileFilter_AllFiles {
             get {

@@ -31,9 +31,9 @@ namespace Zenlelio.WELVIREL.Core.Tools
         }
         public bool IsSupporting(string fileName)
         {
-            var _extension = Path.GetExtension(fileName);
-            // The comparison is exact and includes the dot, so extensions must be stored like
-            // ".igs" and in the same case.
+            // Extensions are stored without the dot, as FileExtensionFilter expects ("igs"); the
+            // comparison is exact, so the case must match.
+            var _extension = Path.GetExtension(fileName).TrimStart('.');
             return Extensions.Contains(_extension);
         }
         public override bool Equals(object obj)
