@@ -1709,11 +1709,8 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
                     // the loop.
                     surface = (Zenlelio.WELVIREL.MUMCPP.BaseCalibScanSurface)scanSet[i];
 
-                    // The file name holds only the acquisition name and the time to the second, so
-                    // every surface saved within the same second gets the same path. For example,
-                    // a set of three surfaces saved at 14:05:09 produces three writes to one
-                    // "..._142509"-style name, not three files.
-                    string fileName = string.Format("{0:yyyyMMdd_HHmmss}_ScanData_{1}.mat", DateTime.Now, acqName);
+                    // The surface index ends the file name, so each surface of the set gets its own file.
+                    string fileName = string.Format("{0:yyyyMMdd_HHmmss}_ScanData_{1}_{2}.mat", DateTime.Now, acqName, i);
 
                     // The first surface that fails to save throws and stops the loop, so surfaces
                     // before it stay on disk and the ones after it are never written.

@@ -40,12 +40,13 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         {
             // decide based on the data format
             SupportedSBFDataTypes dataformat;
-            // Any format without a case here is sent as FLOAT.
+            // Any format without a case here (Byte: the stream has no byte type) is sent as FLOAT.
             switch (_Format)
             {
                 case RawDataTransmissionFormat.Float:
                     dataformat = SupportedSBFDataTypes.FLOAT;
                     break;
+                case RawDataTransmissionFormat.CzMatlabDouble:
                 case RawDataTransmissionFormat.CzDouble:
                     dataformat = SupportedSBFDataTypes.CZDOUBLE;
                     break;
