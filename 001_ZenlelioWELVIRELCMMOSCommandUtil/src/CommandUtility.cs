@@ -456,6 +456,13 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         }
 
         /// <summary>
+        /// Lets XmlSerializer build a combination when reading a pool; the read fills every field.
+        /// </summary>
+        internal AngleCombination()
+        {
+        }
+
+        /// <summary>
         /// Creates a user defined combination holding a single, selected pair of angles.
         /// </summary>
         public AngleCombination( double a, double b )
@@ -468,6 +475,22 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             position = -1;
             manualMode = false;
             reQualify = false;
+        }
+
+        /// <summary>
+        /// Mandatory, optional or user defined; written with the pool so that reading it back keeps it.
+        /// </summary>
+        public AngleCombinationKind Kind
+        {
+            get
+            {
+                return kind;
+            }
+
+            set
+            {
+                kind = value;
+            }
         }
 
         /// <summary>
@@ -918,9 +941,8 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         {
             System.Xml.Serialization.XmlSerializer serializer;
 
-            // XmlSerializer can read or write AngleCombination only if it can create it.
-            // AngleCombination has no parameterless constructor, so building this serializer or
-            // using it on a pool that contains combinations will fail.
+            // XmlSerializer creates each AngleCombination through its internal parameterless
+            // constructor.
             serializer = new System.Xml.Serialization.XmlSerializer( typeof( AngleCombinationDataPool ) );
 
             // XmlSerializer builds the pool through the internal parameterless constructor and
@@ -939,9 +961,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 
             serializer = new System.Xml.Serialization.XmlSerializer( typeof( AngleCombinationDataPool ) );
             // Only public read/write members are written: rows, name, and each combination's
-            // ValueIndex, Position, ManualMode, ReQualify and Angles. The private kind is not
-            // written, so after reading back, whether a combination was mandatory, optional or
-            // user defined is lost.
+            // Kind, ValueIndex, Position, ManualMode, ReQualify and Angles.
             serializer.Serialize( stream, this );
         }
     }

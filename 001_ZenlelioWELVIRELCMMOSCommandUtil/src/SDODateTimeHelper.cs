@@ -19,9 +19,9 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 		/// <returns>DateTime object or null</returns>
 		public static DateTime? GetDateFromSDOString(string sdoDateString)
 		{
-            // Requires at least 18 characters; a null string throws here instead of returning
+            // Requires at least 19 characters; a null string throws here instead of returning
             // null.
-            if (sdoDateString.Length > 17)
+            if (sdoDateString.Length > 18)
             {
                 int lYear;
                 int lMonth;
@@ -31,7 +31,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
                 int lSecond;
 
                 // Reads fixed positions as DD.MM.YYYY HH:MM:SS; the seconds field at offset 17
-                // needs two characters, so an 18 character string throws in Substring.
+                // needs two characters.
                 if (Int32.TryParse(sdoDateString.Substring(6, 4), out lYear) &&
                     Int32.TryParse(sdoDateString.Substring(3, 2), out lMonth) &&
                     Int32.TryParse(sdoDateString.Substring(0, 2), out lDay) &&
