@@ -456,6 +456,13 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         }
 
         /// <summary>
+        /// Lets XmlSerializer build a combination when reading a pool; the read fills every field.
+        /// </summary>
+        internal AngleCombination()
+        {
+        }
+
+        /// <summary>
         /// Creates a user defined combination holding a single, selected pair of angles.
         /// </summary>
         public AngleCombination( double a, double b )
@@ -468,6 +475,22 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             position = -1;
             manualMode = false;
             reQualify = false;
+        }
+
+        /// <summary>
+        /// Mandatory, optional or user defined; written with the pool so that reading it back keeps it.
+        /// </summary>
+        public AngleCombinationKind Kind
+        {
+            get
+            {
+                return kind;
+            }
+
+            set
+            {
+                kind = value;
+            }
         }
 
         /// <summary>
@@ -918,9 +941,8 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         {
             System.Xml.Serialization.XmlSerializer serializer;
 
-            // XmlSerializer can read or write AngleCombination only if it can create it.
-            // AngleCombination has no parameterless constructor, so building this serializer or
-            // using it on a pool that contains combinations will fail.
+            // XmlSerializer creates each AngleCombination through its internal parameterless
+            // constructor.
             serializer = new System.Xml.Serialization.XmlSerializer( typeof( AngleCombinationDataPool ) );
 
             // XmlSerializer builds the pool through the internal parameterless constructor and
@@ -939,9 +961,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 
             serializer = new System.Xml.Serialization.XmlSerializer( typeof( AngleCombinationDataPool ) );
             // Only public read/write members are written: rows, name, and each combination's
-            // ValueIndex, Position, ManualMode, ReQualify and Angles. The private kind is not
-            // written, so after reading back, whether a combination was mandatory, optional or
-            // user defined is lost.
+            // Kind, ValueIndex, Position, ManualMode, ReQualify and Angles.
             serializer.Serialize( stream, this );
         }
     }
@@ -1709,11 +1729,8 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
                     // the loop.
                     surface = (Zenlelio.WELVIREL.MUMCPP.BaseCalibScanSurface)scanSet[i];
 
-                    // The file name holds only the acquisition name and the time to the second, so
-                    // every surface saved within the same second gets the same path. For example,
-                    // a set of three surfaces saved at 14:05:09 produces three writes to one
-                    // "..._142509"-style name, not three files.
-                    string fileName = string.Format("{0:yyyyMMdd_HHmmss}_ScanData_{1}.mat", DateTime.Now, acqName);
+                    // The surface index ends the file name, so each surface of the set gets its own file.
+                    string fileName = string.Format("{0:yyyyMMdd_HHmmss}_ScanData_{1}_{2}.mat", DateTime.Now, acqName, i);
 
                     // The first surface that fails to save throws and stops the loop, so surfaces
                     // before it stay on disk and the ones after it are never written.
