@@ -274,7 +274,8 @@ namespace Zenlelio.WELVIREL.Messaging
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Equal handlers compare by their delegates, so only the type is common to them.
+            return GetType().GetHashCode();
         }
 
         private class EmptyHandler : MessageHandler

@@ -12,11 +12,15 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
 			_Source = source;
 			_Target = target;
 
-			// If the output already holds this input, the input side is never touched, because &&
-			// short-circuits.
-			if (!(source.ConnectCore(target) && target.ConnectCore(source)))
+			if (!source.ConnectCore(target))
 			{
 				throw new InvalidOperationException("Target input is already connected to this output");
+			}
+
+			if (!target.ConnectCore(source))
+			{
+				source.DisconnectCore(target);
+				throw new InvalidOperationException("Target input is already connected to another output");
 			}
 		}
 

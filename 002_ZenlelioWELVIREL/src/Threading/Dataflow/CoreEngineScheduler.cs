@@ -12,7 +12,7 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
         /// </summary>
         public T Execute<T>(Output<T> output, ExecutionTraits traits)
         {
-            var visitor = new Visitor<T>();
+            var visitor = new Visitor<T>(traits);
             output.Connectable.Accept(visitor);
             return visitor.Result;
         }
@@ -21,7 +21,7 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
         /// Synthetic root whose only job is to hold the top-level step executions so the legacy
         /// engine has one entry point; it does no work itself.
         /// </summary>
-        internal class RootExecution : Threading.IExecutable, IEquatable<RootExecution>
+        internal class RootExecution : Threading.IExecutable, IComposable, IEquatable<RootExecution>
         {
             private readonly List<ConnectableExecution> _Children = new List<ConnectableExecution>();
 
@@ -71,8 +71,11 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
         {
             private T _Result;
 
-            internal Visitor()
+            private readonly ExecutionTraits _Traits;
+
+            internal Visitor(ExecutionTraits traits)
             {
+                _Traits = traits;
             }
 
             internal T Result
@@ -109,7 +112,7 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
                 var rootExecution = new RootExecution();
                 var creationVisitor = new ConnectableExecutionCreationVisitor(rootExecution);
                 connectable.Accept(creationVisitor);
-                Legacy.Engine.Execute(Executable.From(rootExecution));
+                Legacy.Engine.Execute(Executable.From(rootExecution), _Traits);
                 // The cast assumes the visited step produces T; a mismatched output type throws
                 // InvalidCastException here.
                 return (T) creationVisitor.CreatedExecution.Result;
