@@ -111,10 +111,11 @@ namespace Zenlelio.WELVIREL.Tests.Core
             var a = new Work("a", log);
             var b = new Work("b", log, null, null, a);
             a.Dependencies = new[] { Executable.From(b) };
+            var root = new Work("root", log) { Children = new[] { Executable.From(a), Executable.From(b) }, ChildrenExecution = EExecution.Parallel };
 
-            var task = Task.Run(() => Engine.Execute(Executable.From(a)));
+            var task = Task.Run(() => Engine.Execute(Executable.From(root)));
             Assert.IsType<CircularDependencyException>(Assert.Throws<AggregateException>(() => task.Wait(Timeout)).InnerException);
-            Assert.Empty(log);
+            Assert.Equal(new[] { "root" }, log);
         }
 
         [Fact]
