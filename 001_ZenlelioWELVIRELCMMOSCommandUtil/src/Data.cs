@@ -982,12 +982,12 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             CommandParameter parameterName = parametersWithValues[1];
 
             // Type may be one value or a list of values; Name must be a single string value.
-            ParameterUtility.AssertParameterType(parameterType,
-                new[] { CommandParameterType.MethodMultiParam, CommandParameterType.MethodString });
             ParameterUtility.AssertParameterType(parameterName, CommandParameterType.MethodString);
 
             if (parameterType != null)
             {
+                ParameterUtility.AssertParameterType(parameterType,
+                    new[] { CommandParameterType.MethodMultiParam, CommandParameterType.MethodString });
                 if (parameterType.ParameterType == CommandParameterType.MethodString)
                 {
                     RackComponents rackComponentType;

@@ -26,7 +26,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             CommandParameter[] fooParameters, fooUnknown;
             // The name "Force" is matched without regard to case. Any other name ends up in
             // fooUnknown.
-            ParameterUtility.ExtractNamedParameters(parameters, new[] { "Force" }, true, true, out fooParameters, out fooUnknown);
+            ParameterUtility.ExtractNamedParameters(parameters, new[] { "Force" }, true, true, out fooParameters, out fooUnknown, ignoreCase: true);
 
             if (fooUnknown.Length != 0)
             {

@@ -18,9 +18,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         }
 
         /// <summary>
-        /// The third parameter is read twice; the second assignment wins, so the stored state comes
-        /// only from bool.Parse on its string value, which throws for anything but "true" or
-        /// "false" in any case.
+        /// The third parameter is a number; any value other than 0 switches on.
         /// </summary>
         public ParamCZSwitchIlluminationOnOrOff(JobTag tag, ReceiveJobResponseDelegate responseDelegate, CommandParameter[] parameters)
             : base(tag, responseDelegate)
@@ -30,7 +28,6 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             _IlluminationSetName = parameters[0].StringValue;
             _IlluminationObjectName = parameters[1].StringValue;
             _On = parameters[2].NumberValue != 0;
-            _On = bool.Parse(parameters[2].StringValue);
         }
         #endregion
 

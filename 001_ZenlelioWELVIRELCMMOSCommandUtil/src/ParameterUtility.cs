@@ -284,17 +284,18 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 		/// 
 		/// requestedParams is indexed like requestedNames; its element is null if there is no parameter with that name.
 		/// otherParams holds the remaining parameters in the order of the existing parameters.
+		/// With ignoreCase the names are matched without regard to case.
 		/// </summary>
 		public static void ExtractNamedParameters(
 			CommandParameter[] existingParams, string[] requestedNames,
 			bool allowMissing, bool allowOther,
-			out CommandParameter[] requestedParams, out CommandParameter[] otherParams)
+			out CommandParameter[] requestedParams, out CommandParameter[] otherParams, bool ignoreCase = false)
 		{
-			Hashtable htable = new Hashtable();
+			Hashtable htable = ignoreCase ? new Hashtable(StringComparer.OrdinalIgnoreCase) : new Hashtable();
 			foreach (CommandParameter parameter in existingParams)
 			{
-				// The key is MethodName, which is case-sensitive under the default Hashtable
-				// comparer. A null MethodName would make Add throw ArgumentNullException.
+				// The key is MethodName, case-sensitive unless ignoreCase is set. A null MethodName
+				// would make Add throw ArgumentNullException.
 				if (htable.ContainsKey(parameter.MethodName))
 					throw new BadCommandParametersException(
 						"Parameter " + parameter.MethodName + " is used twice");

@@ -133,7 +133,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             A = a;
             B = b;
             C = c;
-            Kind = ParamsGoTo.GoToKind.Coordinates;
+            Kind = ParamsGoTo.GoToKind.Axes;
             Properties = null;
             ShowAsHeadCoordinates = showHeadCoordinates;
             CoordinateSystem = coordinateSystem;
@@ -159,6 +159,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             A = GetNumericValueOfCommandParameter(_StringA, fooParameters);
             B = GetNumericValueOfCommandParameter(_StringB, fooParameters);
             C = GetNumericValueOfCommandParameter(_StringC, fooParameters);
+            Kind = double.IsNaN(X) && double.IsNaN(Y) && double.IsNaN(Z) && double.IsNaN(R) ? ParamsGoTo.GoToKind.Axes : ParamsGoTo.GoToKind.Coordinates;
 
             // SingleOrDefault throws if a name appears twice. If ShowAsHeadCoordinates or CoordSys
             // is missing, the member access throws NullReferenceException. Only the value 1 counts
@@ -187,6 +188,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             A = GetNumericValueOfProperty(_StringA, fooParameters);
             B = GetNumericValueOfProperty(_StringB, fooParameters);
             C = GetNumericValueOfProperty(_StringC, fooParameters);
+            Kind = double.IsNaN(X) && double.IsNaN(Y) && double.IsNaN(Z) && double.IsNaN(R) ? ParamsGoTo.GoToKind.Axes : ParamsGoTo.GoToKind.Coordinates;
 
             // The 'as' cast gives null when the property is missing or is not numeric, and the
             // next member access then throws.

@@ -68,7 +68,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             // The count is checked before any indexing, so reading indices 0 to 18 below cannot go
             // past the end.
             ParameterUtility.AssertExactParameterCount(parameters, 19);
-            ParameterUtility.AssertMixedParameterTypes(parameters, new CommandParameterType[] { CommandParameterType.String, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.String, CommandParameterType.Numerical, CommandParameterType.String });
+            ParameterUtility.AssertMixedParameterTypes(parameters, new CommandParameterType[] { CommandParameterType.String, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.Numerical, CommandParameterType.String, CommandParameterType.Numerical, CommandParameterType.String });
 
             guid = parameters[0].StringValue;
             x = parameters[1].NumberValue;

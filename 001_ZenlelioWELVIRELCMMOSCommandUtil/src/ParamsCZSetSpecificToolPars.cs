@@ -34,9 +34,8 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             // type, and a multi-parameter one that holds the values.
             ParameterUtility.AssertExactParameterCount(parameters, 2);
             ParameterUtility.AssertMixedParameterTypes(parameters, CommandParameterType.MethodNumerical,CommandParameterType.MethodMultiParam);
-            // Enum.Parse is case-sensitive here and throws if the name does not match a
-            // SpecificToolParam member.
-            _param = (SpecificToolParam)Enum.Parse(typeof(SpecificToolParam), parameters[0].StringValue);
+            // The number selects the SpecificToolParam member; it is cast without a range check.
+            _param = (SpecificToolParam)(int)parameters[0].NumberValue;
             // The argument array is taken over from the command parameter as is.
             _args = parameters[1].Parameters;
         }

@@ -60,7 +60,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             System.Collections.Generic.List<Zenlelio.WELVIREL.Math.Direction> orientations = new System.Collections.Generic.List<Zenlelio.WELVIREL.Math.Direction>();
             // Each point takes three consecutive entries of a vector, so point i reads indices 3i
             // to 3i+2; for example, i = 2 reads indices 6, 7 and 8.
-            for (int i = 1; i < parameters[0].VectorValueCount; ++i)
+            for (int i = 0; i < parameters[2].VectorValueCount / 3; ++i)
             {
                 // All three vector parameters are indexed with the same i, so they must hold at
                 // least as many triples as the loop runs.
