@@ -982,8 +982,6 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             CommandParameter parameterName = parametersWithValues[1];
 
             // Type may be one value or a list of values; Name must be a single string value.
-            ParameterUtility.AssertParameterType(parameterName, CommandParameterType.MethodString);
-
             if (parameterType != null)
             {
                 ParameterUtility.AssertParameterType(parameterType,
@@ -1013,7 +1011,11 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             }
 
             // When Name is absent, Name stays null.
-            if (parameterName != null) this.Name = parameterName.StringValue;
+            if (parameterName != null)
+            {
+                ParameterUtility.AssertParameterType(parameterName, CommandParameterType.MethodString);
+                this.Name = parameterName.StringValue;
+            }
         }
 
         public string Name { get; }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Xunit;
 using Zenlelio.WELVIREL.CMMOS.CommandUtility;
@@ -64,11 +65,14 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
         }
 
         [Fact]
-        public void RackPropertiesWithoutTypeGiveAnEmptyTypeList()
+        public void RackPropertiesWithoutTypeOrNameLeaveThemEmpty()
         {
-            var get = new ParamCZGetRackProperties(null, null, new[] { NamedStr("Name", "Rack1"), NamedStr("Side", "left") });
-            Assert.Empty(get.Type);
-            Assert.Equal("Rack1", get.Name);
+            var noType = new ParamCZGetRackProperties(null, null, new[] { NamedStr("Name", "Rack1"), NamedStr("Side", "left") });
+            Assert.Empty(noType.Type);
+            Assert.Equal("Rack1", noType.Name);
+            var noName = new ParamCZGetRackProperties(null, null, new[] { NamedStr("Type", "Port"), NamedStr("Side", "left") });
+            Assert.Equal(new[] { RackComponents.Port }, noName.Type.ToArray());
+            Assert.Null(noName.Name);
         }
 
         [Fact]
@@ -107,6 +111,9 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
             Assert.Equal(UsageRoles.UpperLayerUI, role.UsageRole);
             Assert.True(new ParamsCZUsageRole(null, null, new CommandParameter[0]).DoGet);
             Assert.Throws<BadCommandParametersException>(() => new ParamsCZUsageRole(null, null, new[] { Sym("Guest") }));
+            var collect = new ParamCZCollectErrorInformation(null, null, new CommandParameter[0]);
+            Assert.StartsWith(Path.Combine(Path.GetTempPath(), "ErrorReport_"), collect.TempPath);
+            Assert.Equal(2, collect.NumHistos);
         }
 
         [Fact]

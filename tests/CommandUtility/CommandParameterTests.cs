@@ -63,6 +63,10 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
             Assert.Equal(2, cz.Y);
             Assert.True(double.IsNaN(cz.A) && cz.ShowAsHeadCoordinates);
             Assert.Equal(CoordSystem.PartCsy, cz.CoordinateSystem);
+            Assert.Equal(30, new ParamsCZGoToReflector(null, null, new[] { Num(10), Num(20), Num(30) }).Pos.Z);
+            var constant = new ParamsCZMoveConstantSpeedWithLimits(null, null, new[] { Vec("IJK", 1, 0, 0), Named("SpeedInPercentage", 20), Vec("MaxPosition", 500, 0, 0), Vec("MinPosition", -5, 0, 0) });
+            Assert.Equal(new[] { 1, 20, -5, 500.0 }, new[] { constant.I, constant.SpeedInPercent, constant.MinPosition.X, constant.MaxPosition.X });
+            Assert.Equal(new[] { "Z", "Tool.A" }, new ParamsLockAxis(null, null, new[] { new CommandParameter(CommandParameterType.MethodSimple, "Z", 0, null), new CommandParameter(CommandParameterType.MethodSimple, "Tool.A", 0, null) }).AxisNames);
 
             var pars = new GoToPars();
             int changes = 0;
@@ -93,6 +97,13 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
             Assert.True(double.IsNaN(pt.Z) && double.IsNaN(pt.R));
             Assert.Throws<BadCommandParametersException>(() => new ParamsPtMeas(null, null, new[] { Named("X", 1), Vec("IJK", 0, 1) }));
             Assert.Throws<BadCommandParametersException>(() => new ParamsPtMeas(null, null, new[] { Named("X", 1), Named("Q", 2) }));
+            var trigger = new ParamsCZStartAutoTriggerPoint(null, null, new[] { Num(1), Num(2), Num(3), Num(0), Num(0), Num(1), Num(2), Num(0.05) });
+            Assert.Equal(new[] { 3, 1, 0.05 }, new[] { trigger.NominalPosition.Z, trigger.NominalDirection.Z, trigger.Tolerance });
+            Assert.Equal(2, trigger.ToleranceType);
+            var sphere = new ParamCZSphereMacroCoupling(null, null, new[] { Named("X", 1), Named("Radius", 12.5), Named("NoOfPt", 5.7) });
+            Assert.Equal(new[] { 1, 12.5, 180 }, new[] { sphere.X, sphere.Radius, sphere.Angle });
+            Assert.True(double.IsNaN(sphere.Y));
+            Assert.Equal(5, sphere.NoOfPoints);
         }
 
         [Fact]
@@ -107,6 +118,12 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
             Assert.Equal(4, sweep.End.X);
             Assert.Equal(SweepAppendMode.Append, sweep.Mode);
             Assert.Throws<BadCommandParametersException>(() => new ParamsCZSweep(null, null, new[] { Num(1), Num(2), Num(3), Num(4), Num(5), Num(6), Num(0) }));
+            var fix = new ParamsCZSweepFix(null, null, new[] { Num(1), Num(2), Num(3), Num(4.8) });
+            Assert.Equal(4, fix.Lines);
+            Assert.Equal(SweepAppendMode.Normal, fix.Mode);
+            Assert.Equal(EndSweepMode.DestroyLast, new ParamsCZEndSweep(null, null, new[] { Str("DestroyLast") }).Mode);
+            Assert.Equal(EndSweepMode.DestroyAll, new ParamsCZEndSweep(null, null, new CommandParameter[0]).Mode);
+            Assert.Equal(0.1, new ParamsCZStartPolygonScanning(null, null, new[] { Num(0), Num(0), Num(5), Num(0), Num(0), Num(1), Num(0.1) }).Tolerance);
         }
 
         [Fact]
