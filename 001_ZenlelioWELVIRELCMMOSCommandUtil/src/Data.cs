@@ -982,12 +982,10 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             CommandParameter parameterName = parametersWithValues[1];
 
             // Type may be one value or a list of values; Name must be a single string value.
-            ParameterUtility.AssertParameterType(parameterType,
-                new[] { CommandParameterType.MethodMultiParam, CommandParameterType.MethodString });
-            ParameterUtility.AssertParameterType(parameterName, CommandParameterType.MethodString);
-
             if (parameterType != null)
             {
+                ParameterUtility.AssertParameterType(parameterType,
+                    new[] { CommandParameterType.MethodMultiParam, CommandParameterType.MethodString });
                 if (parameterType.ParameterType == CommandParameterType.MethodString)
                 {
                     RackComponents rackComponentType;
@@ -1013,7 +1011,11 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             }
 
             // When Name is absent, Name stays null.
-            if (parameterName != null) this.Name = parameterName.StringValue;
+            if (parameterName != null)
+            {
+                ParameterUtility.AssertParameterType(parameterName, CommandParameterType.MethodString);
+                this.Name = parameterName.StringValue;
+            }
         }
 
         public string Name { get; }
