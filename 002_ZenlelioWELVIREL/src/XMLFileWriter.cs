@@ -16,6 +16,8 @@ namespace Zenlelio.WELVIREL
 
         private XmlSerializer _Serializer;
 
+        private long _Start;
+
         #endregion Private Fields
 
         #region Public Constructors
@@ -164,6 +166,12 @@ namespace Zenlelio.WELVIREL
         {
             if ((this._Stream != null) && (this._Document != null))
             {
+                // Each flush writes the whole document, so it replaces what an earlier flush wrote.
+                if (this._Start >= 0)
+                {
+                    this._Stream.Position = this._Start;
+                    this._Stream.SetLength(this._Start);
+                }
                 XmlTextWriter writer = new XmlTextWriter(this._Stream, Encoding.UTF8);
                 writer.Formatting = Formatting.Indented;
                 this._Document.WriteContentTo(writer);
@@ -178,6 +186,7 @@ namespace Zenlelio.WELVIREL
         private void Initialize(string rootNode, string rootAttrib, SerializationParameters parameters)
         {
             this._Serializer = new XmlSerializer(parameters);
+            this._Start = this._Stream.CanSeek ? this._Stream.Position : -1;
             this._Document = new XmlDocument();
             this._Document.AppendChild(this._Document.CreateXmlDeclaration("1.0", "UTF-8", "yes"));
 

@@ -140,9 +140,7 @@ namespace Zenlelio.WELVIREL.Reflection
 
         private static IEnumerable<Type> GetGenericArguments(string genericArgumentNames, ITypeResolver typeReolver)
         {
-            // Splitting on every comma also cuts inside nested generic arguments; pieces that do
-            // not form a complete bracketed name are dropped, so the count check above then fails.
-            foreach (var name in genericArgumentNames.Split(GenericArgumentSeparator))
+            foreach (var name in SplitGenericArguments(genericArgumentNames))
             {
                 var indexOfOpenGenericArgument = name.IndexOf(OpenGenericArgument);
                 var indexOfCloseGenericArgument = name.LastIndexOf(CloseGenericArgument);
@@ -152,6 +150,25 @@ namespace Zenlelio.WELVIREL.Reflection
                     yield return type;
                 }
             }
+        }
+
+        private static IEnumerable<string> SplitGenericArguments(string genericArgumentNames)
+        {
+            // Only commas outside brackets separate arguments, so nested generic arguments stay whole.
+            int depth = 0, start = 0;
+            for (int i = 0; i < genericArgumentNames.Length; i++)
+            {
+                if (genericArgumentNames[i] == OpenGenericArgument)
+                    depth++;
+                else if (genericArgumentNames[i] == CloseGenericArgument)
+                    depth--;
+                else if (genericArgumentNames[i] == GenericArgumentSeparator && depth == 0)
+                {
+                    yield return genericArgumentNames.Substring(start, i - start);
+                    start = i + 1;
+                }
+            }
+            yield return genericArgumentNames.Substring(start);
         }
     }
 }
