@@ -298,9 +298,7 @@ namespace Zenlelio.WELVIREL
 		/// </summary>
 		private void OnIncrement()
 		{
-			// Steps equal to zero passes this check and makes the increment infinite, which the
-			// range check then rejects.
-			if ( this._Traits.Steps < 0)
+			if ( this._Traits.Steps <= 0)
 			{
 				throw new InvalidOperationException(string.Format("Cannot increment progress with {0} steps.", this._Traits.Steps));
 			}

@@ -11,10 +11,11 @@ namespace Zenlelio.WELVIREL.Packaging
         #region UriSelector
         
         /// <summary>
-        /// Builds the part URI "category/name"; part URIs must be valid, so names containing
+        /// Takes (name, category), as OPCReader and OPCWriter call it, and builds the part URI
+        /// "category/name"; part URIs must be valid, so names containing
         /// reserved characters may throw.
         /// </summary>
-        public static Func<string, string, Uri> DefaultUriSelector = (category, name) => 
+        public static Func<string, string, Uri> DefaultUriSelector = (name, category) => 
             PackUriHelper.CreatePartUri(new Uri(string.Format("{0}/{1}", category, name), UriKind.Relative));
 
         #endregion

@@ -99,8 +99,6 @@ namespace Zenlelio.WELVIREL.Packaging
 
         public override void ReadContent(string name, string category, StreamDelegate read)
         {
-            // Argument order is name then category, while the default selector expects category
-            // then name; a custom selector must follow the order used here.
             Read(_UriSelector(name,category), read);
         }
 

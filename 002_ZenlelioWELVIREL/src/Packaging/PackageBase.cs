@@ -59,23 +59,18 @@ namespace Zenlelio.WELVIREL.Packaging
             {
                 var _Data = new byte[0x1000];
 
-                // Steps is the number of full 4096-byte blocks, at least 1; for example a
-                // 10000-byte source gives 2 steps while the loop runs 4 times, including the final
-                // empty read.
-                using (progress.NextStage(1, new ProgressTraits { Steps = _Data.Length > source.Length ? 1 : (int)(source.Length / _Data.Length)}))
+                // Steps is the number of 4096-byte blocks, the last one partial, at least 1; for
+                // example a 10000-byte source gives 3 steps, one per non-empty read.
+                using (progress.NextStage(1, new ProgressTraits { Steps = _Data.Length > source.Length ? 1 : (int)((source.Length + _Data.Length - 1) / _Data.Length)}))
                 {
                     int _Read;
 
-                    do
+                    while ((_Read = _Reader.Read(_Data, 0, _Data.Length)) > 0)
                     {
-                        // A read of 0 ends the loop; the zero-length write and extra progress step
-                        // before the check are harmless.
-                        _Read = _Reader.Read(_Data, 0, _Data.Length);
-
                         _Writer.Write(_Data, 0, _Read);
 
                         progress++;
-                    } while(_Read > 0);
+                    }
                 }
             }
         }
