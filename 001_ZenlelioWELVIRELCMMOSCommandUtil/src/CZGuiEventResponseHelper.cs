@@ -330,9 +330,6 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
                 response = _CurrentCZGUIEventResponses.Find(r => r.ID.Equals(id));
                 if (response != null)
                 {
-                    // The dialog result is set before SetResult, so the waiting thread sees the
-                    // final answer as soon as the extra information is stored.
-                    response.SetDialogResult(result);
                     // Only touch responses keep the probing position. For other responses it is
                     // dropped.
                     if (response is CZGUIEventResponseTouch)
@@ -340,6 +337,9 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
                         (response as CZGUIEventResponseTouch).SetLastProbingPosition(probingPosition);
                     }
                     response.SetResult(furtherInformations);
+                    // The dialog result is set last: it wakes the waiting thread, which then
+                    // reads the probing position and the extra information stored above.
+                    response.SetDialogResult(result);
                     _CurrentCZGUIEventResponses.Remove(response);
                 }
             }

@@ -248,6 +248,14 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 			AddPredefinedError(ZenlelioSeverityClass.Info, PredefinedError.MachineReady, "Machine ready");
 			AddPredefinedError(ZenlelioSeverityClass.Info, PredefinedError.AppAlreadyConnected, "App already connected");
 			AddPredefinedError(ZenlelioSeverityClass.Fatal, PredefinedError.NoConnectionToCMM, "No valid connection with the CMM. Please restart DME Server");
+            // Codes of the ServerBaseException family (CommandUtility.cs)
+            AddPredefinedError(ZenlelioSeverityClass.Fatal, PredefinedError.MachineCoordinateLimitReached, "Machine coordinate limit reached");
+            AddPredefinedError(ZenlelioSeverityClass.Fatal, PredefinedError.NotInitialized, "Not initialized");
+            AddPredefinedError(ZenlelioSeverityClass.Error, PredefinedError.NoDppCamera, "No DPP camera available for calibration");
+            AddPredefinedError(ZenlelioSeverityClass.Error, PredefinedError.InputParameterError, "Input parameter error");
+            AddPredefinedError(ZenlelioSeverityClass.Error, PredefinedError.ScanningWayCalculationError, "Calculation error while calculating a way during scanning");
+            AddPredefinedError(ZenlelioSeverityClass.Error, PredefinedError.ProbeAndSphereCalibrationVectorNull, "Sphere center and probe shaft direction are not calibrated");
+            AddPredefinedError(ZenlelioSeverityClass.Error, PredefinedError.UnspecifiedErrorInCalibration, "Unspecified error in calibration");
 		}
 
         /// <summary>

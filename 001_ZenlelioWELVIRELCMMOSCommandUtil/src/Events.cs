@@ -148,12 +148,12 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         }
 
         /// <summary>
-        /// The response is always an Unknown error carrying only the context. The reason and the
-        /// external-abort flag are not sent.
+        /// The response is always the registered UnknownError carrying only the context. The reason
+        /// and the external-abort flag are not sent.
         /// </summary>
         protected override JobResponse CreateResponse(IJobExecutionInformationStorage informationStorage)
         {
-            return DMEError.GetErrorResponse(JobTag.CreateErrorTag(), PredefinedError.Unknown, _Context);
+            return DMEError.GetErrorResponse(JobTag.CreateErrorTag(), PredefinedError.UnknownError, _Context);
         }
     }
 

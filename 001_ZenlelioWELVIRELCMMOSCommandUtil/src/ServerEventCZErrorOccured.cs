@@ -96,7 +96,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         {
             List<Property> p = new List<Property>
             {
-                new PropertyStringValue("TimeStampPC", DateTime.Now.ToString("dd.MM.yyyy hh:mm:ss")), //Message date starting from DME
+                new PropertyStringValue("TimeStampPC", DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss")), //Message date starting from DME
                 new PropertyStringValue("CatalogIdentifier", _param.CatalogIdentifier), //Internal dummy error code (back then, in ppm)
                 new PropertyStringValue("MessageIdentifier", _param.MessageIdentifier), //Message identifier not only for predefined errors, however the ipp one use value of PredefinedError enum
                 new PropertyStringValue("ErrorCodeController", _param.CmmErrorNumber.ToString()), //New CMMC controller error code

@@ -66,8 +66,8 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsCZGUI
 
         public override string ToString()
         {
-            // The closing bracket is missing in this string. Subclasses override ToString.
-            return "ServerEventCZGUI [Guid=" + _Guid.ToString();
+            // Subclasses override ToString.
+            return "ServerEventCZGUI [Guid=" + _Guid.ToString() + "]";
         }
 
         /// <summary>
