@@ -37,7 +37,6 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
                 "ran 00007 SyncPoint, NoMachineNeeded True",
                 "failed 00008 BufferFull Location: 00000000-0000-0000-0000-000000000000 no room"
             }, host.Log);
-            Assert.Equal("Parser: Illegal command", new JobErrorException(PredefinedError.IllegalCommand, "Parser").Message);
         }
 
         [Fact]

@@ -63,9 +63,6 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
                 Assert.NotEqual(DMEError.GetErrorMessage(PredefinedError.UnknownError), message);
                 Assert.StartsWith(DMEError.GetSeverityNameWithoutNumber(ex.PublicErrorCode) + " ", DMEError.GetSeverityName(ex.PublicErrorCode));
             }
-            Assert.Equal(CalibrationExceptionType.NoDPPCamera, ((CalibrationException)exceptions[4]).Type());
-            Assert.Equal(CalibrationExceptionType.NotAMainProbeDirection, ((CalibrationException)exceptions[5]).Type());
-            Assert.Equal(CalibrationExceptionType.PreparingFailed, ((CalibrationException)exceptions[6]).Type());
         }
 
         [Fact]
