@@ -81,7 +81,8 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
             var dialog = AskClient(() => CZGuiEventResponseHelper.CreateAndAddResponse("Go on?", null, "Part", null, OkCancel), client);
             Assert.Equal(CZDialogResult.OK, dialog.DialogResult);
 
-            var shown = _Seen.FindAll(e => !(e is ServerEventCZGUICloseDialog));
+            List<ServerEventCZGUI> shown;
+            lock (_Seen) shown = _Seen.FindAll(e => !(e is ServerEventCZGUICloseDialog));
             Assert.IsType<ServerEventCZGUIShowInputBox>(shown[0]);
             Assert.IsType<ServerEventCZGUIToolSelection>(shown[1]);
             Assert.Equal(new[] { input.ID, selection.ID, dialog.ID }, new[] { shown[0].GUID, shown[1].GUID, shown[2].GUID });

@@ -151,11 +151,17 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
             finally
             {
                 transmitter.Dispose();
-                if (!folderExisted)
-                    Directory.Delete(created, true);
-                else
+                // only this run's files and, if this run made them, the folders left empty: another
+                // test run may be writing into the same logging folder
+                if (Directory.Exists(folder))
                     foreach (string file in Directory.GetFiles(folder, "*_ScanData_" + acquisition + "*.mat"))
                         File.Delete(file);
+                for (string dir = folder; !folderExisted && dir.Length >= created.Length; dir = Path.GetDirectoryName(dir))
+                {
+                    try { Directory.Delete(dir); }
+                    catch (DirectoryNotFoundException) { }
+                    catch (IOException) { break; }
+                }
             }
         }
 

@@ -41,7 +41,7 @@ namespace Zenlelio.WELVIREL.Tests.Core
             Assert.True(report.Output.IsConnected(sum.FirstInput));
             Assert.False(square.Output.IsConnected(text.SecondInput));
             foreach (var scheduler in Schedulers)
-                Assert.Equal("7/7|49|mm", scheduler.Execute(report.Output, new ExecutionTraits()));
+                Assert.Equal("7/7|49|mm", Bounded(() => scheduler.Execute(report.Output, new ExecutionTraits())));
             Assert.Equal(Schedulers.Length, sumRuns);
         }
 
@@ -52,7 +52,7 @@ namespace Zenlelio.WELVIREL.Tests.Core
             5.AsSource().Connect(node.FirstInput);
 
             foreach (var scheduler in Schedulers)
-                Assert.Equal(15, scheduler.Execute(node.Output, new ExecutionTraits(CancellationToken.None, 3)));
+                Assert.Equal(15, Bounded(() => scheduler.Execute(node.Output, new ExecutionTraits(CancellationToken.None, 3))));
         }
 
         [Fact]
@@ -95,7 +95,7 @@ namespace Zenlelio.WELVIREL.Tests.Core
             var root = new Work("root", log) { ChildrenExecution = EExecution.Parallel };
             root.Children = new[] { Executable.From(report) }.Concat(scans).Concat(new[] { Executable.From(calibrate) });
 
-            Engine.Execute(Executable.From(root), new ExecutionTraits(CancellationToken.None, 4));
+            Bounded(() => { Engine.Execute(Executable.From(root), new ExecutionTraits(CancellationToken.None, 4)); return 0; });
 
             var order = log.ToList();
             Assert.Equal(new[] { "root", "calibrate" }, order.Take(2));
@@ -125,8 +125,8 @@ namespace Zenlelio.WELVIREL.Tests.Core
             var threads = new ConcurrentQueue<string>();
 
             var posted = context.Post(() => threads.Enqueue(Thread.CurrentThread.Name));
-            var sent = context.Send(() => Thread.CurrentThread.Name + "!");
-            context.Synchronize();
+            var sent = Bounded(() => context.Send(() => Thread.CurrentThread.Name + "!"));
+            Bounded(() => { context.Synchronize(); return 0; });
             var continued = Task.Run(() => 6).ContinueWith(t => t.Result * 7 + Thread.CurrentThread.Name, context);
             var plain = Task.Run(() => { }).ContinueWith(t => threads.Enqueue(Thread.CurrentThread.Name), (SynchronizationContext)context);
 
@@ -135,6 +135,14 @@ namespace Zenlelio.WELVIREL.Tests.Core
             Assert.Equal("42" + DedicatedThreadScheduler.ThreadName, continued.Result);
             Assert.Equal(new[] { DedicatedThreadScheduler.ThreadName, DedicatedThreadScheduler.ThreadName }, threads);
             Assert.Throws<FormatException>(() => context.Send<int>(() => throw new FormatException()));
+        }
+
+        /// <summary>Runs a call that blocks until the library is done; fails instead of hanging when it never is.</summary>
+        private static T Bounded<T>(Func<T> call)
+        {
+            var task = Task.Run(call);
+            Assert.True(task.Wait(Timeout), "no result within " + Timeout);
+            return task.Result;
         }
 
         private static void InterlockedMax(ref int target, int value)
