@@ -15,11 +15,6 @@ namespace Zenlelio.WELVIREL.Math
             _Data = data;
         }
 
-        internal double this[int row, int column]
-        {
-            get { return _Data[row, column]; }
-        }
-
         internal static Matrix Identity { get; } = Diagonal(1, 1, 1);
 
         internal static Matrix Diagonal(double a, double b, double c)
