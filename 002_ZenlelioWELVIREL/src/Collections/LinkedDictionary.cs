@@ -8,7 +8,7 @@ namespace Zenlelio.WELVIREL.Collections
     /// Dictionary that keeps its entries in insertion order; replacing the value of a key keeps
     /// the key's place. Keys and Values are read-only snapshots in that order.
     /// </summary>
-    public class LinkedDictionary<TKey, TValue> : IDictionary<TKey, TValue>
+    public class LinkedDictionary<TKey, TValue> : IEnumerable<KeyValuePair<TKey, TValue>>
     {
         private readonly LinkedList<KeyValuePair<TKey, TValue>> _InnerList = new LinkedList<KeyValuePair<TKey, TValue>>();
 
@@ -79,21 +79,5 @@ namespace Zenlelio.WELVIREL.Collections
         public IEnumerator<KeyValuePair<TKey, TValue>> GetEnumerator() => _InnerList.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-
-        #region ICollection<KeyValuePair<TKey, TValue>> Members
-
-        bool ICollection<KeyValuePair<TKey, TValue>>.IsReadOnly => false;
-
-        void ICollection<KeyValuePair<TKey, TValue>>.Add(KeyValuePair<TKey, TValue> item) => Add(item.Key, item.Value);
-
-        bool ICollection<KeyValuePair<TKey, TValue>>.Contains(KeyValuePair<TKey, TValue> item)
-            => _InnerDictionary.TryGetValue(item.Key, out var node) && EqualityComparer<TValue>.Default.Equals(node.Value.Value, item.Value);
-
-        void ICollection<KeyValuePair<TKey, TValue>>.CopyTo(KeyValuePair<TKey, TValue>[] array, int arrayIndex) => _InnerList.CopyTo(array, arrayIndex);
-
-        bool ICollection<KeyValuePair<TKey, TValue>>.Remove(KeyValuePair<TKey, TValue> item)
-            => ((ICollection<KeyValuePair<TKey, TValue>>)this).Contains(item) && Remove(item.Key);
-
-        #endregion
     }
 }
