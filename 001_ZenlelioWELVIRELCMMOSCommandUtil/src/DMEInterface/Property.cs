@@ -14,11 +14,14 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
     {
         private readonly string _Name;
         private readonly PropertyType _Type;
+        private readonly IList _Values;
 
-        protected Property(string name, PropertyType type)
+        /// <param name="values">The values in order; a property of one value passes a list of one.</param>
+        protected Property(string name, PropertyType type, IList values)
         {
             _Name = name;
             _Type = type;
+            _Values = values;
         }
 
         public string Name
@@ -31,17 +34,26 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
             get { return _Type; }
         }
 
-        public abstract int ValueCount { get; }
+        public int ValueCount
+        {
+            get { return _Values.Count; }
+        }
 
         /// <summary>
         /// Value <paramref name="index"/>; numbers come as boxed double, text as string.
         /// </summary>
-        public abstract object this[int index] { get; }
+        public object this[int index]
+        {
+            get { return _Values[index]; }
+        }
 
         /// <summary>
-        /// The text between the parentheses.
+        /// The text between the parentheses: the values joined by Join.
         /// </summary>
-        protected abstract string ValueText { get; }
+        protected virtual string ValueText
+        {
+            get { return Join(_Values); }
+        }
 
         public override string ToString()
         {

@@ -1,5 +1,3 @@
-using System;
-
 namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
 {
     /// <summary>
@@ -7,32 +5,9 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
     /// </summary>
     public class PropertyAlignmentVolume : Property
     {
-        private readonly SphereAlignmentVolume _Volume;
-
         public PropertyAlignmentVolume(string name, SphereAlignmentVolume volume)
-            : base(name, PropertyType.PropertyAlignmentVolume)
+            : base(name, PropertyType.PropertyAlignmentVolume, new object[] { volume })
         {
-            _Volume = volume;
-        }
-
-        public override int ValueCount
-        {
-            get { return 1; }
-        }
-
-        public override object this[int index]
-        {
-            get
-            {
-                if (index != 0)
-                    throw new ArgumentOutOfRangeException("index");
-                return _Volume;
-            }
-        }
-
-        protected override string ValueText
-        {
-            get { return Join(new object[] { _Volume }); }
         }
     }
 }

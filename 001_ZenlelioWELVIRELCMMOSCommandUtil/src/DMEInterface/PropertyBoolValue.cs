@@ -1,5 +1,3 @@
-using System;
-
 namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
 {
     /// <summary>
@@ -7,32 +5,14 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
     /// </summary>
     public class PropertyBoolValue : Property
     {
-        private readonly bool _Value;
-
         public PropertyBoolValue(string name, bool value)
-            : base(name, PropertyType.PropertyBoolValue)
+            : base(name, PropertyType.PropertyBoolValue, new object[] { value })
         {
-            _Value = value;
-        }
-
-        public override int ValueCount
-        {
-            get { return 1; }
-        }
-
-        public override object this[int index]
-        {
-            get
-            {
-                if (index != 0)
-                    throw new ArgumentOutOfRangeException("index");
-                return _Value;
-            }
         }
 
         protected override string ValueText
         {
-            get { return _Value ? "true" : "false"; }
+            get { return (bool)this[0] ? "true" : "false"; }
         }
     }
 }

@@ -5,27 +5,9 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
     /// </summary>
     public class PropertyCollisionVolume : Property
     {
-        private readonly OrientedBoundingBox[] _Boxes;
-
         public PropertyCollisionVolume(string name, OrientedBoundingBox[] boxes)
-            : base(name, PropertyType.PropertyCollisionVolume)
+            : base(name, PropertyType.PropertyCollisionVolume, boxes)
         {
-            _Boxes = boxes;
-        }
-
-        public override int ValueCount
-        {
-            get { return _Boxes.Length; }
-        }
-
-        public override object this[int index]
-        {
-            get { return _Boxes[index]; }
-        }
-
-        protected override string ValueText
-        {
-            get { return Join(_Boxes); }
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-
 namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
 {
     /// <summary>
@@ -7,32 +5,14 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
     /// </summary>
     public class PropertyKeyValue : Property
     {
-        private readonly string _Value;
-
         public PropertyKeyValue(string key, string value)
-            : base(key, PropertyType.PropertyKeyValue)
+            : base(key, PropertyType.PropertyKeyValue, new object[] { value })
         {
-            _Value = value;
-        }
-
-        public override int ValueCount
-        {
-            get { return 1; }
-        }
-
-        public override object this[int index]
-        {
-            get
-            {
-                if (index != 0)
-                    throw new ArgumentOutOfRangeException("index");
-                return _Value;
-            }
         }
 
         protected override string ValueText
         {
-            get { return Quote(_Value); }
+            get { return Quote((string)this[0]); }
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-
 namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
 {
     /// <summary>
@@ -7,37 +5,14 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
     /// </summary>
     public class PropertyLineValue : Property
     {
-        private readonly string _Line;
-
         public PropertyLineValue(string line)
-            : base(string.Empty, PropertyType.PropertyLineValue)
+            : base(string.Empty, PropertyType.PropertyLineValue, new object[] { line })
         {
-            _Line = line;
-        }
-
-        public override int ValueCount
-        {
-            get { return 1; }
-        }
-
-        public override object this[int index]
-        {
-            get
-            {
-                if (index != 0)
-                    throw new ArgumentOutOfRangeException("index");
-                return _Line;
-            }
-        }
-
-        protected override string ValueText
-        {
-            get { return _Line; }
         }
 
         public override string ToString()
         {
-            return _Line;
+            return (string)this[0];
         }
     }
 }

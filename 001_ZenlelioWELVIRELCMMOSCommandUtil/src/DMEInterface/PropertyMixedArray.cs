@@ -1,3 +1,5 @@
+using System;
+
 namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
 {
     /// <summary>
@@ -8,19 +10,9 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
         private readonly InfoValue[] _Values;
 
         public PropertyMixedArray(string name, InfoValue[] values)
-            : base(name, PropertyType.PropertyMixedArray)
+            : base(name, PropertyType.PropertyMixedArray, Array.ConvertAll(values, value => value.Value))
         {
             _Values = values;
-        }
-
-        public override int ValueCount
-        {
-            get { return _Values.Length; }
-        }
-
-        public override object this[int index]
-        {
-            get { return _Values[index].Value; }
         }
 
         protected override string ValueText

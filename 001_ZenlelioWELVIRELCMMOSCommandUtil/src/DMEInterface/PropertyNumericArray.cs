@@ -8,7 +8,7 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
         private readonly double[] _ValueArray;
 
         public PropertyNumericArray(string name, double[] values)
-            : base(name, PropertyType.PropertyNumericArray)
+            : base(name, PropertyType.PropertyNumericArray, values)
         {
             _ValueArray = values;
         }
@@ -16,21 +16,6 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
         public double[] ValueArray
         {
             get { return _ValueArray; }
-        }
-
-        public override int ValueCount
-        {
-            get { return _ValueArray.Length; }
-        }
-
-        public override object this[int index]
-        {
-            get { return _ValueArray[index]; }
-        }
-
-        protected override string ValueText
-        {
-            get { return Join(_ValueArray); }
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-
 namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
 {
     /// <summary>
@@ -7,12 +5,9 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
     /// </summary>
     public class PropertyNumericValue : Property
     {
-        private readonly double _NumericValue;
-
         public PropertyNumericValue(string name, double value)
-            : base(name, PropertyType.PropertyNumericValue)
+            : base(name, PropertyType.PropertyNumericValue, new object[] { value })
         {
-            _NumericValue = value;
         }
 
         public PropertyNumericValue(string name, bool value)
@@ -22,27 +17,7 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
 
         public double NumericValue
         {
-            get { return _NumericValue; }
-        }
-
-        public override int ValueCount
-        {
-            get { return 1; }
-        }
-
-        public override object this[int index]
-        {
-            get
-            {
-                if (index != 0)
-                    throw new ArgumentOutOfRangeException("index");
-                return _NumericValue;
-            }
-        }
-
-        protected override string ValueText
-        {
-            get { return FormatNumber(_NumericValue); }
+            get { return (double)this[0]; }
         }
     }
 }

@@ -10,19 +10,9 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
         private readonly string[] _Values;
 
         public PropertyStringArray(string name, string[] values)
-            : base(name, PropertyType.PropertyStringArray)
+            : base(name, PropertyType.PropertyStringArray, values)
         {
             _Values = values;
-        }
-
-        public override int ValueCount
-        {
-            get { return _Values.Length; }
-        }
-
-        public override object this[int index]
-        {
-            get { return _Values[index]; }
         }
 
         protected override string ValueText

@@ -1,5 +1,3 @@
-using System;
-
 namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
 {
     /// <summary>
@@ -7,37 +5,19 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
     /// </summary>
     public class PropertyStringValue : Property
     {
-        private readonly string _StringValue;
-
         public PropertyStringValue(string name, string value)
-            : base(name, PropertyType.PropertyStringValue)
+            : base(name, PropertyType.PropertyStringValue, new object[] { value })
         {
-            _StringValue = value;
         }
 
         public string StringValue
         {
-            get { return _StringValue; }
-        }
-
-        public override int ValueCount
-        {
-            get { return 1; }
-        }
-
-        public override object this[int index]
-        {
-            get
-            {
-                if (index != 0)
-                    throw new ArgumentOutOfRangeException("index");
-                return _StringValue;
-            }
+            get { return (string)this[0]; }
         }
 
         protected override string ValueText
         {
-            get { return Quote(_StringValue); }
+            get { return Quote(StringValue); }
         }
     }
 }

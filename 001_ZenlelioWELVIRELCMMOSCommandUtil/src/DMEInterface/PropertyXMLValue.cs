@@ -1,4 +1,3 @@
-using System;
 using Zenlelio.WELVIREL.CMMOS.CommandUtility;
 
 namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
@@ -9,32 +8,14 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
     /// </summary>
     public class PropertyXMLValue : Property
     {
-        private readonly string _Xml;
-
         public PropertyXMLValue(string name, string xml)
-            : base(name, PropertyType.PropertyXMLValue)
+            : base(name, PropertyType.PropertyXMLValue, new object[] { xml })
         {
-            _Xml = xml;
-        }
-
-        public override int ValueCount
-        {
-            get { return 1; }
-        }
-
-        public override object this[int index]
-        {
-            get
-            {
-                if (index != 0)
-                    throw new ArgumentOutOfRangeException("index");
-                return _Xml;
-            }
         }
 
         protected override string ValueText
         {
-            get { return Quote(ConvertDMEParamString.ConvertForDMEInterface(_Xml)); }
+            get { return Quote(ConvertDMEParamString.ConvertForDMEInterface((string)this[0])); }
         }
     }
 }
