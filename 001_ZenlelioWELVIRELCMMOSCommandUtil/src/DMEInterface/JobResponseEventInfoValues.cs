@@ -5,19 +5,9 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
     /// </summary>
     public class JobResponseEventInfoValues : JobResponseData
     {
-        private readonly string _EventName;
-        private readonly InfoValue[] _Values;
-
         public JobResponseEventInfoValues(JobTag tag, string eventName, InfoValue[] values)
-            : base(tag)
+            : base(tag, eventName, values)
         {
-            _EventName = eventName;
-            _Values = values;
-        }
-
-        protected override string Data
-        {
-            get { return _EventName + "(" + Property.Join(_Values) + ")"; }
         }
     }
 }

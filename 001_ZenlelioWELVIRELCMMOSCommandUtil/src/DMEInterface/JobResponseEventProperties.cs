@@ -5,19 +5,9 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
     /// </summary>
     public class JobResponseEventProperties : JobResponseData
     {
-        private readonly string _EventName;
-        private readonly Property[] _Properties;
-
         public JobResponseEventProperties(JobTag tag, string eventName, Property[] properties)
-            : base(tag)
+            : base(tag, eventName, properties)
         {
-            _EventName = eventName;
-            _Properties = properties;
-        }
-
-        protected override string Data
-        {
-            get { return _EventName + "(" + Property.Join(_Properties) + ")"; }
         }
     }
 }

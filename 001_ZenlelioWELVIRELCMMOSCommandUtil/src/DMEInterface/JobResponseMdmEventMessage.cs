@@ -5,17 +5,9 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
     /// </summary>
     public class JobResponseMdmEventMessage : JobResponseData
     {
-        private readonly string _Message;
-
         public JobResponseMdmEventMessage(JobTag tag, string message)
-            : base(tag)
+            : base(tag, null, new[] { message })
         {
-            _Message = message;
-        }
-
-        protected override string Data
-        {
-            get { return _Message; }
         }
     }
 }

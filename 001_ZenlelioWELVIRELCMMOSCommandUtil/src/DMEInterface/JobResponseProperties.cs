@@ -5,17 +5,9 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
     /// </summary>
     public class JobResponseProperties : JobResponseData
     {
-        private readonly Property[] _Properties;
-
         public JobResponseProperties(JobTag tag, Property[] properties)
-            : base(tag)
+            : base(tag, null, properties)
         {
-            _Properties = properties;
-        }
-
-        protected override string Data
-        {
-            get { return Property.Join(_Properties); }
         }
     }
 }

@@ -5,17 +5,9 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
     /// </summary>
     public class JobResponseValues : JobResponseData
     {
-        private readonly double[] _Values;
-
         public JobResponseValues(JobTag tag, double[] values)
-            : base(tag)
+            : base(tag, null, values)
         {
-            _Values = values;
-        }
-
-        protected override string Data
-        {
-            get { return Property.Join(_Values); }
         }
     }
 }
