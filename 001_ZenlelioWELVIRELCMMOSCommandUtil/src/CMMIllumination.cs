@@ -1,3 +1,4 @@
+using Zenlelio.WELVIREL.Core.NumericalConstants;
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;
 using Zenlelio.WELVIREL.Core;
 using Zenlelio.WELVIREL.CMMOS.ErrorHandling;

@@ -1,3 +1,4 @@
+using Zenlelio.WELVIREL.Core.NumericalConstants;
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;
 
 namespace Zenlelio.WELVIREL.CMMOS.CommandUtility

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsCZGUI;
+using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsJob;
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;
 
 namespace Zenlelio.WELVIREL.CMMOS.CommandUtility

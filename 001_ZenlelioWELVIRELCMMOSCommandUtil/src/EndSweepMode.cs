@@ -1,3 +1,4 @@
+using Zenlelio.WELVIREL.Core.NumericalConstants;
 using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents;
 using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsCZGUI;
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;

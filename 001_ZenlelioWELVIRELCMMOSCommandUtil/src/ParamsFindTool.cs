@@ -1,5 +1,6 @@
 using System;
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;
+using Zenlelio.WELVIREL.Numerics.Managed;
 
 namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 {
