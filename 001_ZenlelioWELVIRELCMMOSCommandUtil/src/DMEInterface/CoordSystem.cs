@@ -8,7 +8,6 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
         MachineCsy,
         MoveableMachineCsy,
         MultipleArmCsy,
-        RotaryTableVarCsy,
         PartCsy
     }
 }

@@ -6,10 +6,6 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
     public enum CsyTransformation
     {
         PartCsy,
-        JogDisplayCsy,
-        JogMoveCsy,
-        SensorCsy,
-        MultipleArmCsy,
-        RotaryTableFixCsy
+        MultipleArmCsy
     }
 }

@@ -188,7 +188,6 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
         NotInitialized = 5117,
         ProbeAndSphereCalibrationVectorNull = 5118,
         ScanningWayCalculationError = 5119,
-        Unknown = 5120,
-        UnspecifiedErrorInCalibration = 5121
+        UnspecifiedErrorInCalibration = 5120
     }
 }

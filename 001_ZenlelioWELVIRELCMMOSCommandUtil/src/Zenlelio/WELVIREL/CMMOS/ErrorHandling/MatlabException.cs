@@ -7,17 +7,9 @@ namespace Zenlelio.WELVIREL.CMMOS.ErrorHandling
     /// </summary>
     public class MatlabException : Exception
     {
-        private readonly MatlabErrorState _State;
-
         public MatlabException(MatlabErrorState state, string message)
             : base(message)
         {
-            _State = state;
-        }
-
-        public MatlabErrorState State
-        {
-            get { return _State; }
         }
     }
 }
