@@ -34,6 +34,14 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
             get { return _Type; }
         }
 
+        /// <summary>
+        /// The values as they were given.
+        /// </summary>
+        protected IList Values
+        {
+            get { return _Values; }
+        }
+
         public int ValueCount
         {
             get { return _Values.Count; }

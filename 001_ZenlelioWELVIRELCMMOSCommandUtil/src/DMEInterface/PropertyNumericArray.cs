@@ -5,17 +5,14 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
     /// </summary>
     public class PropertyNumericArray : Property
     {
-        private readonly double[] _ValueArray;
-
         public PropertyNumericArray(string name, double[] values)
             : base(name, PropertyType.PropertyNumericArray, values)
         {
-            _ValueArray = values;
         }
 
         public double[] ValueArray
         {
-            get { return _ValueArray; }
+            get { return (double[])Values; }
         }
     }
 }
