@@ -5,32 +5,14 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
     /// </summary>
     public class PropertyNumericArray : Property
     {
-        private readonly double[] _ValueArray;
-
         public PropertyNumericArray(string name, double[] values)
-            : base(name, PropertyType.PropertyNumericArray)
+            : base(name, PropertyType.PropertyNumericArray, values)
         {
-            _ValueArray = values;
         }
 
         public double[] ValueArray
         {
-            get { return _ValueArray; }
-        }
-
-        public override int ValueCount
-        {
-            get { return _ValueArray.Length; }
-        }
-
-        public override object this[int index]
-        {
-            get { return _ValueArray[index]; }
-        }
-
-        protected override string ValueText
-        {
-            get { return Join(_ValueArray); }
+            get { return (double[])Values; }
         }
     }
 }

@@ -7,27 +7,14 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface
     /// </summary>
     public class PropertyStringArray : Property
     {
-        private readonly string[] _Values;
-
         public PropertyStringArray(string name, string[] values)
-            : base(name, PropertyType.PropertyStringArray)
+            : base(name, PropertyType.PropertyStringArray, values)
         {
-            _Values = values;
-        }
-
-        public override int ValueCount
-        {
-            get { return _Values.Length; }
-        }
-
-        public override object this[int index]
-        {
-            get { return _Values[index]; }
         }
 
         protected override string ValueText
         {
-            get { return Join(_Values.Select(Quote)); }
+            get { return Join(((string[])Values).Select(Quote)); }
         }
     }
 }
