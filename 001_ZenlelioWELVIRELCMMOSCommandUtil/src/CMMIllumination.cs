@@ -1,4 +1,3 @@
-using Zenlelio.WELVIREL.Core.NumericalConstants;
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;
 using Zenlelio.WELVIREL.Core;
 using Zenlelio.WELVIREL.CMMOS.ErrorHandling;

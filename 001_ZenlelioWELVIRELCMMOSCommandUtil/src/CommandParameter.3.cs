@@ -1,7 +1,6 @@
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;
 using Zenlelio.WELVIREL.CMMOS.ErrorHandling;
 using Zenlelio.WELVIREL.Math;
-using Zenlelio.WELVIREL.Numerics;
 
 namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 {

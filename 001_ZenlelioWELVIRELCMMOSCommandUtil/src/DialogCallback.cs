@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsCZGUI;
-using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsJob;
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;
 
 namespace Zenlelio.WELVIREL.CMMOS.CommandUtility

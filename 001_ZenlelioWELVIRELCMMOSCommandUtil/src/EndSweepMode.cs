@@ -1,4 +1,3 @@
-using Zenlelio.WELVIREL.Core.NumericalConstants;
 using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents;
 using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsCZGUI;
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;

@@ -6,7 +6,6 @@ using System.Globalization;
 
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;
 using Zenlelio.WELVIREL.CMMOS.ErrorHandling;
-using Zenlelio.WELVIREL.CMMOS.CommandUtility.WrappedDelegates;
 using Zenlelio.WELVIREL.Math;
 using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsCZGUI;
 
@@ -149,8 +148,8 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         }
 
         /// <summary>
-        /// The response is always an Unknown error carrying only the context. The reason and the
-        /// external-abort flag are not sent.
+        /// The response is always the registered UnknownError carrying only the context. The reason
+        /// and the external-abort flag are not sent.
         /// </summary>
         protected override JobResponse CreateResponse(IJobExecutionInformationStorage informationStorage)
         {

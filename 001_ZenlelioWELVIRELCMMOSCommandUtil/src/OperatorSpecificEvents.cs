@@ -1,5 +1,4 @@
 using System;
-using Zenlelio.WELVIREL.Core.NumericalConstants;
 using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents;
 using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsCZGUI;
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Reflection;
 using System.Text.RegularExpressions;
-using Zenlelio.WELVIREL.Core.NumericalConstants;
 using Zenlelio.WELVIREL.CMMOS.ErrorHandling;
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;
 using Zenlelio.WELVIREL.Math;

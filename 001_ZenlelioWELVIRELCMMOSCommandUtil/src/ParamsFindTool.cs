@@ -1,6 +1,5 @@
 using System;
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;
-using Zenlelio.WELVIREL.Numerics.Managed;
 
 namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 {

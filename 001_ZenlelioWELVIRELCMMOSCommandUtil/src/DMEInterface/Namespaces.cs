@@ -6,19 +6,3 @@ namespace Zenlelio.WELVIREL.CMMOS.DMEInterface.MeasurementPlans
 namespace Zenlelio.WELVIREL.CMMOS.DMEInterface.CommandParameters
 {
 }
-
-namespace Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsJob
-{
-}
-
-namespace Zenlelio.WELVIREL.CMMOS.CommandUtility.WrappedDelegates
-{
-}
-
-namespace Zenlelio.WELVIREL.Core.NumericalConstants
-{
-}
-
-namespace Zenlelio.WELVIREL.Numerics.Managed
-{
-}

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents;
-using Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsJob;
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;
 
 namespace Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsCZGUI
