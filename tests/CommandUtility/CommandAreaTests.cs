@@ -6,6 +6,7 @@ using Xunit;
 using Zenlelio.WELVIREL.CMMOS.CommandUtility;
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;
 using Zenlelio.WELVIREL.CMMOS.ErrorHandling;
+using static Zenlelio.WELVIREL.Tests.CommandUtility.Arguments;
 
 namespace Zenlelio.WELVIREL.Tests.CommandUtility
 {
@@ -15,12 +16,6 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
     /// </summary>
     public class CommandAreaTests
     {
-        private static CommandParameter Num(double value) { return new CommandParameter(CommandParameterType.Numerical, null, value, null); }
-        private static CommandParameter Str(string value) { return new CommandParameter(CommandParameterType.String, null, 0, value); }
-        private static CommandParameter Sym(string value) { return new CommandParameter(CommandParameterType.Symbol, null, 0, value); }
-        private static CommandParameter NamedStr(string name, string value) { return new CommandParameter(CommandParameterType.MethodString, name, 0, value); }
-        private static CommandParameter[] Nums(int count) { return Enumerable.Range(1, count).Select(i => Num(i)).ToArray(); }
-
         private class Storage : IJobExecutionInformationStorage
         {
             private readonly Dictionary<string, object> _Values = new Dictionary<string, object>();

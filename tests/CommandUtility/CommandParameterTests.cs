@@ -3,6 +3,7 @@ using Xunit;
 using Zenlelio.WELVIREL.CMMOS.CommandUtility;
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;
 using Zenlelio.WELVIREL.CMMOS.ErrorHandling;
+using static Zenlelio.WELVIREL.Tests.CommandUtility.Arguments;
 
 namespace Zenlelio.WELVIREL.Tests.CommandUtility
 {
@@ -12,11 +13,6 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
     /// </summary>
     public class CommandParameterTests
     {
-        private static CommandParameter Num(double value) { return new CommandParameter(CommandParameterType.Numerical, null, value, null); }
-        private static CommandParameter Str(string value) { return new CommandParameter(CommandParameterType.String, null, 0, value); }
-        private static CommandParameter Named(string name, double value) { return new CommandParameter(CommandParameterType.MethodNumerical, name, value, null); }
-        private static CommandParameter Vec(string name, params double[] values) { return new CommandParameter(name, values); }
-
         [Fact]
         public void ParameterUtilitySplitsNamedArgumentsAndRejectsBadLists()
         {

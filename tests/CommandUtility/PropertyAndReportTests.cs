@@ -5,16 +5,12 @@ using System.Linq;
 using Xunit;
 using Zenlelio.WELVIREL.CMMOS.CommandUtility;
 using Zenlelio.WELVIREL.CMMOS.DMEInterface;
+using static Zenlelio.WELVIREL.Tests.CommandUtility.Arguments;
 
 namespace Zenlelio.WELVIREL.Tests.CommandUtility
 {
     public class PropertyAndReportTests
     {
-        private static CommandParameter Simple(string name) { return new CommandParameter(CommandParameterType.MethodSimple, name, 0, null); }
-        private static CommandParameter Num(string name, double value) { return new CommandParameter(CommandParameterType.MethodNumerical, name, value, null); }
-        private static CommandParameter Text(string name, string value) { return new CommandParameter(CommandParameterType.MethodString, name, 0, value); }
-        private static CommandParameter Symbol(string text) { return new CommandParameter(CommandParameterType.Symbol, null, 0, text); }
-
         /// <summary>A move-report daemon as a server derives it: it reports the requested point properties.</summary>
         private class MoveReportDaemon : Daemon
         {
@@ -43,7 +39,7 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
         public void MoveReportDaemonAnswersThroughTheQueueAndStopDaemonFindsItByTag()
         {
             var report = new ParamsOnMoveReportE(new JobTag("00011"), null,
-                new[] { Num("Time", 0.5), Simple("X"), Simple("Y"), Simple("Z"), Simple("Tool.A") });
+                new[] { Named("Time", 0.5), Simple("X"), Simple("Y"), Simple("Z"), Simple("Tool.A") });
             Assert.Equal(0.5, report.Time);
             Assert.True(double.IsNaN(report.Dis));
 
@@ -63,18 +59,18 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
             Assert.Equal(2, queued.Count);
             Assert.Equal(new[] { "E0011 # X(1), Y(2.5), Z(-3), Tool.A(90)", "E0011 # X(4), Y(5), Z(6), Tool.A(0)" }, sent);
 
-            var stop = new ParamsStopDaemon(new JobTag("00012"), null, new[] { Symbol("E0011") });
+            var stop = new ParamsStopDaemon(new JobTag("00012"), null, new[] { Sym("E0011") });
             daemons[stop.EventTag].Stop();
             Assert.Same(daemon, stopped);
             Assert.Empty(daemons);
-            Assert.Equal(ParamsOnOff.Modes.Off, new ParamsOnOff(new JobTag("00013"), null, new[] { Symbol("off") }).Mode);
+            Assert.Equal(ParamsOnOff.Modes.Off, new ParamsOnOff(new JobTag("00013"), null, new[] { Sym("off") }).Mode);
         }
 
         [Fact]
         public void CZOnMoveReportTakesItsNamedArgumentsInAnyOrder()
         {
             var report = new ParamsCZOnMoveReportE(new JobTag("00014"), null,
-                new[] { Text("CoordSys", "PartCsy"), Num("Time", 0.2), Num("ShowHeadCoordinates", 1) });
+                new[] { NamedStr("CoordSys", "PartCsy"), Named("Time", 0.2), Named("ShowHeadCoordinates", 1) });
 
             Assert.Equal(CoordSystem.PartCsy, report.CoordSystem);
             Assert.Equal(0.2, report.Time);
@@ -88,7 +84,7 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
             var goTo = new GoToPars();
             goTo.Speed.Min = 1;
             goTo.Speed.Max = 100;
-            var set = new ParamsSetProp(new JobTag("00020"), null, new[] { Num("Speed", 50) });
+            var set = new ParamsSetProp(new JobTag("00020"), null, new[] { Named("Speed", 50) });
             PropertyManager.SetPropertyValues(goTo, set.Properties, typeof(DMESetPropAttribute));
 
             var get = new ParamsGetProp(new JobTag("00021"), null, new[] { Simple("Speed.Act"), Simple("Speed.Max"), Simple("Speed") });
