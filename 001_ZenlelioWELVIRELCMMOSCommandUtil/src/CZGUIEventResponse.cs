@@ -138,11 +138,11 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         }
 
         /// <summary>
-        /// Gets informations which are sent from the client
+        /// Gets informations which are sent from the client; empty when the client sent none
         /// </summary>
         public Hashtable AdditionalInformationsFromClient
         {
-            get { return _AdditionalInfosFromClient; }
+            get { return _AdditionalInfosFromClient ?? new Hashtable(); }
         }
     }
 }

@@ -75,13 +75,13 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         }
 
         /// <summary>
-        /// nomParamCount sets how many parameters are allowed; it is 2 for a plain move and 4 when
-        /// limits are added.
+        /// nomParamCount sets how many parameters are allowed at most; it is 2 for a plain move and 4
+        /// when limits are added. An absent named parameter is read as NaN.
         /// </summary>
         public ParamsCZMoveConstantSpeed(JobTag tag, ReceiveJobResponseDelegate responseDelegate, CommandParameter[] parameters, int nomParamCount = 2) : 
             base(tag, responseDelegate)
         {
-            ParameterUtility.AssertParameterCountRange(parameters, nomParamCount, nomParamCount);
+            ParameterUtility.AssertParameterCountRange(parameters, 0, nomParamCount);
             ParameterUtility.AssertParameterMethodsWithValue(parameters);
 
             CommandParameter[] reqParameters;

@@ -63,12 +63,12 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
                 _Color = GetColor(tempColor);
                 // A single "Segments" value without a vector becomes a one-element array; for
                 // example, 3 becomes { 3 }.
-                if (parameters[2].MethodName.Equals("Segments") && parameters[2].VectorValues == null)
+                if ("Segments".Equals(parameters[2].MethodName) && parameters[2].VectorValues == null)
                 {
                     _Segments = new int[] { (int)parameters[2].NumberValue };
                 }
                 else if (parameters[2].VectorValues != null && parameters[2].VectorValueCount > 0 &&
-                    parameters[2].MethodName.Equals("Segments"))
+                    "Segments".Equals(parameters[2].MethodName))
                 {
                     // A vector of segment numbers is copied element by element, and each value is
                     // truncated to int.

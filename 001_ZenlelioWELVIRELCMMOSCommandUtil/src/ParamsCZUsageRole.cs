@@ -38,10 +38,9 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             {
                 ParameterUtility.AssertParameterType(parameters, CommandParameterType.Symbol);
                 string usageRoleString = parameters[0].StringValue;
-                // The symbol is checked against the enum names first, so Enum.Parse below only
-                // sees a known name.
-                ParameterUtility.AssertEnumSymbolCorrectness(usageRoleString, typeof(UsageRoles));
-                usageRole = (UsageRoles)Enum.Parse(typeof(UsageRoles), usageRoleString);
+                // The symbol is checked against the enum names, ignoring case, and the role is
+                // taken from that check's result.
+                usageRole = (UsageRoles)ParameterUtility.AssertEnumSymbolCorrectness(usageRoleString, typeof(UsageRoles));
                 this.doGet = false;
             }
             else

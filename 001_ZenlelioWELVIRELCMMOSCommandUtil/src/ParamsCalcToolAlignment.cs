@@ -116,7 +116,8 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             ParameterUtility.AssertParameterMethodsWithValue(parameters);
             string[] sheetName = new string[] { "Tool.Alignment", "FoundTool.Alignment" };
             ParameterUtility.ExtractNamedParameters(parameters, sheetName, true, false, out var reqParameters, out var optParameters);
-            string[] propertyNames = ParameterUtility.GetPropertyNames(reqParameters);
+            // The prefix is read from the one parameter that was sent, whichever of the two names it has.
+            string[] propertyNames = ParameterUtility.GetPropertyNames(parameters);
             string text = propertyNames[0].Substring(0, propertyNames[0].IndexOf('.'));
             currentTool = text == "Tool";
             // The six values are read straight from the first parameter: the first three give the

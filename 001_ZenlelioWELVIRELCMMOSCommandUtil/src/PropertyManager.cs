@@ -65,7 +65,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 		}
 
 		/// <summary>
-		/// Type is matched by full name; double and bool both map to Number, and string and enums
+		/// Type is matched by full name; double, int and bool map to Number, and string and enums
 		/// both map to String.
 		/// </summary>
 		internal static DMEPropertyType GetDMEPropertyType(Type propertyType)
@@ -78,6 +78,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 					dmePropType = DMEPropertyType.String;
 					break;
 				case "System.Double":		// Numeric, Geometry
+				case "System.Int32":
 				case "System.Boolean":
 					dmePropType = DMEPropertyType.Number;
 					break;
@@ -187,6 +188,10 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 					else if (value is string)
 					{
 						result = new PropertyStringValue(fullName, (string)value);
+					}
+					else if (value is int)
+					{
+						result = new PropertyNumericValue(fullName, (int)value);
 					}
 					else if (value is bool)
 					{

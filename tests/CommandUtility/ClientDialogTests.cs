@@ -108,6 +108,18 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
                 (r, ev) => { CZGuiEventResponseHelper.HandleControlPanelInput("F9"); CZGuiEventResponseHelper.HandleControlPanelInput("F4"); });
             Assert.Equal(CZDialogResult.Cancel, cancelled.DialogResult);
 
+            // Answers without extra values leave the caller's value as it was.
+            string chosen = "before";
+            var toolKey = AskClient(() => CZGuiEventResponseHelper.CreateAndAddResponseToolSelection(new List<string> { "T1", "T2_Star" }, ref chosen),
+                (r, ev) => CZGuiEventResponseHelper.HandleControlPanelInput("F4"));
+            Assert.Equal((CZDialogResult.Cancel, "before"), (toolKey.DialogResult, chosen));
+            var list = AskClient(() => CZGuiEventResponseHelper.CreateAndAddResponseShowSelectionList(new List<string> { "A", "B" }, ref chosen), (r, ev) =>
+            {
+                var closeParams = new ParamCZGUICloseDialog(JobTag.CreateErrorTag(), null, ev.GUID.ToString(), "OK");
+                CZGuiEventResponseHelper.FindResponseWithIdAndSetResult(closeParams.Guid, CZDialogResult.OK, null, closeParams.AdditionalInformations);
+            });
+            Assert.Equal((CZDialogResult.OK, "before"), (list.DialogResult, chosen));
+
             Assert.Throws<ManualAbortException>(() => AskClient(() => CZGuiEventResponseHelper.CreateAndAddResponseAwaitingToolUnmountWithTimeout(),
                 (r, ev) => CZGuiEventResponseHelper.AbortAll()));
             CZGuiEventResponseHelper.StateChanged -= Forward;

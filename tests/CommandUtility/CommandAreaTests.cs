@@ -34,6 +34,10 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
             var rename = new ParamsCZRenameTool(null, null, new[] { Str("T1"), Str("T2") });
             Assert.Equal("T2", rename.NewToolName);
             Assert.Throws<BadCommandParametersException>(() => new ParamsCZDeleteTool(null, null, new[] { Num(1) }));
+            var found = new ParamsCalcToolAngles(null, null, new[] { Vec("FoundTool.Alignment", 0, 0, -1, 0, 1, 0) });
+            Assert.False(found.CurrentTool);
+            Assert.Equal(new[] { -1, 1.0 }, new[] { found.K1, found.J2 });
+            Assert.True(new ParamsCalcToolAngles(null, null, new[] { Vec("Tool.Alignment", 0, 0, -1, 0, 1, 0) }).CurrentTool);
         }
 
         [Fact]
@@ -105,6 +109,7 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
             Assert.False(role.DoGet);
             Assert.Equal(UsageRoles.UpperLayerUI, role.UsageRole);
             Assert.True(new ParamsCZUsageRole(null, null, new CommandParameter[0]).DoGet);
+            Assert.Equal(UsageRoles.Autonomous, new ParamsCZUsageRole(null, null, new[] { Sym("autonomous") }).UsageRole);
             Assert.Throws<BadCommandParametersException>(() => new ParamsCZUsageRole(null, null, new[] { Sym("Guest") }));
             var collect = new ParamCZCollectErrorInformation(null, null, new CommandParameter[0]);
             Assert.StartsWith(Path.Combine(Path.GetTempPath(), "ErrorReport_"), collect.TempPath);
@@ -142,6 +147,9 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
             Assert.Equal(new[] { 1, 3 }, set.Segments);
             Assert.Equal(ColorOfIllumination.Green, set.Color);
             Assert.Equal(80, set.Intensity);
+            var plain = new ParamsCZSetIllumination(null, null, new[] { Str("Set1"), Str("CoaxLight"), Num(1), Num(40) });
+            Assert.Equal(("CoaxLight", ColorOfIllumination.Red, 40.0), (plain.Name, plain.Color, plain.Intensity));
+            Assert.Null(plain.Segments);
             Assert.Equal("Set1", new ParamsCZGetIlluminationSetSetting(null, null, new[] { Str("Set1") }).IlluminationSetName);
             Assert.Throws<BadCommandParametersException>(() => new ParamsCZGetIlluminationSetSetting(null, null, new[] { Num(1) }));
         }

@@ -62,6 +62,9 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
             Assert.Equal(30, new ParamsCZGoToReflector(null, null, new[] { Num(10), Num(20), Num(30) }).Pos.Z);
             var constant = new ParamsCZMoveConstantSpeedWithLimits(null, null, new[] { Vec("IJK", 1, 0, 0), Named("SpeedInPercentage", 20), Vec("MaxPosition", 500, 0, 0), Vec("MinPosition", -5, 0, 0) });
             Assert.Equal(new[] { 1, 20, -5, 500.0 }, new[] { constant.I, constant.SpeedInPercent, constant.MinPosition.X, constant.MaxPosition.X });
+            constant = new ParamsCZMoveConstantSpeedWithLimits(null, null, new[] { Vec("IJK", 1, 0, 0), Named("SpeedInPercentage", 50), Vec("MaxPosition", 100, 0, 0) });
+            Assert.True(double.IsNaN(constant.MinPosition.X));
+            Assert.Equal(100, constant.MaxPosition.X);
             Assert.Equal(new[] { "Z", "Tool.A" }, new ParamsLockAxis(null, null, new[] { new CommandParameter(CommandParameterType.MethodSimple, "Z", 0, null), new CommandParameter(CommandParameterType.MethodSimple, "Tool.A", 0, null) }).AxisNames);
 
             var pars = new GoToPars();

@@ -104,9 +104,9 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
             Assert.Equal("Der Typ Zenlelio.WELVIREL.CMMOS.CommandUtility.GoToPars hat kein Property \"Sped\".", error.Message);
 
             var position = new PositionPropertyHelper();
-            position.PositionPropertyNames = new ParamsGet(new JobTag("00024"), null, new[] { Simple("X"), Simple("W"), Simple("IJK") }).Properties;
-            var point = new CMMMeasPoint { X = 7.5, IJK = new DMEIJK(0, 0, 1) };
-            Assert.Equal("00024 # X(7.5), IJK(0, 0, 1)", new JobResponseProperties(new JobTag("00024"), position.GetPositionProperties(point)).ToString());
+            position.PositionPropertyNames = new ParamsGet(new JobTag("00024"), null, new[] { Simple("X"), Simple("W"), Simple("IJK"), Simple("TriggerNr") }).Properties;
+            var point = new CMMMeasPoint { X = 7.5, IJK = new DMEIJK(0, 0, 1), TriggerNr = 3 };
+            Assert.Equal("00024 # X(7.5), IJK(0, 0, 1), TriggerNr(3)", new JobResponseProperties(new JobTag("00024"), position.GetPositionProperties(point)).ToString());
         }
 
         [Fact]
