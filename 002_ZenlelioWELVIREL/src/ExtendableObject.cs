@@ -83,8 +83,8 @@ namespace Zenlelio.WELVIREL
             }
 
             /// <summary>
-            /// Walks the base-type chain until a type with registered properties is found; returns
-            /// null if the name is not there.
+            /// Walks the base-type chain until a type that registered the name is found; returns
+            /// null if no type on the chain has it.
             /// </summary>
             internal static Property From(string propertyName, Type ownerType)
             {
@@ -97,7 +97,8 @@ namespace Zenlelio.WELVIREL
                     if (ownerProperties.TryGetValue(propertyName, out result))
                         return result;
                 }
-                else if (ownerType != typeof(ExtendableObject))
+
+                if (ownerType != typeof(ExtendableObject))
                     return From(propertyName, ownerType.BaseType);
 
                 return null;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Xunit;
 using Zenlelio.WELVIREL.DriveWay;
@@ -10,15 +11,17 @@ namespace Zenlelio.WELVIREL.Tests.Core
 {
     public class DriveWayTests
     {
-        // The caller's probe: a point tip at toolPos + Offset (radius 0, so no displacement at edges).
+        // The caller's probe: a tip at toolPos + Offset; a ball tip of the given radius keeps that far
+        // from both faces of a right-angled edge, whose normals are the first two columns of T.
         private class PointProbe : ITool
         {
             public Vector Offset { get; set; } = Vector.Zeros;
+            public double Radius { get; set; }
             public string Name => "probe";
             public string FullName => "probe/" + Offset;
             public Direction Alignment => Direction.Identity;
             public double RotationLength => 0;
-            public Vector CollisionDisplacement(Matrix T) => Vector.Zeros;
+            public Vector CollisionDisplacement(Matrix T) => -Radius * (T.Column(0) + T.Column(1));
             public double CollisionDistance(Position toolPos, Face safetyFace) => safetyFace.Distance(toolPos + Offset);
             public double CollisionDistance(Position toolPos, Position planePos, Direction planeNormal) => throw new NotSupportedException();
             public double CollisionDistance(Position toolPos, Face safetyFace, double angle) => CollisionDistance(toolPos, safetyFace);
@@ -157,6 +160,10 @@ namespace Zenlelio.WELVIREL.Tests.Core
                 foreach (Edge edge in top.Edges)
                     cube.SetEdgeLock(edge.ID, true);
                 Assert.Null(cube.Routing(top, new Position(2, 2.5, 5), right, new Position(3, 2.5, 3), probe));
+                var ballCube = Cube();
+                ballCube.RoutingAlgorithm = algorithm;
+                var ball = ballCube.Routing(ballCube.Faces[0], new Position(2, 2.5, 5), ballCube.Faces[2], new Position(3, 2.5, 3), new PointProbe { Radius = 0.5 });
+                Assert.Equal((3.5, 5.5), (System.Math.Round(ball[1].Point.X, 9), System.Math.Round(ball[1].Point.Z, 9)));
             }
         }
 
@@ -229,7 +236,27 @@ namespace Zenlelio.WELVIREL.Tests.Core
             surface.Generate();
             var hull = new ConvexHullBody();
             hull.GenerateWithOffset(HullPoints, HullTriangles, 0);
-            foreach (SafetyBody body in new SafetyBody[] { ellipsoid, surface, hull })
+            // A pyramid read from facets files, with its square base written last and first: the
+            // float normals in the file must not turn any face against its neighbours.
+            var pyramid = new List<Position> { new Position(0, 0, 0), new Position(2, 0, 0), new Position(2, 2, 0), new Position(0, 2, 0), new Position(1, 1, 1.3) };
+            var sides = new List<int> { 0, 1, 4, 1, 2, 4, 2, 3, 4, 3, 0, 4 };
+            var bodies = new List<SafetyBody> { ellipsoid, surface, hull };
+            foreach (bool baseFirst in new[] { false, true })
+            {
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".facets");
+                try
+                {
+                    var facets = new SafetyFacets();
+                    if (baseFirst)
+                        WriteFacets(file, "facets", pyramid, new[] { 0, 3, 2, 1 }.Concat(sides).ToList(), 4, 3, 3, 3, 3);
+                    else
+                        WriteFacets(file, "facets", pyramid, sides.Concat(new[] { 0, 3, 2, 1 }).ToList(), 3, 3, 3, 3, 4);
+                    facets.Generate(file);
+                    bodies.Add(facets);
+                }
+                finally { File.Delete(file); }
+            }
+            foreach (SafetyBody body in bodies)
             {
                 foreach (Edge edge in body.Edges)
                 {
@@ -239,26 +266,30 @@ namespace Zenlelio.WELVIREL.Tests.Core
             }
         }
 
-        // Binary facets file: 80-char header, a skipped block, then polygons of (normal, vertex) float triples.
-        private static void WriteFacets(string file, string header, List<Position> points, List<int> triangles)
+        // Binary facets file: 80-char header, a skipped block, then polygons of (normal, vertex) float triples;
+        // the corners hold the polygons one after another, of the given sizes (triangles when none are given).
+        private static void WriteFacets(string file, string header, List<Position> points, List<int> corners, params int[] sizes)
         {
+            if (sizes.Length == 0)
+                sizes = Enumerable.Repeat(3, corners.Count / 3).ToArray();
             using (var w = new BinaryWriter(File.Create(file)))
             {
-                int count = triangles.Count / 3;
                 w.Write(Encoding.ASCII.GetBytes(header.PadRight(80)));
-                w.Write(count);
-                w.Write(new byte[count * 3 * 4]);
-                w.Write(count);
-                for (int i = 0; i < triangles.Count; i += 3)
+                w.Write(sizes.Length);
+                w.Write(new byte[sizes.Length * 3 * 4]);
+                w.Write(sizes.Length);
+                int start = 0;
+                foreach (int size in sizes)
                 {
-                    Position a = points[triangles[i]], b = points[triangles[i + 1]], c = points[triangles[i + 2]];
+                    Position a = points[corners[start]], b = points[corners[start + 1]], c = points[corners[start + 2]];
                     Vector n = Vector.Normalize(Vector.Cross(b - a, c - a));
-                    w.Write(3);
-                    foreach (Position p in new[] { a, b, c })
+                    w.Write(size);
+                    foreach (Position p in corners.Skip(start).Take(size).Select(i => points[i]))
                         foreach (double v in new[] { n.X, n.Y, n.Z, p.X, p.Y, p.Z })
                             w.Write((float)v);
                     w.Write(0);
                     w.Write((short)0);
+                    start += size;
                 }
             }
         }

@@ -41,6 +41,7 @@ namespace Zenlelio.WELVIREL.Tests.Core
                 var progress = new Progress();
                 var reported = new List<double>();
                 progress.Subscribe(new Observer(reported));
+                var written = DateTime.Now;
                 using (var stream = new FileStream(file, FileMode.Create, FileAccess.ReadWrite))
                 using (var writer = new OPCWriter(stream, OPCPackageHelper.DefaultUriSelector))
                 {
@@ -59,6 +60,7 @@ namespace Zenlelio.WELVIREL.Tests.Core
                 {
                     Assert.Equal(new Version(3, 1, 2), reader.ReadVersion());
                     Assert.Equal("MeasurementPlan", reader.ReadCategory());
+                    Assert.InRange(reader.Modified, written.AddSeconds(-1), DateTime.Now);
                     Assert.True(reader.ContentExists("scan.bin", "Data"));
                     Assert.False(reader.ContentExists("old.xml", "Plans"));
                     Assert.Equal(new[] { "/Plans/plan.xml" }, reader.ReadContents(Relation).Select(c => c.Name));

@@ -105,6 +105,23 @@ namespace Zenlelio.WELVIREL.Tests.Core
         }
 
         [Fact]
+        public void AsyncStepsRunInDependencyOrderAndPrioritizedStepsAtTheirPriority()
+        {
+            var log = new ConcurrentQueue<string>();
+            var load = Executable.From(new AsyncWork("load", log, ThreadPriority.Normal));
+            var measure = new Work("measure", log) { Dependencies = new[] { load } };
+            var root = new Work("root", log) { Children = new[] { Executable.From(measure), load }, ChildrenExecution = EExecution.Parallel };
+            Bounded(() => { Engine.Execute(Executable.From(root)); return 0; });
+            Assert.Equal(new[] { "root", "load", "measure" }, log);
+
+            // No parallelism limit (0) with priorization on: every step runs at its own priority.
+            var steps = new[] { ThreadPriority.Lowest, ThreadPriority.Highest, ThreadPriority.AboveNormal }.Select(p => Executable.From(new AsyncWork(p.ToString(), log, p)));
+            var prioritized = new Work("prioritized", log) { Children = steps.ToList(), ChildrenExecution = EExecution.Parallel };
+            Bounded(() => { Engine.Execute(Executable.From(prioritized), new ExecutionTraits(CancellationToken.None, 0), EPriorization.On); return 0; });
+            Assert.Equal(new[] { "AboveNormal", "Highest", "Lowest" }, log.Skip(4).OrderBy(n => n));
+        }
+
+        [Fact]
         public void CircularDependencyIsRaised()
         {
             var log = new ConcurrentQueue<string>();
@@ -179,6 +196,29 @@ namespace Zenlelio.WELVIREL.Tests.Core
             {
                 _Body?.Invoke();
                 _Log.Enqueue(_Name);
+            }
+        }
+
+        /// <summary>An async step; it logs its name, or the priority it ran at when that is not its own.</summary>
+        private sealed class AsyncWork : IAsyncExecutable, IPriorizable
+        {
+            private readonly string _Name;
+            private readonly ConcurrentQueue<string> _Log;
+
+            public AsyncWork(string name, ConcurrentQueue<string> log, ThreadPriority priority)
+            {
+                _Name = name;
+                _Log = log;
+                Priority = priority;
+            }
+
+            public ThreadPriority Priority { get; }
+
+            public async Task ExecuteAsync(ExecutionTraits traits)
+            {
+                var seen = Thread.CurrentThread.Priority;
+                await Task.Delay(20);
+                _Log.Enqueue(seen == Priority ? _Name : _Name + " at " + seen);
             }
         }
 

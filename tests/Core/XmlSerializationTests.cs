@@ -58,6 +58,11 @@ namespace Zenlelio.WELVIREL.Tests.Core
             public void DeserializeData(XmlElement e, XmlDeserializer deserializer) => DeserializeProperties(e, deserializer);
         }
 
+        public class StylusProbe : Probe
+        {
+            public static readonly Property StylusProperty = Property.Register<string, StylusProbe>("Stylus", "", new PropertyMetadata());
+        }
+
         [Fact]
         public void ValuesAndObjectsRoundTripThroughXmlFileAndElementStream()
         {
@@ -188,6 +193,17 @@ namespace Zenlelio.WELVIREL.Tests.Core
             probe.ClearLocalValue(Probe.DiameterProperty);
             Assert.Equal(3.0, probe.GetValue<double>(Probe.DiameterProperty));
             Assert.Equal("changed Diameter 3", events.Last());
+
+            // A subclass with properties of its own still finds those of its base.
+            var stylus = new StylusProbe();
+            stylus.SetValue(Probe.ScratchProperty, 9);
+            stylus.SetValue(StylusProbe.StylusProperty, "S1");
+            Assert.All(stylus.Entries, entry => Assert.NotNull(entry.Item1));
+            var document = new XmlDocument();
+            var element = (XmlElement)document.AppendChild(document.CreateElement("Root"));
+            stylus.SerializeData(element, new XmlSerializer());
+            Assert.Contains("S1", element.OuterXml);
+            Assert.DoesNotContain("Scratch", element.OuterXml);
         }
 
         [Fact]

@@ -809,7 +809,7 @@ namespace Zenlelio.WELVIREL.DriveWay
           {
             if (start.Points[1] == e.Points[1])
               e.NegateOrientation(this);
-            // Vector == compares within the MathTools tolerance, so rounding between the given
+            // Vector == compares within float precision, so rounding between the given (float)
             // normal and the normalized cross product does not flip the edges; a real mismatch
             // flips both.
             if (Vector.Normalize(Vector.Cross(start.GetEndPoint(this) - start.GetStartPoint(this), e.GetEndPoint(this) - e.GetStartPoint(this))) != _Normale)

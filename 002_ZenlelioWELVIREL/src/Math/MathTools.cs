@@ -64,6 +64,11 @@ namespace Zenlelio.WELVIREL.Math
         /// Square root of the machine epsilon of double, 2^-26.
         /// </summary>
         public const double SqrtEps = 1.4901161193847656e-08;
+
+        /// <summary>
+        /// Machine epsilon of float, 2^-23.
+        /// </summary>
+        public const double SingleEps = 1.1920928955078125e-07;
     }
 
     public static class Distance

@@ -27,7 +27,7 @@ namespace Zenlelio.WELVIREL.Math
             return new Matrix(new double[,] { { c0.X, c1.X, c2.X }, { c0.Y, c1.Y, c2.Y }, { c0.Z, c1.Z, c2.Z } });
         }
 
-        internal Vector Column(int i)
+        public Vector Column(int i)
         {
             return new Vector(_Data[0, i], _Data[1, i], _Data[2, i]);
         }

@@ -3,8 +3,9 @@ using System;
 namespace Zenlelio.WELVIREL.Math
 {
     /// <summary>
-    /// Free vector in 3D space. Immutable; == and != compare within the MathTools tolerance,
-    /// Equals and GetHashCode are exact.
+    /// Free vector in 3D space. Immutable; == and != compare within float precision
+    /// (MathConstants.SingleEps), as normals read from single-precision files carry; Equals and
+    /// GetHashCode are exact.
     /// </summary>
     public sealed class Vector
     {
@@ -111,7 +112,8 @@ namespace Zenlelio.WELVIREL.Math
                 return true;
             if (ReferenceEquals(a, null) || ReferenceEquals(b, null))
                 return false;
-            return MathTools.Equal(a._X, b._X) && MathTools.Equal(a._Y, b._Y) && MathTools.Equal(a._Z, b._Z);
+            return MathTools.Equal(a._X, b._X, MathConstants.SingleEps) && MathTools.Equal(a._Y, b._Y, MathConstants.SingleEps)
+                && MathTools.Equal(a._Z, b._Z, MathConstants.SingleEps);
         }
 
         public static bool operator !=(Vector a, Vector b)

@@ -26,9 +26,9 @@ namespace Zenlelio.WELVIREL.Packaging
             // edited in place rather than replaced; the stream must allow reading and seeking.
             _Package     = Package.Open(stream, FileMode.OpenOrCreate);
             _UriSelector = uriSelector;
-            // The construction time is kept here but is not written to the package properties by
-            // this class.
+            // The construction time is stored as the package's modified date.
             _Now         = System.DateTime.Now;
+            _Package.PackageProperties.Modified = _Now;
         }
 
         /// <summary>
@@ -51,8 +51,7 @@ namespace Zenlelio.WELVIREL.Packaging
         {
             get
             {
-                // Modified is only set if some writer stored it; a package without it reports
-                // DateTime.MinValue.
+                // A package whose modified date was never stored reports DateTime.MinValue.
                 if(_Package.PackageProperties.Modified.HasValue)
                     return _Package.PackageProperties.Modified.Value;
                 return System.DateTime.MinValue;

@@ -26,8 +26,8 @@ namespace Zenlelio.WELVIREL.Threading
 		{
 			// Always passes, since a CancellationToken is a struct and cannot be null.
 			Contract.Requires<ArgumentNullException>(true, "token");
-			// The limit must be at least 1.
-			Contract.Requires<ArgumentException>(maxDegreeOfParallelism > 0);
+			// A limit of 0 or less means no limit: the engine then runs items on the thread pool,
+			// in priority order when priorization is on.
 
 			_Cancellation = token;
 			_MaxDegreeOfParallelism = maxDegreeOfParallelism;

@@ -65,6 +65,8 @@ namespace Zenlelio.WELVIREL.Threading.Legacy
                         SetState(EExecutionState.Executing, traits);
 
                         Executable.Execute(traits);
+                        // The async half is waited for, so dependants and children follow it too.
+                        Executable.ExecuteAsync(traits).GetAwaiter().GetResult();
 
                         SetState(EExecutionState.Executed, traits);
 
