@@ -77,8 +77,8 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         }
 
         /// <summary>
-        /// DialogIsOpened and the other results both mark the callback as completed, so a waiting
-        /// WaitForResponse returns even when the dialog has only opened.
+        /// DialogIsOpened does not mark the callback as completed, so a waiting WaitForResponse
+        /// keeps waiting until the user's actual selection arrives.
         /// </summary>
         public void SetDialogResult(CZDialogResult result)
         {
@@ -97,7 +97,8 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 
             // Completion is signalled last, after the result is stored, so a woken waiter reads
             // the new result.
-            _DialogCallback.SetCompleted();
+            if (_DialogResult != CZDialogResult.DialogIsOpened)
+                _DialogCallback.SetCompleted();
         }
 
         public void SetResult(Hashtable result)

@@ -340,7 +340,9 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
                     // The dialog result is set last: it wakes the waiting thread, which then
                     // reads the probing position and the extra information stored above.
                     response.SetDialogResult(result);
-                    _CurrentCZGUIEventResponses.Remove(response);
+                    // An opened dialog stays registered until the user's answer arrives.
+                    if (result != CZDialogResult.DialogIsOpened)
+                        _CurrentCZGUIEventResponses.Remove(response);
                 }
             }
             return response;

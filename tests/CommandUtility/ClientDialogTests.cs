@@ -78,7 +78,8 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
             string tool = null;
             var selection = AskClient(() => CZGuiEventResponseHelper.CreateAndAddResponseToolSelection(new List<string> { "T1", "T2" }, ref tool), client);
             Assert.Equal("T2", tool);
-            var dialog = AskClient(() => CZGuiEventResponseHelper.CreateAndAddResponse("Go on?", null, "Part", null, OkCancel), client);
+            var dialog = AskClient(() => CZGuiEventResponseHelper.CreateAndAddResponse("Go on?", null, "Part", null, OkCancel),
+                (r, ev) => { CloseDialog(ev.GUID, "DialogIsOpened"); Thread.Sleep(100); client(r, ev); });
             Assert.Equal(CZDialogResult.OK, dialog.DialogResult);
 
             List<ServerEventCZGUI> shown;
