@@ -477,13 +477,17 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         }
 
         /// <summary>
-        /// Runs without _LockList.
+        /// Runs under _LockList.
         /// </summary>
         public static void AbortAll()
         {
-            foreach (var response in _CurrentCZGUIEventResponses)
+            lock (_LockList)
             {
-                response.Abort();
+                foreach (var response in _CurrentCZGUIEventResponses.ToList())
+                {
+                    response.Abort();
+                    _CurrentCZGUIEventResponses.Remove(response);
+                }
             }
         }       
 
