@@ -56,11 +56,11 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             : base(tag, responseDelegate)
         {
             int n = parameters.Length;
-            // Eleven is the smallest form: six fixed strings, sensor name and type, and three
-            // trailing numbers.
-            if (n < 11)
+            // Eight is the smallest form: six fixed strings plus sensor name and type; the
+            // trailing numbers are optional.
+            if (n < 8)
             {
-                throw new BadCommandParametersException(string.Format("There must be at least 11 parameters: encountered {0}", n));
+                throw new BadCommandParametersException(string.Format("There must be at least 8 parameters: encountered {0}", n));
             }
 
             int i = 0;

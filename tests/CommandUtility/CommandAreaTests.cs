@@ -31,6 +31,8 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
             Assert.Equal(new[] { "M1" }, tool.ModuleNames);
             Assert.Equal(new[] { 7 }, tool.ModuleTypes);
             Assert.Equal(new[] { 1.5, 2.5, -999.0 }, new[] { tool.A, tool.B, tool.C });
+            var bare = new ParamsCZCreateTool(null, null, new[] { Str("T2"), Str("Nonsense"), Str("C1"), Str("X"), Str("H1"), Str("Y"), Str("S2"), Str("Z") });
+            Assert.Equal(("S2", -999.0), (bare.SensorName, bare.A));
             var rename = new ParamsCZRenameTool(null, null, new[] { Str("T1"), Str("T2") });
             Assert.Equal("T2", rename.NewToolName);
             Assert.Throws<BadCommandParametersException>(() => new ParamsCZDeleteTool(null, null, new[] { Num(1) }));
