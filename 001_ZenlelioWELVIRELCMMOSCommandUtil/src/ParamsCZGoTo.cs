@@ -162,12 +162,15 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             Kind = double.IsNaN(X) && double.IsNaN(Y) && double.IsNaN(Z) && double.IsNaN(R) ? ParamsGoTo.GoToKind.Axes : ParamsGoTo.GoToKind.Coordinates;
 
             // SingleOrDefault throws if a name appears twice. If ShowAsHeadCoordinates or CoordSys
-            // is missing, the member access throws NullReferenceException. Only the value 1 counts
+            // is missing, it keeps its default value. Only the value 1 counts
             // as true.
-            ShowAsHeadCoordinates = fooParameters.SingleOrDefault(item => item.MethodName == _StringShowAsHeadCoordinates).NumberValue == 1;
+            var fooShowAsHead = fooParameters.SingleOrDefault(item => item.MethodName == _StringShowAsHeadCoordinates);
+            ShowAsHeadCoordinates = fooShowAsHead != null && fooShowAsHead.NumberValue == 1;
             // Enum.Parse is case-sensitive and throws if the text does not name a CoordSystem
             // member.
-            CoordinateSystem = (CoordSystem)Enum.Parse(typeof(CoordSystem), fooParameters.SingleOrDefault(i=> i.MethodName == _StringCoordSys).StringValue);
+            var fooCoordSys = fooParameters.SingleOrDefault(i=> i.MethodName == _StringCoordSys);
+            if (fooCoordSys != null)
+                CoordinateSystem = (CoordSystem)Enum.Parse(typeof(CoordSystem), fooCoordSys.StringValue);
         }
 
         /// <summary>
@@ -191,10 +194,13 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             Kind = double.IsNaN(X) && double.IsNaN(Y) && double.IsNaN(Z) && double.IsNaN(R) ? ParamsGoTo.GoToKind.Axes : ParamsGoTo.GoToKind.Coordinates;
 
             // The 'as' cast gives null when the property is missing or is not numeric, and the
-            // next member access then throws.
-            ShowAsHeadCoordinates = (fooParameters.SingleOrDefault(item => item.Name == _StringShowAsHeadCoordinates) as PropertyNumericValue).NumericValue == 1;
+            // value then keeps its default.
+            var fooShowAsHead = fooParameters.SingleOrDefault(item => item.Name == _StringShowAsHeadCoordinates) as PropertyNumericValue;
+            ShowAsHeadCoordinates = fooShowAsHead != null && fooShowAsHead.NumericValue == 1;
 
-            CoordinateSystem = (CoordSystem)Enum.Parse(typeof(CoordSystem), (fooParameters.SingleOrDefault(i => i.Name == _StringCoordSys) as PropertyStringValue).StringValue);
+            var fooCoordSys = fooParameters.SingleOrDefault(i => i.Name == _StringCoordSys) as PropertyStringValue;
+            if (fooCoordSys != null)
+                CoordinateSystem = (CoordSystem)Enum.Parse(typeof(CoordSystem), fooCoordSys.StringValue);
         }
 
         private double GetNumericValueOfCommandParameter(string name, CommandParameter[] properties)

@@ -59,6 +59,8 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
             Assert.Equal(2, cz.Y);
             Assert.True(double.IsNaN(cz.A) && cz.ShowAsHeadCoordinates);
             Assert.Equal(CoordSystem.PartCsy, cz.CoordinateSystem);
+            var coordinatesOnly = new ParamsCZGoTo(null, null, new[] { Named("X", 1) });
+            Assert.Equal((false, CoordSystem.MachineCsy), (coordinatesOnly.ShowAsHeadCoordinates, coordinatesOnly.CoordinateSystem));
             Assert.Equal(30, new ParamsCZGoToReflector(null, null, new[] { Num(10), Num(20), Num(30) }).Pos.Z);
             var constant = new ParamsCZMoveConstantSpeedWithLimits(null, null, new[] { Vec("IJK", 1, 0, 0), Named("SpeedInPercentage", 20), Vec("MaxPosition", 500, 0, 0), Vec("MinPosition", -5, 0, 0) });
             Assert.Equal(new[] { 1, 20, -5, 500.0 }, new[] { constant.I, constant.SpeedInPercent, constant.MinPosition.X, constant.MaxPosition.X });
