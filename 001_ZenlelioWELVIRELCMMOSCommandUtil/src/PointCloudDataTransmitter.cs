@@ -99,6 +99,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
                 {
                     // The active acquisition is dropped before disposal so the current surface no
                     // longer points into freed data.
+                    _ActualAcquisitionData = null;
                     ActualAcquisition = null;
                 }
                 //In any case dispose of the data to free space
@@ -136,6 +137,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             }
             // The setter no longer disposes the old set at this point, because it was disposed
             // above or it belonged to the dictionary.
+            _ActualAcquisitionData = null;
             ActualAcquisition = null;
         }
 
