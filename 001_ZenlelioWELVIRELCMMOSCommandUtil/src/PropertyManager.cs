@@ -172,9 +172,13 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 				{
 					#region Get Property Value
 					Property result;
-					// A null value falls through every check and throws a NullReferenceException
-					// on GetType in the last branch, not a PropertyAccessException.
+					// A null string is read as an empty string; any other null value ends in a
+					// PropertyAccessException in the last branch.
 					object value = propInfo.GetValue(objectWithProperty, null);
+					if ((value == null) && propInfo.PropertyType.Equals(typeof(string)))
+					{
+						value = string.Empty;
+					}
 					if (value is double)
 					{
 						result = new PropertyNumericValue(fullName, (double)value);
@@ -209,7 +213,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 					{
 						result = new PropertyNumericArray(fullName, (double[])value);
 					}
-					else if (value.GetType().IsEnum)
+					else if ((value != null) && value.GetType().IsEnum)
 					{
 						result = new PropertyStringValue(fullName, value.ToString());
 					}
@@ -225,7 +229,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 					{
 						throw new PropertyAccessException(string.Format(
 							"Das Property \"{0}\" hat den unerwarteten Typ \"{1}\"",
-							propInfo.Name, value.GetType().ToString()), "Property");
+							propInfo.Name, (value == null ? propInfo.PropertyType : value.GetType()).ToString()), "Property");
 					}
 					#endregion
 					return result;
@@ -268,7 +272,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 		/// <summary>
 		/// Walks a dotted name such as "Speed.Act" one part at a time. Middle parts must be
 		/// navigable and non-null, and the last part must carry the access attribute. Attribute
-		/// control checks are always made against the root object, not the object being walked.
+		/// control checks are made against the object that owns the property being checked.
 		/// </summary>
 		private static PropertyAccessInfo FindProperty(object dmeObject, string dmeFullName,
 			Type accessAttribute, bool resolveDefault, DesiredAccess desiredAccess,
@@ -296,7 +300,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 				if (index == maxIndex)
 				{   // End of Tree
 					// Check Access des letzten Teils
-					if (!IsAttributeDefined(dmeObject, propInfo, accessAttribute))
+					if (!IsAttributeDefined(currentObject, propInfo, accessAttribute))
 					{   // Bad access attribute
 						throw new PropertyAccessException(string.Format("Das Property \"{0}\" des Typs \"{1}\" hat nicht das Attribut \"{2}\"", propInfo.Name, type.FullName, accessAttribute.FullName), "FindProperty");
 					}
@@ -308,16 +312,16 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 						PropertyInfo dpi = GetDefaultPropertyInfo(propInfo);
 						if (dpi != null)
 						{
-							if (!IsAttributeDefined(dmeObject, dpi, accessAttribute))
-							{   // Bad access attribute of default property
-								throw new PropertyAccessException(string.Format("Das Default-Property \"{0}\" hat nicht das Attribut \"{1}\".", dpi.Name, accessAttribute.FullName), "FindProperty");
-							}
 							// The default property's value lives on the named property's value, so
 							// that value becomes the object to access.
 							currentObject = propInfo.GetValue(currentObject, null);
 							if (currentObject == null)
 							{
 								throw new PropertyAccessException("Es fehlt die Instanz für das Default-Property.", "FindProperty");
+							}
+							if (!IsAttributeDefined(currentObject, dpi, accessAttribute))
+							{   // Bad access attribute of default property
+								throw new PropertyAccessException(string.Format("Das Default-Property \"{0}\" hat nicht das Attribut \"{1}\".", dpi.Name, accessAttribute.FullName), "FindProperty");
 							}
 							propInfo = dpi;
 						}
@@ -326,7 +330,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 				else
 				{   // Zwischenglied
 					#region Zwischenglied Prüfung
-					if (!IsAttributeDefined(dmeObject, propInfo, typeof(DMENavigableAttribute)))
+					if (!IsAttributeDefined(currentObject, propInfo, typeof(DMENavigableAttribute)))
 					{   // Navigation auf einem nicht navigierbaren Property
 						throw new PropertyAccessException(string.Format("Das Property \"{0}\" im Zugriffspfad ist nicht navigierbar", propInfo.Name), "FindProperty");
 					}
@@ -658,7 +662,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 				}
 				else
 				{   // Anzeige abhängig von Kontroll-Property.
-					// The control property is looked up on the root object and must be a bool; if
+					// The control property is looked up on the given object and must be a bool; if
 					// it is missing, conProp is null and GetValue throws.
 					PropertyInfo conProp = dmeObject.GetType().GetProperty(dpa.ControlPropertyName, typeof(bool));
 					object obValue = conProp.GetValue(dmeObject, null);
