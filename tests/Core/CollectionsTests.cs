@@ -25,6 +25,14 @@ namespace Zenlelio.WELVIREL.Tests.Core
             var list = new List<string> { "first" };
             tree.Traverse(list);
             Assert.Equal(9, list.Count);
+
+            // After these removals the right child of the root is in balance, which needs a single rotation.
+            var balanced = new AVLTree<string>();
+            foreach (var key in new[] { 6, 8, 1, 5, 3, 2, 4, 7 })
+                balanced.Insert(key, "v" + key);
+            balanced.Remove(2);
+            balanced.Remove(6);
+            Assert.Equal(new[] { "v1", "v3", "v4", "v5", "v7", "v8" }, balanced.ToList());
         }
 
         [Fact]

@@ -340,7 +340,7 @@ namespace Zenlelio.WELVIREL.Collections
 				{
 					// Right-right case needs one rotation; right-left case first rotates the
 					// child.
-					if (_Right.Balance > 0)
+					if (_Right.Balance >= 0)
 					{
 						this.RotateLeft();
 						return;
@@ -349,7 +349,7 @@ namespace Zenlelio.WELVIREL.Collections
 					RotateLeft();
 					return;
 				}
-				if (_Left.Balance < 0)
+				if (_Left.Balance <= 0)
 				{
 					RotateRight();
 					return;
