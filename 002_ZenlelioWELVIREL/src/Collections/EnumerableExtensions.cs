@@ -30,7 +30,7 @@ namespace Zenlelio.WELVIREL.Collections
             bool ICollection<T>.Remove(T item) { return _Collection.Remove((S)(object)item); }
             bool ICollection<T>.Contains(T item) { return _Collection.Contains((S)(object)item); }
             void ICollection<T>.Clear() { _Collection.Clear(); }
-            void ICollection<T>.CopyTo(T[] array, int arrayIndex) { _Collection.CopyTo((object)array as S[], arrayIndex); }
+            void ICollection<T>.CopyTo(T[] array, int arrayIndex) { EnumerableExtensions.CopyTo(_Collection.Cast<T>(), array, arrayIndex); }
             int ICollection<T>.Count { get { return _Collection.Count; } }
             bool ICollection<T>.IsReadOnly { get { return _Collection.IsReadOnly; } }
             /// <summary>
