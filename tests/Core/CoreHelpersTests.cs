@@ -31,6 +31,7 @@ namespace Zenlelio.WELVIREL.Tests.Core
             double Position { get; set; }
             int Id { get; }
             void Move(double delta);
+            void Move(double delta, int times);
         }
 
         private sealed class Axis : IAxis
@@ -38,6 +39,7 @@ namespace Zenlelio.WELVIREL.Tests.Core
             public double Position { get; set; }
             public int Id { get; set; }
             public void Move(double delta) { Position += delta; }
+            public void Move(double delta, int times) { Position += delta * times; }
         }
 
         [Fact]
@@ -46,7 +48,8 @@ namespace Zenlelio.WELVIREL.Tests.Core
             var axes = new[] { new Axis { Id = 1, Position = 1 }, new Axis { Id = 2, Position = 1 } };
             IAxis all = EnumerableProxy.Instance.CreateInstance<IAxis>(axes);
 
-            all.Move(2);
+            all.Move(1);
+            all.Move(0.5, 2);
             Assert.Equal(3, all.Position);
             all.Position = 5;
             Assert.Equal(new[] { 5.0, 5.0 }, axes.Select(a => a.Position));

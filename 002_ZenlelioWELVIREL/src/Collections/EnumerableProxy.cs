@@ -79,7 +79,7 @@ namespace Zenlelio.WELVIREL.Collections
                         value = nextValue;
                         isFirst = false;
                     }
-                    else if (!value.Equals(nextValue))
+                    else if (!EqualityComparer<S>.Default.Equals(value, nextValue))
                     {
                         // Returning here stops the enumeration. GenericInvoke is lazy, so the
                         // members after the first differing one are never called for this read.
@@ -178,7 +178,7 @@ namespace Zenlelio.WELVIREL.Collections
                 List<MethodInfo> unsubscriber = new List<MethodInfo>();
                 // Walks the interface and everything it inherits, since the proxy must implement
                 // all of their members.
-                foreach (Type interf in GetInterfaces(type))
+                foreach (Type interf in GetInterfaces(type).Distinct())
                 {
                     foreach (PropertyInfo propertyInfo in interf.GetProperties())
                     {
@@ -380,7 +380,7 @@ namespace Zenlelio.WELVIREL.Collections
             // One nested delegate type per interface method. Its Invoke takes the member first and
             // then the method's parameters. CodeTypeMask equals the Runtime code type, so the
             // runtime supplies the bodies of the constructor and Invoke.
-            typeBuilder = typeBuilder.DefineNestedType(methodInfo.Name + "Delegate", TypeAttributes.Public | TypeAttributes.NestedPublic | TypeAttributes.Sealed | TypeAttributes.AutoClass, typeof(MulticastDelegate));
+            typeBuilder = typeBuilder.DefineNestedType(methodInfo.Name + "Delegate" + methodInfo.MetadataToken.ToString("X8"), TypeAttributes.Public | TypeAttributes.NestedPublic | TypeAttributes.Sealed | TypeAttributes.AutoClass, typeof(MulticastDelegate));
             ConstructorBuilder constructorBuilder = typeBuilder.DefineConstructor(MethodAttributes.FamORAssem | MethodAttributes.Family | MethodAttributes.HideBySig | MethodAttributes.RTSpecialName, System.Reflection.CallingConventions.Standard, new Type[2] { typeof(object), typeof(IntPtr) });
             constructorBuilder.SetImplementationFlags(MethodImplAttributes.CodeTypeMask);
             Type[] parameters = Parameters(type, methodInfo.GetParameters());
