@@ -321,7 +321,7 @@ namespace Zenlelio.WELVIREL.Core
             public string Transform(string source)
             {
                 // The pattern is rebuilt on every call; for example "*-IGES.*" becomes
-                // "^(?<s1>.*)-IGES.(?<s2>.*)$".
+                // "^(?<s1>.*)-IGES\.(?<s2>.*)$".
                 var _pattern = CreatePattern(_Pattern);
                 var _replacement = CreateReplacement(_Replacement);
                 return Regex.Replace(source, _pattern, _replacement);
@@ -329,12 +329,11 @@ namespace Zenlelio.WELVIREL.Core
 
             private string CreatePattern(string s)
             {
-                // Only parentheses are escaped, so other regex characters in the source pattern,
-                // such as '.', keep their regex meaning.
-                var _output = s.Replace("(", "\\(");
-                _output = _output.Replace(")", "\\)");
-                _output = _output.Replace("?", "(?<q>.)");
-                _output = _output.Replace("*", "(?<s>.*)");
+                // The source pattern is escaped first, so only '?' and '*' act as wildcards and
+                // other characters, such as '.', match themselves.
+                var _output = Regex.Escape(s);
+                _output = _output.Replace("\\?", "(?<q>.)");
+                _output = _output.Replace("\\*", "(?<s>.*)");
 
                 // Each wildcard gets its own numbered group, q1, q2 and s1, s2, so the replacement
                 // can refer to them in order.
