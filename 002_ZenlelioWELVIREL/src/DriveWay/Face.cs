@@ -436,9 +436,9 @@ namespace Zenlelio.WELVIREL.DriveWay
           interSum += interCenter;
         } // for
 
-        // A degenerate face of near-zero or negative summed area falls back to the plain vertex
+        // A degenerate face of near-zero summed area falls back to the plain vertex
         // average, e.g. three points on one line give their mean.
-        if (interArea > double.Epsilon)
+        if (System.Math.Abs(interArea) > double.Epsilon)
         {
           // scale by area factor
           interSum = 1.0 / interArea * interSum;
