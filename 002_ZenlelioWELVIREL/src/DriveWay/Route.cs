@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using Zenlelio.WELVIREL.Math;
 
 namespace Zenlelio.WELVIREL.DriveWay
@@ -99,8 +100,8 @@ namespace Zenlelio.WELVIREL.DriveWay
         try
         {
           System.Xml.XmlDocument xmldoc = new System.Xml.XmlDocument();
-          // The numbers are written with ToString and read back with double.Parse, both in the
-          // current culture, so a file is read correctly only under the same decimal separator.
+          // The numbers are written in the invariant culture; reading accepts the invariant form
+          // and falls back to the current culture for files written in it.
           xmldoc.AppendChild(xmldoc.CreateXmlDeclaration("1.0", "UTF-8", "yes"));
           System.Xml.XmlElement route = xmldoc.CreateElement("Route");
           xmldoc.AppendChild(route);
@@ -124,20 +125,27 @@ namespace Zenlelio.WELVIREL.DriveWay
             node = routeitem.OwnerDocument.CreateElement("Point");
             routeitem.AppendChild(node);
             System.Xml.XmlElement pointnode = node.OwnerDocument.CreateElement("X");
-            pointnode.InnerText = item.Point.X.ToString();
+            pointnode.InnerText = item.Point.X.ToString(CultureInfo.InvariantCulture);
             node.AppendChild(pointnode);
             pointnode = node.OwnerDocument.CreateElement("Y");
-            pointnode.InnerText = item.Point.Y.ToString();
+            pointnode.InnerText = item.Point.Y.ToString(CultureInfo.InvariantCulture);
             node.AppendChild(pointnode);
             pointnode = node.OwnerDocument.CreateElement("Z");
-            pointnode.InnerText = item.Point.Z.ToString();
+            pointnode.InnerText = item.Point.Z.ToString(CultureInfo.InvariantCulture);
             node.AppendChild(pointnode);
           }
           xmldoc.Save(filename);
         }
         catch
-        { }
+        { throw; }
       }
+    }
+    private static double ParseCoordinate(string text)
+    {
+      double value;
+      if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+        return value;
+      return double.Parse(text);
     }
     public string Deserialize(string filename)
     {
@@ -155,9 +163,9 @@ namespace Zenlelio.WELVIREL.DriveWay
           {
             RouteItem item = new RouteItem(
                 new Vertex(
-                  double.Parse(routeitem["Point"]["X"].InnerText),
-                  double.Parse(routeitem["Point"]["Y"].InnerText),
-                  double.Parse(routeitem["Point"]["Z"].InnerText)),
+                  ParseCoordinate(routeitem["Point"]["X"].InnerText),
+                  ParseCoordinate(routeitem["Point"]["Y"].InnerText),
+                  ParseCoordinate(routeitem["Point"]["Z"].InnerText)),
                 int.Parse(routeitem["Face"].InnerText));
             _InnerList.Add(item);
           }
