@@ -615,8 +615,8 @@ public class SafetyBody : ICloneable
 		if (projectedPosition == projectedPosition2)
 		{
 			route = new Route();
-			route.Add(new RouteItem(new Vertex(projectedPosition - tool.Offset), startFace.ID));
-			route.Add(new RouteItem(new Vertex(projectedPosition2 - tool.Offset), destinationFace.ID));
+			route.Add(new RouteItem((tool != null) ? new Vertex(projectedPosition - tool.Offset) : new Vertex(projectedPosition), startFace.ID));
+			route.Add(new RouteItem((tool != null) ? new Vertex(projectedPosition2 - tool.Offset) : new Vertex(projectedPosition2), destinationFace.ID));
 		}
 		else
 		{
@@ -649,7 +649,7 @@ public class SafetyBody : ICloneable
 				{
 					lock (_RoutingCache)
 					{
-						_RoutingCache.Add(toolKey, advancedRouting.BodyAdjacencyMatrix);
+						_RoutingCache[toolKey] = advancedRouting.BodyAdjacencyMatrix;
 					}
 				}
 				baseRouting = advancedRouting;
