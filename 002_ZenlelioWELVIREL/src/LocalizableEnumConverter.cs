@@ -57,7 +57,7 @@ namespace Zenlelio.WELVIREL
                     description = value.ToString();
 
                 // Two values whose texts differ only in case collide, and construction fails.
-                if (_Table.ContainsKey(description.ToLower()))
+                if (_Table.ContainsKey(description.ToLower()) && !_Table[description.ToLower()].Equals(value))
                     throw new InvalidOperationException("Key " + description.ToLower() + " already exists!");
 
                 _Table[description.ToLower()] = (Enum)value;
@@ -81,7 +81,17 @@ namespace Zenlelio.WELVIREL
                     if (i > 0)
                         output.Append(", ");
 
-                    output.Append(_Locator.GetString(inputValues[i].Trim()));
+                    var name = inputValues[i].Trim();
+                    string text = null;
+                    try
+                    {
+                        text = _Locator.GetString(name);
+                    }
+                    catch
+                    {
+                    }
+
+                    output.Append(String.IsNullOrEmpty(text) ? name : text);
                 }
 
                 return output.ToString();
