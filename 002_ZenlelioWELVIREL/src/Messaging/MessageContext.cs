@@ -11,10 +11,12 @@ namespace Zenlelio.WELVIREL.Messaging
         /// </summary>
         private static readonly MessageContext Default = new MessageContext(MessageTraits.Default, false);
         /// <summary>
-        /// A single stack shared by all threads. Dispose pops the top entry, not this instance, so
-        /// contexts must be disposed in reverse order of creation.
+        /// One stack per thread. Dispose pops the top entry, not this instance, so
+        /// contexts must be disposed in reverse order of creation, on the thread that created them.
         /// </summary>
-        private static readonly Stack<MessageContext> Stack = new Stack<MessageContext>();
+        [ThreadStatic]
+        private static Stack<MessageContext> _ThreadStack;
+        private static Stack<MessageContext> Stack => _ThreadStack ?? (_ThreadStack = new Stack<MessageContext>());
         private readonly MessageTraits _Traits;
         private int _MessageCount;
 
