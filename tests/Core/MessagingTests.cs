@@ -92,6 +92,12 @@ namespace Zenlelio.WELVIREL.Tests.Core
             Assert.NotEqual(first, MessageHandler.Create(handle, (m, s) => true, () => "Open"));
         }
 
+        private class ErrorsOnlyFormatter : MessageFormatter, IMessageFormatter<Error>
+        {
+            public MessageFormat Format(Error error, MessageSource source) => new MessageFormat("error");
+            protected override MessageFormat OnFormat(Message message, MessageSource source) => new MessageFormat("other");
+        }
+
         [Fact]
         public void DefaultFormatterPicksTheCaptionByMessageKind()
         {
@@ -103,6 +109,8 @@ namespace Zenlelio.WELVIREL.Tests.Core
             Assert.Same(source, error.Parameter);
             Assert.DoesNotContain(MessageFormat.Pattern, warning.Caption);
             Assert.NotEqual(error.Caption.Replace("(" + MessageFormat.Pattern + ")", ""), warning.Caption);
+            var errorsOnly = new ErrorsOnlyFormatter();
+            Assert.Equal(new[] { "error", "other" }, new[] { errorsOnly.Format(Message.Error(Id1, "e"), source).Caption, errorsOnly.Format(Message.Warning(Id1, "w"), source).Caption });
         }
     }
 }

@@ -77,11 +77,12 @@ namespace Zenlelio.WELVIREL.Messaging
 
         public MessageFormat Format(Message message, MessageSource source)
         {
-            // Collects every closed IMessageFormatter<T> this instance implements, including the
-            // Message one from the base class.
+            // Collects every closed IMessageFormatter<T> this instance implements, excluding the
+            // Message one from the base class, which would dispatch back to this method.
             var implementedFormatters = GetType().GetInterfaces().Where(
                 interfaceType =>
-                    interfaceType.IsGenericType && interfaceType.GetGenericTypeDefinition().Equals(IMessageFormatterType)).ToArray();
+                    interfaceType.IsGenericType && interfaceType.GetGenericTypeDefinition().Equals(IMessageFormatterType)
+                    && !interfaceType.GetGenericArguments()[0].Equals(typeof(Message))).ToArray();
 
             // Walks from the message's runtime type up through its base types, so the most derived
             // matching formatter wins; the loop stops before object, whose BaseType is null.
