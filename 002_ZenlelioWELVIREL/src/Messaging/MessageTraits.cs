@@ -69,7 +69,7 @@ namespace Zenlelio.WELVIREL.Messaging
         {
             get
             {
-                return _Handler != null ? _Handler : _ParentTraits.Handler;
+                return _Handler != null ? _Handler : _ParentTraits?.Handler;
             }
             set
             {
