@@ -82,7 +82,7 @@ namespace Zenlelio.WELVIREL.References
         protected Reference(Reference<T> reference, bool increment)
         {
             _ReferenceCounter = reference._ReferenceCounter;
-            if (increment)
+            if (increment && !reference.IsExpired)
             {
                 _ReferenceCounter.Increment();
             }
