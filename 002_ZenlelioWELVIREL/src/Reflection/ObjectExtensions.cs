@@ -28,6 +28,13 @@ namespace Zenlelio.WELVIREL.Reflection
                     types[i] = args[i] != null ? args[i].GetType() : typeof(Missing);
 
                 var method = _Object.GetType().GetMethod(binder.Name, _Flags, null, types, null);
+                if (method == null && Array.IndexOf(args, null) >= 0)
+                    foreach (var m in _Object.GetType().GetMethods(_Flags))
+                        if (m.Name == binder.Name && !m.IsGenericMethodDefinition && ArgsMatch(m.GetParameters(), args))
+                        {
+                            method = m;
+                            break;
+                        }
                 if (method != null)
                 {
                     // Exceptions thrown by the target arrive wrapped in TargetInvocationException.
@@ -37,6 +44,19 @@ namespace Zenlelio.WELVIREL.Reflection
 
                 result = null;
                 return false;
+            }
+
+            private static bool ArgsMatch(ParameterInfo[] parameters, object[] args)
+            {
+                if (parameters.Length != args.Length)
+                    return false;
+                for (var i = 0; i < parameters.Length; i++)
+                {
+                    var t = parameters[i].ParameterType;
+                    if (args[i] == null ? t.IsValueType && Nullable.GetUnderlyingType(t) == null : !t.IsInstanceOfType(args[i]))
+                        return false;
+                }
+                return true;
             }
 
             public override bool TryGetMember(GetMemberBinder binder, out object result)
