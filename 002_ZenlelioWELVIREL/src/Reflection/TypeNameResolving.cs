@@ -40,13 +40,14 @@ namespace Zenlelio.WELVIREL.Reflection
             var assemblyBasePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, assemblyName);
             var assemblyDllPath = string.Format("{0}.{1}", assemblyBasePath, "dll");
             var assemblyExePath = string.Format("{0}.{1}", assemblyBasePath, "exe");
+            var isPlainName = Path.GetFileName(assemblyName) == assemblyName;
 
-            if (File.Exists(assemblyDllPath))
+            if (isPlainName && File.Exists(assemblyDllPath))
             {
                 assembly = Assembly.LoadFrom(assemblyDllPath);
                 return true;
             }
-            if (File.Exists(assemblyExePath))
+            if (isPlainName && File.Exists(assemblyExePath))
             {
                 assembly = Assembly.LoadFrom(assemblyExePath);
                 return true;
