@@ -76,11 +76,15 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
         }
 
         /// <summary>
-        /// Continues the search from the step that feeds this input; an unconnected input fails on
-        /// ConnectedOutput.
+        /// Continues the search from the step that feeds this input; an unconnected input is not
+        /// reachable.
         /// </summary>
         private bool ValidateInput<T>(Input<T> input)
         {
+            if (input.ConnectedOutput == null)
+            {
+                return false;
+            }
             var visitor = new ConnectionUpwardValidationVisitor<TIn, TOut>(this);
             ((IConnectableBase)input.ConnectedOutput.Connectable).Accept(visitor);
             return visitor.Result;
