@@ -70,7 +70,15 @@ namespace Zenlelio.WELVIREL.Threading.Legacy
         {
             // Task.Wait rethrows a fault as AggregateException, so a faulted task throws here
             // before reaching the Completed case.
-            Task.Wait(timeout);
+            try
+            {
+                Task.Wait(timeout);
+            }
+            catch (AggregateException)
+            {
+                if (!Task.IsCanceled)
+                    throw;
+            }
             switch (Task.Status)
             {
                 case TaskStatus.Created:
