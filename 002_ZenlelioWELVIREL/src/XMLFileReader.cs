@@ -130,7 +130,9 @@ namespace Zenlelio.WELVIREL
             }
             finally
             {
-                if (xmlReader != null)
+                // Closing the text reader also closes its stream, so a stream the caller supplied
+                // is left open, as XMLFile promises.
+                if (xmlReader != null && this._IsStreamOwner)
                 {
                     xmlReader.Close();
                 }
