@@ -306,9 +306,12 @@ namespace Zenlelio.WELVIREL
             if (root != null)
             {
                 List<T> values = new List<T>();
-                foreach (XmlElement childElem in root.ChildNodes)
+                foreach (XmlNode childNode in root.ChildNodes)
                 {
-                    values.Add(this.FromString(childElem.InnerText, default(T)));
+                    if (childNode is XmlElement childElem)
+                    {
+                        values.Add(this.FromString(childElem.InnerText, default(T)));
+                    }
                 }
                 return values;
             }
