@@ -1,10 +1,10 @@
 namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 {
-	/// <summary>
-	/// The only member is value 0, which is also the default.
-	/// </summary>
-	public enum DataTransmitterType
-	{
-		MeasurementData = 0
-	}
+    /// <summary>
+    /// The values are explicit, so existing numbers stay stable if members are added.
+    /// </summary>
+    public enum DataTransmitterType {
+        TCPIPTransmitter = 0,
+        NativeDataNetTransmitter = 1
+    }
 }
