@@ -45,11 +45,11 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             if (parameters.Length > 2)
             {
                 // more parameter: transform these command parameters to properties
-                var fooParameters = new CommandParameter[parameters.Length - 2];
-                Array.Copy(parameters, 2, fooParameters, 0, fooParameters.Length);
-                var fooProperties = ParameterUtility.GetProperties(fooParameters);
+                var extraParameters = new CommandParameter[parameters.Length - 2];
+                Array.Copy(parameters, 2, extraParameters, 0, extraParameters.Length);
+                var extraProperties = ParameterUtility.GetProperties(extraParameters);
 
-                _AdditionalInformations = Zenlelio.WELVIREL.CMMOS.DMEInterface.Property.CreateHashtable(fooProperties);
+                _AdditionalInformations = Zenlelio.WELVIREL.CMMOS.DMEInterface.Property.CreateHashtable(extraProperties);
             }
         }
 

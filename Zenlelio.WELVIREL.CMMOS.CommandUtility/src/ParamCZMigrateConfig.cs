@@ -23,26 +23,26 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             ParameterUtility.AssertExactParameterCount(parameters, 1);
             ParameterUtility.AssertParameterMethodsWithValue(parameters);
 
-            CommandParameter[] fooParameters, fooUnknown;
+            CommandParameter[] requested, others;
             // The name "Force" is matched without regard to case. Any other name ends up in
-            // fooUnknown.
-            ParameterUtility.ExtractNamedParameters(parameters, new[] { "Force" }, true, true, out fooParameters, out fooUnknown, ignoreCase: true);
+            // others.
+            ParameterUtility.ExtractNamedParameters(parameters, new[] { "Force" }, true, true, out requested, out others, ignoreCase: true);
 
-            if (fooUnknown.Length != 0)
+            if (others.Length != 0)
             {
                 throw new BadCommandParametersException("Unexpected parameter(s) encountered.");
             }
 
             // The known-parameter array has one slot for each requested name, so slot 0 is Force.
-            var fooForceParam = fooParameters[0];
+            var forceParam = requested[0];
 
-            if (fooForceParam != null)
+            if (forceParam != null)
             {
-                ParameterUtility.AssertParameterMethodType(fooForceParam, CommandParameterType.MethodString);
+                ParameterUtility.AssertParameterMethodType(forceParam, CommandParameterType.MethodString);
 
                 // Only the text "True", in any case, turns the flag on. Any other text leaves it
                 // false.
-                forceMigration = string.Equals(fooForceParam.StringValue, "True", StringComparison.InvariantCultureIgnoreCase);
+                forceMigration = string.Equals(forceParam.StringValue, "True", StringComparison.InvariantCultureIgnoreCase);
             }
         }
 

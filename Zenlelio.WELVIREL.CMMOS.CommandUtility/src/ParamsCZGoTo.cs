@@ -146,31 +146,31 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         public ParamsCZGoTo(JobTag tag, ReceiveJobResponseDelegate responseDelegate, CommandParameter[] parameters) : base(tag, responseDelegate)
         {
             ParameterUtility.AssertParametersExist(parameters);
-            CommandParameter[] fooParameters, fooUnknown;
-            ParameterUtility.ExtractNamedParameters(parameters, new string[] { _StringX, _StringY, _StringZ, _StringR, _StringA, _StringB, _StringC, _StringCoordSys, _StringShowAsHeadCoordinates }, true, false, out fooParameters, out fooUnknown);
+            CommandParameter[] requested, others;
+            ParameterUtility.ExtractNamedParameters(parameters, new string[] { _StringX, _StringY, _StringZ, _StringR, _StringA, _StringB, _StringC, _StringCoordSys, _StringShowAsHeadCoordinates }, true, false, out requested, out others);
             // ExtractNamedParameters can leave null slots for names it did not find. These are
             // removed here so the lookups below do not hit a null item.
-            fooParameters = fooParameters.Where(i => i != null).ToArray<CommandParameter>();
+            requested = requested.Where(i => i != null).ToArray<CommandParameter>();
             X = Y = Z = R = A = B = C = double.NaN;
-            X = GetNumericValueOfCommandParameter(_StringX, fooParameters);
-            Y = GetNumericValueOfCommandParameter(_StringY, fooParameters);
-            Z = GetNumericValueOfCommandParameter(_StringZ, fooParameters);
-            R = GetNumericValueOfCommandParameter(_StringR, fooParameters);
-            A = GetNumericValueOfCommandParameter(_StringA, fooParameters);
-            B = GetNumericValueOfCommandParameter(_StringB, fooParameters);
-            C = GetNumericValueOfCommandParameter(_StringC, fooParameters);
+            X = GetNumericValueOfCommandParameter(_StringX, requested);
+            Y = GetNumericValueOfCommandParameter(_StringY, requested);
+            Z = GetNumericValueOfCommandParameter(_StringZ, requested);
+            R = GetNumericValueOfCommandParameter(_StringR, requested);
+            A = GetNumericValueOfCommandParameter(_StringA, requested);
+            B = GetNumericValueOfCommandParameter(_StringB, requested);
+            C = GetNumericValueOfCommandParameter(_StringC, requested);
             Kind = double.IsNaN(X) && double.IsNaN(Y) && double.IsNaN(Z) && double.IsNaN(R) ? ParamsGoTo.GoToKind.Axes : ParamsGoTo.GoToKind.Coordinates;
 
             // SingleOrDefault throws if a name appears twice. If ShowAsHeadCoordinates or CoordSys
             // is missing, it keeps its default value. Only the value 1 counts
             // as true.
-            var fooShowAsHead = fooParameters.SingleOrDefault(item => item.MethodName == _StringShowAsHeadCoordinates);
-            ShowAsHeadCoordinates = fooShowAsHead != null && fooShowAsHead.NumberValue == 1;
+            var showAsHead = requested.SingleOrDefault(item => item.MethodName == _StringShowAsHeadCoordinates);
+            ShowAsHeadCoordinates = showAsHead != null && showAsHead.NumberValue == 1;
             // Enum.Parse is case-sensitive and throws if the text does not name a CoordSystem
             // member.
-            var fooCoordSys = fooParameters.SingleOrDefault(i=> i.MethodName == _StringCoordSys);
-            if (fooCoordSys != null)
-                CoordinateSystem = (CoordSystem)Enum.Parse(typeof(CoordSystem), fooCoordSys.StringValue);
+            var coordSys = requested.SingleOrDefault(i=> i.MethodName == _StringCoordSys);
+            if (coordSys != null)
+                CoordinateSystem = (CoordSystem)Enum.Parse(typeof(CoordSystem), coordSys.StringValue);
         }
 
         /// <summary>
@@ -179,54 +179,54 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         public ParamsCZGoTo(JobTag tag, ReceiveJobResponseDelegate responseDelegate, DMEInterface.Property[] properties) : base(tag, responseDelegate)
         {
             // from properties
-            Property[] fooParameters, fooUnknown;
-            DMEInterface.Property.ExtractProperties(properties, new string[] { _StringX, _StringY, _StringZ, _StringR, _StringA, _StringB, _StringC, _StringCoordSys, _StringShowAsHeadCoordinates }, out fooParameters, out fooUnknown);
-            fooParameters = fooParameters.Where(i => i!=null).ToArray<DMEInterface.Property>();
+            Property[] requested, others;
+            DMEInterface.Property.ExtractProperties(properties, new string[] { _StringX, _StringY, _StringZ, _StringR, _StringA, _StringB, _StringC, _StringCoordSys, _StringShowAsHeadCoordinates }, out requested, out others);
+            requested = requested.Where(i => i!=null).ToArray<DMEInterface.Property>();
 
             X = Y = Z = R = A = B = C = double.NaN;
-            X = GetNumericValueOfProperty(_StringX, fooParameters);
-            Y = GetNumericValueOfProperty(_StringY, fooParameters);
-            Z = GetNumericValueOfProperty(_StringZ, fooParameters);
-            R = GetNumericValueOfProperty(_StringR, fooParameters);
-            A = GetNumericValueOfProperty(_StringA, fooParameters);
-            B = GetNumericValueOfProperty(_StringB, fooParameters);
-            C = GetNumericValueOfProperty(_StringC, fooParameters);
+            X = GetNumericValueOfProperty(_StringX, requested);
+            Y = GetNumericValueOfProperty(_StringY, requested);
+            Z = GetNumericValueOfProperty(_StringZ, requested);
+            R = GetNumericValueOfProperty(_StringR, requested);
+            A = GetNumericValueOfProperty(_StringA, requested);
+            B = GetNumericValueOfProperty(_StringB, requested);
+            C = GetNumericValueOfProperty(_StringC, requested);
             Kind = double.IsNaN(X) && double.IsNaN(Y) && double.IsNaN(Z) && double.IsNaN(R) ? ParamsGoTo.GoToKind.Axes : ParamsGoTo.GoToKind.Coordinates;
 
             // The 'as' cast gives null when the property is missing or is not numeric, and the
             // value then keeps its default.
-            var fooShowAsHead = fooParameters.SingleOrDefault(item => item.Name == _StringShowAsHeadCoordinates) as PropertyNumericValue;
-            ShowAsHeadCoordinates = fooShowAsHead != null && fooShowAsHead.NumericValue == 1;
+            var showAsHead = requested.SingleOrDefault(item => item.Name == _StringShowAsHeadCoordinates) as PropertyNumericValue;
+            ShowAsHeadCoordinates = showAsHead != null && showAsHead.NumericValue == 1;
 
-            var fooCoordSys = fooParameters.SingleOrDefault(i => i.Name == _StringCoordSys) as PropertyStringValue;
-            if (fooCoordSys != null)
-                CoordinateSystem = (CoordSystem)Enum.Parse(typeof(CoordSystem), fooCoordSys.StringValue);
+            var coordSys = requested.SingleOrDefault(i => i.Name == _StringCoordSys) as PropertyStringValue;
+            if (coordSys != null)
+                CoordinateSystem = (CoordSystem)Enum.Parse(typeof(CoordSystem), coordSys.StringValue);
         }
 
-        private double GetNumericValueOfCommandParameter(string name, CommandParameter[] properties)
+        private double GetNumericValueOfCommandParameter(string name, CommandParameter[] parameters)
         {
-            double fooReturn = double.NaN;
+            double result = double.NaN;
             // Only method-style parameters match. Two with the same name make SingleOrDefault
             // throw.
-            var fooProperty = properties.SingleOrDefault(p => p.IsMethod && p.MethodName == name);
+            var parameter = parameters.SingleOrDefault(p => p.IsMethod && p.MethodName == name);
 
-            if (fooProperty != null)
+            if (parameter != null)
             {
-                fooReturn = fooProperty.NumberValue;
+                result = parameter.NumberValue;
             }
-            return fooReturn;
+            return result;
         }
 
-        private string GetStringValueOfCommandParameter(string name, CommandParameter[] properties)
+        private string GetStringValueOfCommandParameter(string name, CommandParameter[] parameters)
         {
-            string fooReturn = string.Empty;
-            var fooProperty = properties.SingleOrDefault(p => p.IsMethod && p.MethodName == name);
+            string result = string.Empty;
+            var parameter = parameters.SingleOrDefault(p => p.IsMethod && p.MethodName == name);
 
-            if (fooProperty != null)
+            if (parameter != null)
             {
-                fooReturn = fooProperty.StringValue;
+                result = parameter.StringValue;
             }
-            return fooReturn;
+            return result;
         }
 
 
@@ -236,26 +236,26 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         /// </summary>
         private double GetNumericValueOfProperty(string name, DMEInterface.Property[] properties)
         {
-            double fooReturn = double.NaN;
-            var fooProperty = properties.FirstOrDefault(p => p.Name == name);
+            double result = double.NaN;
+            var property = properties.FirstOrDefault(p => p.Name == name);
 
-            if (fooProperty != null && fooProperty is DMEInterface.PropertyNumericValue)
+            if (property != null && property is DMEInterface.PropertyNumericValue)
             {
-                fooReturn = (fooProperty as DMEInterface.PropertyNumericValue).NumericValue;
+                result = (property as DMEInterface.PropertyNumericValue).NumericValue;
             }
-            return fooReturn;
+            return result;
         }
 
         private string GetStringValueOfProperty(string name, DMEInterface.Property[] properties)
         {
-            string fooReturn = string.Empty;
-            var fooProperty = properties.FirstOrDefault(p => p.Name == name);
+            string result = string.Empty;
+            var property = properties.FirstOrDefault(p => p.Name == name);
 
-            if (fooProperty != null && fooProperty is DMEInterface.PropertyStringValue)
+            if (property != null && property is DMEInterface.PropertyStringValue)
             {
-                fooReturn = (fooProperty as DMEInterface.PropertyStringValue).StringValue;
+                result = (property as DMEInterface.PropertyStringValue).StringValue;
             }
-            return fooReturn;
+            return result;
         }
 
         public CoordSystem CoordinateSystem { get; private set; }
