@@ -225,7 +225,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             this.context = context;
 
             //
-            // Only few UsageRoles may enter error state (msg #24736. So checking it and set AllowedUsageRoles
+            // Only few UsageRoles may enter error state. So checking it and set AllowedUsageRoles
             //
             if (session != null && !session.MayEnterErrorState)
             {

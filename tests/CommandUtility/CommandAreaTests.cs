@@ -11,7 +11,7 @@ using static Zenlelio.WELVIREL.Tests.CommandUtility.Arguments;
 namespace Zenlelio.WELVIREL.Tests.CommandUtility
 {
     /// <summary>
-    /// Jobs A5-A13: the command areas, each fed a split argument list as a server would (tag and
+    /// The command areas, each fed a split argument list as a server would (tag and
     /// response delegate null), and the server events that answer them.
     /// </summary>
     public class CommandAreaTests

@@ -8,7 +8,7 @@ using static Zenlelio.WELVIREL.Tests.CommandUtility.Arguments;
 namespace Zenlelio.WELVIREL.Tests.CommandUtility
 {
     /// <summary>
-    /// Jobs A1-A4: command arguments as a server hands them to the Param* classes (tag and
+    /// Command arguments as a server hands them to the Param* classes (tag and
     /// response delegate null, the argument list already split into CommandParameter objects).
     /// </summary>
     public class CommandParameterTests

@@ -7,7 +7,7 @@ using System;
 namespace Zenlelio.WELVIREL.Packaging
 {
     /// <summary>
-    /// Open Packing Convention writer.
+    /// Open Packaging Conventions writer.
     /// </summary>
     public class OPCWriter : PackageWriter
     {
