@@ -110,8 +110,8 @@ namespace Zenlelio.WELVIREL.DriveWay
                 valueDifferenceSum = 0;
                 ++iterationCount;
                 Node thisNode = goal;
-                Vertex k = tree.DestinationPoint;
-                Face l = tree.DestinationFace;
+                Vertex previousPoint = tree.DestinationPoint;
+                Face previousFace = tree.DestinationFace;
 
                 while (!(thisNode is RouteTree))
                 {
@@ -125,11 +125,11 @@ namespace Zenlelio.WELVIREL.DriveWay
                     RouteNode parentNode = thisNode.Parent as RouteNode;
                     if (parentNode != null)
                     {
-                        edge2 = new Edge(-1, l.Transform(k, true), parentNode.Face.Transform(parentNode.Edge.GetPoint(parentNode.Face, parentNode.Point), true));
+                        edge2 = new Edge(-1, previousFace.Transform(previousPoint, true), parentNode.Face.Transform(parentNode.Edge.GetPoint(parentNode.Face, parentNode.Point), true));
                     }
                     else
                     {
-                        edge2 = new Edge(-1, l.Transform(k, true), tree.StartFace.Transform(tree.StartPoint, true));
+                        edge2 = new Edge(-1, previousFace.Transform(previousPoint, true), tree.StartFace.Transform(tree.StartPoint, true));
                     }
 
                     double oldValue = (thisNode as RouteNode).Point;
@@ -152,22 +152,22 @@ namespace Zenlelio.WELVIREL.DriveWay
 
                     if ((thisNode as RouteNode).Point > _MAX_BORDER_DISTANCE)
                     {
-                        if (rNode.Face.GetNextEdge(rNode.Edge).Locked || l.GetPrevEdge(rNode.Edge).Locked || CheckNeighbourLocksCW(rNode.Face, rNode.Edge))
+                        if (rNode.Face.GetNextEdge(rNode.Edge).Locked || previousFace.GetPrevEdge(rNode.Edge).Locked || CheckNeighbourLocksCW(rNode.Face, rNode.Edge))
                         {
                             (thisNode as RouteNode).Point = _MAX_BORDER_DISTANCE;
                         }
                     }
                     if ((thisNode as RouteNode).Point < _MIN_BORDER_DISTANCE)
                     {
-                        if (rNode.Face.GetPrevEdge(rNode.Edge).Locked || l.GetNextEdge(rNode.Edge).Locked || CheckNeighbourLocksCCW(rNode.Face, rNode.Edge))
+                        if (rNode.Face.GetPrevEdge(rNode.Edge).Locked || previousFace.GetNextEdge(rNode.Edge).Locked || CheckNeighbourLocksCCW(rNode.Face, rNode.Edge))
                         {
                             (thisNode as RouteNode).Point = _MIN_BORDER_DISTANCE;
                         }
                     }
                     valueDifferenceSum += System.Math.Abs((thisNode as RouteNode).Point - oldValue);
                     // Later nodes in the same pass already use this updated point.
-                    k = rNode.Edge.GetPoint(rNode.Face, rNode.Point);
-                    l = rNode.Face;
+                    previousPoint = rNode.Edge.GetPoint(rNode.Face, rNode.Point);
+                    previousFace = rNode.Face;
                     thisNode = thisNode.Parent;
                 }
             }

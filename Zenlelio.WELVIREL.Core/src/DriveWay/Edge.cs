@@ -199,7 +199,7 @@ namespace Zenlelio.WELVIREL.DriveWay
 
         internal double Distance(Position c)
         {
-            return System.Math.Sqrt(SqaredDistance(c));
+            return System.Math.Sqrt(SquaredDistance(c));
         }
 
         /// <summary>
@@ -237,7 +237,7 @@ namespace Zenlelio.WELVIREL.DriveWay
         /// Squared distance from c to the segment, clamped at both ends; e.g. a=(0,0,0), b=(2,0,0),
         /// c=(1,1,0) gives e=2, f=4, d=2-4/4=1.
         /// </summary>
-        internal double SqaredDistance(Position c)
+        internal double SquaredDistance(Position c)
         {
             Position a = _Points[0];
             Position b = _Points[1];

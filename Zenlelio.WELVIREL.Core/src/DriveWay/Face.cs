@@ -351,12 +351,12 @@ namespace Zenlelio.WELVIREL.DriveWay
     internal void Move(Vector direction, double distance)
     {
       // A set, so a vertex shared by two edges of this face is moved only once instead of twice.
-      HashSet<Vertex> isolatedVertices = new HashSet<Vertex>();
+      HashSet<Vertex> faceVertices = new HashSet<Vertex>();
       foreach (Edge edge in _Edges)
       {
-        isolatedVertices.AddRange(edge.Points);
+        faceVertices.AddRange(edge.Points);
       }
-      foreach (Vertex v in isolatedVertices)
+      foreach (Vertex v in faceVertices)
       {
         // The direction is normalized, so distance is the true travel length regardless of the
         // vector's length.
@@ -365,7 +365,7 @@ namespace Zenlelio.WELVIREL.DriveWay
       HashSet<Edge> neighbourEdges = new HashSet<Edge>();
       // Shared vertices also move the adjacent faces, so every face touching a moved vertex gets
       // its normal recomputed, this face included.
-      foreach (Vertex v in isolatedVertices)
+      foreach (Vertex v in faceVertices)
         neighbourEdges.AddRange(v.Edges);
       HashSet<Face> neighbourFaces = new HashSet<Face>();
       foreach (Edge edge in neighbourEdges)
@@ -571,7 +571,7 @@ namespace Zenlelio.WELVIREL.DriveWay
         foreach (Edge e in _Edges)
         {
           // Squared distances are compared to skip square roots; only the minimum is rooted.
-          double d = e.SqaredDistance(pos);
+          double d = e.SquaredDistance(pos);
           if (d < dist)
           {
             dist = d;
@@ -606,17 +606,17 @@ namespace Zenlelio.WELVIREL.DriveWay
       {
         foreach (Edge e in _Edges)
         {
-          Position tmpClosest = null;
-          double tmpOffset = 0.0;
-          e.ClosestPoint(pos, out tmpOffset, out tmpClosest);
+          Position edgeClosest = null;
+          double edgeOffset = 0.0;
+          e.ClosestPoint(pos, out edgeOffset, out edgeClosest);
 
           // Squared distance for the same reason; closestPos stays null only when the face has no
           // edges.
-          double _dist = Vector.Dot(pos - tmpClosest, pos - tmpClosest);
-          if (_dist < dist)
+          double squaredDistance = Vector.Dot(pos - edgeClosest, pos - edgeClosest);
+          if (squaredDistance < dist)
           {
-            dist = _dist;
-            closestPos = tmpClosest;
+            dist = squaredDistance;
+            closestPos = edgeClosest;
           }
         }
         dist = System.Math.Sqrt(dist);
@@ -1195,13 +1195,13 @@ namespace Zenlelio.WELVIREL.DriveWay
     /// <param name="e">the root XML element</param>
     public void Deserialize(System.Xml.XmlElement e, XmlDeserializer deserializer)
     {
-      foreach (System.Xml.XmlElement faces in e["Faces"])
+      foreach (System.Xml.XmlElement faceElement in e["Faces"])
       {
         Face face = new Face();
         // Added before deserializing so the face's Parent is set; Face.Deserialize looks up edges
         // through it.
         Add(face);
-        face.Deserialize(faces, deserializer);
+        face.Deserialize(faceElement, deserializer);
       }
     } //Deserialize
     #endregion // serialization/deserialization methods

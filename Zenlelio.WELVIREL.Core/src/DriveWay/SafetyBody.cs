@@ -194,16 +194,16 @@ public class SafetyBody : ICloneable
 	/// </summary>
 	public virtual Vertex ComputeCoG()
 	{
-		Vector vector = Vector.Zeros;
-		double num = 0.0;
+		Vector weightedSum = Vector.Zeros;
+		double totalArea = 0.0;
 		foreach (Face face in _Faces)
 		{
 			double area = face.Area;
-			vector += area * (Vector)face.CenterOfGravity;
-			num += area;
+			weightedSum += area * (Vector)face.CenterOfGravity;
+			totalArea += area;
 		}
-		vector /= num;
-		return new Vertex(Position.Zeros + vector);
+		weightedSum /= totalArea;
+		return new Vertex(Position.Zeros + weightedSum);
 	}
 
 	/// <summary>
@@ -212,14 +212,14 @@ public class SafetyBody : ICloneable
 	/// </summary>
 	public double MaxRadiusOfBody()
 	{
-		Position position = Position.Zeros;
-		Position v = Position.Zeros;
+		Position centre = Position.Zeros;
+		Position farthest = Position.Zeros;
 		if (Valid)
 		{
-			position = (Position)ComputeCoG();
-			v = (Position)GetFarestPointFromCoG();
+			centre = (Position)ComputeCoG();
+			farthest = (Position)GetFarestPointFromCoG();
 		}
-		return (position - v).Length;
+		return (centre - farthest).Length;
 	}
 
 	/// <summary>
@@ -242,16 +242,16 @@ public class SafetyBody : ICloneable
 
 	public virtual Vertex GetFarestPointFromCoG()
 	{
-		Vertex vertex = ComputeCoG();
+		Vertex centre = ComputeCoG();
 		Vertex result = null;
-		double num = 0.0;
-		foreach (Vertex vertex2 in _Vertices)
+		double maxDistance = 0.0;
+		foreach (Vertex candidate in _Vertices)
 		{
-			double length = (vertex - vertex2).Length;
-			if (length > num)
+			double length = (centre - candidate).Length;
+			if (length > maxDistance)
 			{
-				result = vertex2;
-				num = length;
+				result = candidate;
+				maxDistance = length;
 			}
 		}
 		return result;
@@ -259,16 +259,16 @@ public class SafetyBody : ICloneable
 
 	internal Vertex GetClosestPointToCoG()
 	{
-		Vertex vertex = ComputeCoG();
+		Vertex centre = ComputeCoG();
 		Vertex result = null;
-		double num = double.PositiveInfinity;
-		foreach (Vertex vertex2 in _Vertices)
+		double minDistance = double.PositiveInfinity;
+		foreach (Vertex candidate in _Vertices)
 		{
-			double length = (vertex - vertex2).Length;
-			if (length < num)
+			double length = (centre - candidate).Length;
+			if (length < minDistance)
 			{
-				result = vertex2;
-				num = length;
+				result = candidate;
+				minDistance = length;
 			}
 		}
 		return result;
@@ -337,11 +337,11 @@ public class SafetyBody : ICloneable
 		DisconnectChildEvents();
 		// The new edge's index is the list count before the add, so indices stay equal to list
 		// positions while edges are only appended.
-		Edge edge2 = new Edge(_Edges.Count, point1, point2);
-		_Edges.Add(edge2);
+		Edge newEdge = new Edge(_Edges.Count, point1, point2);
+		_Edges.Add(newEdge);
 		ConnectChildEvents();
-		SendChangedEvent(new SafetyBodyChangedEventArgs(EChangedParts.eStructure, SafetyBodyChangedEventArgs.EChangeType.eEdgesChanged, edge2, EventArgs.Empty));
-		return edge2;
+		SendChangedEvent(new SafetyBodyChangedEventArgs(EChangedParts.eStructure, SafetyBodyChangedEventArgs.EChangeType.eEdgesChanged, newEdge, EventArgs.Empty));
+		return newEdge;
 	}
 
 	/// <summary>
@@ -358,10 +358,10 @@ public class SafetyBody : ICloneable
 			}
 		}
 		DisconnectChildEvents();
-		Vertex vertex2 = new Vertex(_Vertices.Count, x, y, z);
-		_Vertices.Add(vertex2);
+		Vertex newVertex = new Vertex(_Vertices.Count, x, y, z);
+		_Vertices.Add(newVertex);
 		ConnectChildEvents();
-		return vertex2;
+		return newVertex;
 	}
 
 	protected Vertex CreateVertex(Position coordinate)
@@ -442,20 +442,20 @@ public class SafetyBody : ICloneable
 		{
 			return;
 		}
-		HashSet<Edge> hashSet = new HashSet<Edge>();
+		HashSet<Edge> touchedEdges = new HashSet<Edge>();
 		foreach (int index in vertexIndices)
 		{
 			Vertices[index].Coordinates += movingVector;
-			hashSet.AddRange(Vertices[index].Edges);
+			touchedEdges.AddRange(Vertices[index].Edges);
 		}
-		HashSet<Face> hashSet2 = new HashSet<Face>();
-		foreach (Edge item in hashSet)
+		HashSet<Face> touchedFaces = new HashSet<Face>();
+		foreach (Edge edge in touchedEdges)
 		{
-			hashSet2.AddRange(item.Faces);
+			touchedFaces.AddRange(edge.Faces);
 		}
-		foreach (Face item2 in hashSet2)
+		foreach (Face face in touchedFaces)
 		{
-			item2.UpdateNormalVector();
+			face.UpdateNormalVector();
 		}
 		SendChangedEvent(new SafetyBodyChangedEventArgs(EChangedParts.eStructure, SafetyBodyChangedEventArgs.EChangeType.eTransform, null, EventArgs.Empty));
 	}
@@ -527,11 +527,11 @@ public class SafetyBody : ICloneable
 	public void Inflate(double factor)
 	{
 		Position position = (Position)ComputeCoG();
-		Transformation lhs = Transformation.Translate(-1.0 * (Vector)position);
-		Transformation lhs2 = Transformation.Translate((Vector)position);
-		Transformation rhs = ScalingTransformation.Scaling(factor);
-		Transformation trans = lhs2 * rhs * lhs;
-		Transform(trans);
+		Transformation toOrigin = Transformation.Translate(-1.0 * (Vector)position);
+		Transformation back = Transformation.Translate((Vector)position);
+		Transformation scaling = ScalingTransformation.Scaling(factor);
+		Transformation transformation = back * scaling * toOrigin;
+		Transform(transformation);
 	}
 
 	public bool ConsistsOfTrianglesOnly
@@ -557,7 +557,7 @@ public class SafetyBody : ICloneable
 	/// </summary>
 	public double ClosestPointOnBody(Position pos, out Position closestPos, out int faceID)
 	{
-		double num = double.PositiveInfinity;
+		double minDistance = double.PositiveInfinity;
 		closestPos = null;
 		faceID = -1;
 		foreach (Face face in _Faces)
@@ -565,16 +565,16 @@ public class SafetyBody : ICloneable
 			if (!face.IsLocked)
 			{
 				Position closestPosition = null;
-				double num2 = face.ClosestPoint(pos, out closestPosition);
-				if (num2 < num)
+				double distance = face.ClosestPoint(pos, out closestPosition);
+				if (distance < minDistance)
 				{
-					num = num2;
+					minDistance = distance;
 					closestPos = closestPosition;
 					faceID = face.ID;
 				}
 			}
 		}
-		return num;
+		return minDistance;
 	}
 
 	/// <summary>
@@ -583,17 +583,17 @@ public class SafetyBody : ICloneable
 	/// </summary>
 	public bool IsConfigurationOutside(ITool tool, Position actProbePos)
 	{
-		bool flag = true;
+		bool allInside = true;
 		foreach (Face face in _Faces)
 		{
-			double num = tool.CollisionDistance(actProbePos, face);
-			flag &= num <= 0.0;
-			if (!flag)
+			double distance = tool.CollisionDistance(actProbePos, face);
+			allInside &= distance <= 0.0;
+			if (!allInside)
 			{
 				break;
 			}
 		}
-		return !flag;
+		return !allInside;
 	}
 
 	public virtual void Generate()
@@ -608,15 +608,15 @@ public class SafetyBody : ICloneable
 	public Route Routing(Face startFace, Position startPoint, Face destinationFace, Position destinationPoint, ITool tool)
 	{
 		Route route = null;
-		Position projectedPosition = Position.Zeros;
-		Position projectedPosition2 = Position.Zeros;
-		startFace.ClosestPoint(startPoint, out projectedPosition);
-		destinationFace.ClosestPoint(destinationPoint, out projectedPosition2);
-		if (projectedPosition == projectedPosition2)
+		Position projectedStart = Position.Zeros;
+		Position projectedDestination = Position.Zeros;
+		startFace.ClosestPoint(startPoint, out projectedStart);
+		destinationFace.ClosestPoint(destinationPoint, out projectedDestination);
+		if (projectedStart == projectedDestination)
 		{
 			route = new Route();
-			route.Add(new RouteItem((tool != null) ? new Vertex(projectedPosition - tool.Offset) : new Vertex(projectedPosition), startFace.ID));
-			route.Add(new RouteItem((tool != null) ? new Vertex(projectedPosition2 - tool.Offset) : new Vertex(projectedPosition2), destinationFace.ID));
+			route.Add(new RouteItem((tool != null) ? new Vertex(projectedStart - tool.Offset) : new Vertex(projectedStart), startFace.ID));
+			route.Add(new RouteItem((tool != null) ? new Vertex(projectedDestination - tool.Offset) : new Vertex(projectedDestination), destinationFace.ID));
 		}
 		else
 		{
@@ -627,7 +627,7 @@ public class SafetyBody : ICloneable
 			switch (_RoutingAlgorithm)
 			{
 			case ERouting.Standard:
-				baseRouting = new StandardRouting(this, tool, new Vertex(projectedPosition), startFace, new Vertex(projectedPosition2), destinationFace);
+				baseRouting = new StandardRouting(this, tool, new Vertex(projectedStart), startFace, new Vertex(projectedDestination), destinationFace);
 				break;
 			case ERouting.Advanced:
 			{
@@ -641,7 +641,7 @@ public class SafetyBody : ICloneable
 						adjacencyMatrix = _RoutingCache[toolKey] as AdjacencyMatrix;
 					}
 				}
-				AdvancedRouting advancedRouting = new AdvancedRouting(this, tool, new Vertex(projectedPosition), startFace, new Vertex(projectedPosition2), destinationFace, adjacencyMatrix);
+				AdvancedRouting advancedRouting = new AdvancedRouting(this, tool, new Vertex(projectedStart), startFace, new Vertex(projectedDestination), destinationFace, adjacencyMatrix);
 				// A cache miss stores the adjacency matrix the new router computed. Later requests
 				// with the same tool reuse it until the next change event or a change of routing
 				// algorithm clears the cache.
@@ -688,14 +688,14 @@ public class SafetyBody : ICloneable
 	public Face TopLevelFace(Vector direction)
 	{
 		Face result = null;
-		double num = double.PositiveInfinity;
+		double minAngle = double.PositiveInfinity;
 		foreach (Face face in _Faces)
 		{
-			double num2 = Vector.Angle(face.Direction, direction);
-			if (num2 < num)
+			double angle = Vector.Angle(face.Direction, direction);
+			if (angle < minAngle)
 			{
 				result = face;
-				num = num2;
+				minAngle = angle;
 			}
 		}
 		return result;
@@ -719,12 +719,12 @@ public class SafetyBody : ICloneable
 	public virtual void Deserialize(System.Xml.XmlElement e, XmlDeserializer deserializer)
 	{
 		DisconnectChildEvents();
-		System.Xml.XmlElement e2 = e["SafetyBody"];
-		_Vertices.Deserialize(e2, deserializer);
-		_Edges.Deserialize(e2, deserializer);
-		_Faces.Deserialize(e2, deserializer);
-		_SafetyOffset = deserializer.Get(e2, "SafetyOffset", 10.0);
-		_Orientation = deserializer.Get(e2, "Alignment", Direction.Identity);
+		System.Xml.XmlElement bodyElement = e["SafetyBody"];
+		_Vertices.Deserialize(bodyElement, deserializer);
+		_Edges.Deserialize(bodyElement, deserializer);
+		_Faces.Deserialize(bodyElement, deserializer);
+		_SafetyOffset = deserializer.Get(bodyElement, "SafetyOffset", 10.0);
+		_Orientation = deserializer.Get(bodyElement, "Alignment", Direction.Identity);
 		ConnectChildEvents();
 		SendChangedEvent(new SafetyBodyChangedEventArgs(EChangedParts.eAll, SafetyBodyChangedEventArgs.EChangeType.eDeserialization, null, EventArgs.Empty));
 	}
@@ -869,7 +869,7 @@ public class SafetyBody : ICloneable
 
 	private void OnEdges_Changed(object sender, EventArgs e)
 	{
-		EdgeList.EdgeListEventArgs edgeListEventArgs = (EdgeList.EdgeListEventArgs)(object)e;
+		EdgeList.EdgeListEventArgs edgeListEventArgs = (EdgeList.EdgeListEventArgs)e;
 		EChangedParts part = EChangedParts.eAll;
 		if (edgeListEventArgs != null)
 		{

@@ -140,9 +140,9 @@ namespace Zenlelio.WELVIREL.DriveWay
         {
             Position p1 = new Position(x1, y1, z1);
             double width = x2 - x1;
-            double heigth = y2 - y1;
+            double height = y2 - y1;
             double depth = z2 - z1;
-            this.Generate(width, heigth, depth, p1);
+            this.Generate(width, height, depth, p1);
         }
 
         public void Generate(Position p1, Position p2)

@@ -58,20 +58,20 @@ namespace Zenlelio.WELVIREL.DriveWay
             Reset();
 
             // point calculation
-            int x = _ResX;
-            int y = _ResY;
-            double[,] X = new double[x + 1, y + 1];
-            double[,] Y = new double[x + 1, y + 1];
+            int columns = _ResX;
+            int rows = _ResY;
+            double[,] X = new double[columns + 1, rows + 1];
+            double[,] Y = new double[columns + 1, rows + 1];
             // Z depends only on theta, so one value per row is enough.
-            double[] Z = new double[y + 1];
+            double[] Z = new double[rows + 1];
 
 
-            for (int i = 0; i < x + 1; i++)
+            for (int i = 0; i < columns + 1; i++)
             {
-                for (int j = 0; j < y + 1; j++)
+                for (int j = 0; j < rows + 1; j++)
                 {
-                    double phi = phiMin + (phiMax - phiMin) / x * i;
-                    double theta = thetaMin + (thetaMax - thetaMin) / y * j;
+                    double phi = phiMin + (phiMax - phiMin) / columns * i;
+                    double theta = thetaMin + (thetaMax - thetaMin) / rows * j;
                     X[i, j] = a * System.Math.Cos(phi) * System.Math.Sin(theta) + position.X;
                     Y[i, j] = b * System.Math.Sin(phi) * System.Math.Sin(theta) + position.Y;
                     Z[j] = c * System.Math.Cos(theta) + position.Z;
@@ -84,53 +84,53 @@ namespace Zenlelio.WELVIREL.DriveWay
 
             // At the poles, neighbouring grid points coincide. If CreateVertex returns the
             // existing vertex, the Contains checks shrink those quads to triangles.
-            for (int i = 0; i < x; i++)
+            for (int i = 0; i < columns; i++)
             {
-                for (int j = 0; j < y; j++)
+                for (int j = 0; j < rows; j++)
                 {
-                    VertexList face = new VertexList();
+                    VertexList corners = new VertexList();
 
                     Vertex v = CreateVertex(X[i, j], Y[i, j], Z[j]);
-                    if (!face.Contains(v))
+                    if (!corners.Contains(v))
                     {
-                        face.Add(v);
+                        corners.Add(v);
                     }
 
                     v = CreateVertex(X[i + 1, j], Y[i + 1, j], Z[j]);
-                    if (!face.Contains(v))
+                    if (!corners.Contains(v))
                     {
-                        face.Add(v);
+                        corners.Add(v);
                     }
 
                     v = CreateVertex(X[i + 1, j + 1], Y[i + 1, j + 1], Z[j + 1]);
-                    if (!face.Contains(v))
+                    if (!corners.Contains(v))
                     {
-                        face.Add(v);
+                        corners.Add(v);
                     }
 
                     v = CreateVertex(X[i, j + 1], Y[i, j + 1], Z[j + 1]);
-                    if (!face.Contains(v))
+                    if (!corners.Contains(v))
                     {
-                        face.Add(v);
+                        corners.Add(v);
                     }
 
-                    Edge[] edges = new Edge[face.Count];
+                    Edge[] edges = new Edge[corners.Count];
 
-                    for (int k = 0; k < face.Count; k++)
+                    for (int k = 0; k < corners.Count; k++)
                     {
-                        if (k + 1 != face.Count)
+                        if (k + 1 != corners.Count)
                         {
-                            edges[k] = CreateEdge(face[k], face[k + 1]);
+                            edges[k] = CreateEdge(corners[k], corners[k + 1]);
                         }
                         else
                         {
-                            edges[k] = CreateEdge(face[k], face[0]);
+                            edges[k] = CreateEdge(corners[k], corners[0]);
                         }
                     }
 
                     // The normal comes from the first three distinct points of the face, so every
                     // face needs at least three of them.
-                    Vector normal = Vector.Cross(face[1] - face[0], face[1] - face[2]);
+                    Vector normal = Vector.Cross(corners[1] - corners[0], corners[1] - corners[2]);
                     normal = Vector.Normalize(normal);
                     _Faces.Add(new Face(_Faces.Count, normal, edges));
                 }

@@ -40,10 +40,10 @@ namespace Zenlelio.WELVIREL.DriveWay
                 {
                     for (int k = 0; k < discreet; k++)
                     {
-                        double d1 = ((dx / (discreet - 1)) * k) - 2;
-                        double d2 = ((dy / (discreet - 1)) * j) - 2;
-                        double x = 3 * System.Math.Exp(-3 * (d1 * d1) - 3 * (d2 * d2));
-                        Position pos = new Position(d1, d2, x);
+                        double x = ((dx / (discreet - 1)) * k) - 2;
+                        double y = ((dy / (discreet - 1)) * j) - 2;
+                        double z = 3 * System.Math.Exp(-3 * (x * x) - 3 * (y * y));
+                        Position pos = new Position(x, y, z);
                         _Vertices.Add(new Vertex(_Vertices.Count, pos));
                     }
                 }
