@@ -158,11 +158,11 @@ namespace Zenlelio.WELVIREL
         private static Type ResourceType(Type enumType)
         {
             // Uses TypeDescriptor so attributes added through Attach are seen.
-            var link = TypeDescriptor.GetAttributes(enumType);
+            var attributes = TypeDescriptor.GetAttributes(enumType);
 
-            var resourceType = link.OfType<EnumResourceAttribute>();
-            if (resourceType.Count() == 1)
-                return resourceType.First().Type;
+            var resourceAttributes = attributes.OfType<EnumResourceAttribute>();
+            if (resourceAttributes.Count() == 1)
+                return resourceAttributes.First().Type;
 
             return enumType;
         }

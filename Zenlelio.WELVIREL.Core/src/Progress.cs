@@ -315,7 +315,7 @@ namespace Zenlelio.WELVIREL
 		/// <returns>The subscription.</returns>
 		public IDisposable Subscribe(IObserver<ProgressChangedEventArgs> observer)
 		{
-			return Current.OnSubsribe( observer );
+			return Current.OnSubscribe( observer );
 		}
 
 		/// <summary>
@@ -323,7 +323,7 @@ namespace Zenlelio.WELVIREL
 		/// </summary>
 		/// <param name="observer">The observer to subscribe.</param>
 		/// <returns>The subscription.</returns>
-		private IDisposable OnSubsribe(IObserver<ProgressChangedEventArgs> observer)
+		private IDisposable OnSubscribe(IObserver<ProgressChangedEventArgs> observer)
 		{
 			return this._Changed.Subscribe( observer );
 		}

@@ -269,12 +269,12 @@ namespace Zenlelio.WELVIREL.Collections
 						else
 						{
 							// find the minimal value of the right subtree
-							AVLTreeNode minValue = _Right.Minimum();
-							_Key = minValue.Key;
-							_Value = minValue.Value;
+							AVLTreeNode successor = _Right.Minimum();
+							_Key = successor.Key;
+							_Value = successor.Value;
 							// The successor is removed from the right subtree after its key and
 							// value were copied up, so the order is preserved.
-							_Right.Remove(minValue.Key);
+							_Right.Remove(successor.Key);
 						}
 					}
 				}

@@ -67,11 +67,11 @@ namespace Zenlelio.WELVIREL.Collections
             {
                 if (_Map.ContainsKey(primaryKey))
                 {
-                    Dictionary<SecondaryKey, Value> value = _Map[primaryKey];
+                    Dictionary<SecondaryKey, Value> secondaryMap = _Map[primaryKey];
 
-                    if (value.ContainsKey(secondaryKey))
+                    if (secondaryMap.ContainsKey(secondaryKey))
                     {
-                        return value[secondaryKey];
+                        return secondaryMap[secondaryKey];
                     }
                 }
                 // A missing pair yields default(Value), such as null or 0. This looks the same as

@@ -74,11 +74,11 @@ namespace Zenlelio.WELVIREL.Expressions
         /// Callers use the result directly, so in practice the lookup below throws rather than this
         /// returning null.
         /// </summary>
-        private static ISerializableExpression ToSerializable(Expression exression)
+        private static ISerializableExpression ToSerializable(Expression expression)
         {
             Type type;
-            if (TryGetSerializableType(exression.GetType(), out type))
-                return (ISerializableExpression)Activator.CreateInstance(type, exression);
+            if (TryGetSerializableType(expression.GetType(), out type))
+                return (ISerializableExpression)Activator.CreateInstance(type, expression);
 
             return null;
         }
@@ -141,8 +141,8 @@ namespace Zenlelio.WELVIREL.Expressions
                     IXMLSerializable xmlSerializableValue = Expression.Value as IXMLSerializable;
                     if (xmlSerializableValue != null)
                     {
-                        var value = serializer.AppendElement(valueElement, "SerializableObject");
-                        xmlSerializableValue.SerializeData(value, serializer);
+                        var serializableObjectElement = serializer.AppendElement(valueElement, "SerializableObject");
+                        xmlSerializableValue.SerializeData(serializableObjectElement, serializer);
                     }
                 }
             }
@@ -344,14 +344,14 @@ namespace Zenlelio.WELVIREL.Expressions
             }
         }
 
-        class SerializableLamdaExpression : SerializableExpressionBase<LambdaExpression>
+        class SerializableLambdaExpression : SerializableExpressionBase<LambdaExpression>
         {
-            public SerializableLamdaExpression(DeserializationContext context)
+            public SerializableLambdaExpression(DeserializationContext context)
                 : base(context)
             {
             }
 
-            public SerializableLamdaExpression(LambdaExpression expression)
+            public SerializableLambdaExpression(LambdaExpression expression)
                 : base(expression)
             {
             }
@@ -482,8 +482,8 @@ namespace Zenlelio.WELVIREL.Expressions
         {
             // Dispatches on the runtime expression type; an unsupported node throws
             // NotImplementedException from the type lookup.
-            var serializableDelegate = ToSerializable(Expression);
-            serializableDelegate.SerializeData(e, serializer);
+            var serializable = ToSerializable(Expression);
+            serializable.SerializeData(e, serializer);
         }
 
         /// <summary>

@@ -71,11 +71,11 @@ namespace Zenlelio.WELVIREL.Expressions
             // failed cast later.
             if (deserializer.GetTypeFromTypeInfo(e) != typeof(TDelegate))
                 throw new InvalidOperationException("the type of the serialized expression is different to TDelegate");
-            SerializableExpression serializableDelegate = new SerializableExpression();
-            serializableDelegate.DeserializeData(e, deserializer);
+            SerializableExpression serializable = new SerializableExpression();
+            serializable.DeserializeData(e, deserializer);
             // Throws InvalidCastException if the stored expression is not a lambda of this
             // delegate type.
-            return (Expression<TDelegate>)serializableDelegate.Expression;
+            return (Expression<TDelegate>)serializable.Expression;
         }
 
 		#endregion

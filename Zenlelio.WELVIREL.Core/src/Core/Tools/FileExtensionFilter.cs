@@ -36,22 +36,22 @@ namespace Zenlelio.WELVIREL.Core.Tools
             if (options.HasFlag(Options.ALL_SUPPORTED_FILES_GROUP))
             {
                 // Gathers every added extension into one group placed first; duplicates are kept.
-                AppendsGroup(ref filterString, Resources.FileFilter_AllSupportedFiles, _FileFilters.Values.SelectMany(exts => exts.ToList()).ToArray());
+                AppendGroup(ref filterString, Resources.FileFilter_AllSupportedFiles, _FileFilters.Values.SelectMany(exts => exts.ToList()).ToArray());
             }
             if (options.HasFlag(Options.ADDED_GROUPS))
             {
-                _FileFilters.Keys.ToList().ForEach(caption => AppendsGroup(ref filterString, caption, _FileFilters[caption]));
+                _FileFilters.Keys.ToList().ForEach(caption => AppendGroup(ref filterString, caption, _FileFilters[caption]));
             }
             if (options.HasFlag(Options.ALL_FILES_GROUP))
             {
                 // The single pattern "*" becomes "*.*".
-                AppendsGroup(ref filterString, Resources.FileFilter_AllFiles, allFilesPattern);
+                AppendGroup(ref filterString, Resources.FileFilter_AllFiles, allFilesPattern);
             }
 
             return filterString.ToString();
         }
 
-        private void AppendsGroup(ref StringBuilder currentFilterString, string caption, params string[] extensions)
+        private void AppendGroup(ref StringBuilder currentFilterString, string caption, params string[] extensions)
         {
             StringBuilder sb = new StringBuilder();
 
