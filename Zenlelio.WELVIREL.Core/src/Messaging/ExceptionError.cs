@@ -211,10 +211,10 @@ namespace Zenlelio.WELVIREL.Messaging
             var builder = new StringBuilder();
 
             // The Id line is written only when the id renders as non-blank text.
-            var reason = id.ToString();
-            if (string.IsNullOrWhiteSpace(reason) == false)
+            var idText = id.ToString();
+            if (string.IsNullOrWhiteSpace(idText) == false)
             {
-                builder.AppendLine("Id         : " + reason);
+                builder.AppendLine("Id         : " + idText);
             }
 
             return BuildDetails(builder, string.Empty, exception);

@@ -92,8 +92,8 @@ namespace Zenlelio.WELVIREL.Reflection
             Assembly assembly;
             if (TryGetAssembly(typeName.Substring(0, separatorIndex), out assembly))
             {
-                var assemblyQualifiedTypeName = typeName.Substring(separatorIndex + 1, typeName.Length - separatorIndex - 1);
-                return TryGetType(assembly, assemblyQualifiedTypeName, out type);
+                var fullTypeName = typeName.Substring(separatorIndex + 1, typeName.Length - separatorIndex - 1);
+                return TryGetType(assembly, fullTypeName, out type);
             }
 
             type = null;

@@ -135,9 +135,9 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
         {
             // Relies on the scheduler having run the dependency first, so its Result is already
             // set. The cast fails at run time if that result is not a T1.
-            T1 first1 = (T1)_FirstConnection.Result;
+            T1 arg1 = (T1)_FirstConnection.Result;
 
-            Result = _InnerConnectable.Execute(traits, first1);
+            Result = _InnerConnectable.Execute(traits, arg1);
         }
 
         #endregion
@@ -229,10 +229,10 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
         [SuppressMessage("CodeQuality", "IDE0007:Use implicit type", Justification = "<Pending>")]
         public override void Execute(ExecutionTraits traits)
         {
-            T1 first1 = (T1)FirstConnection.Result;
-            T2 first2 = (T2)SecondConnection.Result;
+            T1 arg1 = (T1)FirstConnection.Result;
+            T2 arg2 = (T2)SecondConnection.Result;
 
-            Result = _InnerConnectable.Execute(traits, first1, first2);
+            Result = _InnerConnectable.Execute(traits, arg1, arg2);
         }
 
         #endregion
@@ -330,11 +330,11 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
         {
             // Each upstream Result is cast to its parameter type, so a mismatched wiring fails
             // here, before the inner connectable is called.
-            T1 first1 = (T1)FirstConnection.Result;
-            T2 first2 = (T2)SecondConnection.Result;
-            T3 first3 = (T3)ThirdConnection.Result;
+            T1 arg1 = (T1)FirstConnection.Result;
+            T2 arg2 = (T2)SecondConnection.Result;
+            T3 arg3 = (T3)ThirdConnection.Result;
 
-            Result = _InnerConnectable.Execute(traits, first1, first2, first3);
+            Result = _InnerConnectable.Execute(traits, arg1, arg2, arg3);
         }
 
         #endregion

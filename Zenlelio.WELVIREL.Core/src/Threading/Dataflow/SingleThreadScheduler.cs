@@ -47,7 +47,7 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
                 var connectedConnectable = input.ConnectedOutput.Connectable;
                 // On a cache miss the upstream step is evaluated recursively; a cycle in the graph
                 // would recurse without end.
-                if (!_Results.TryGetValue(connectedConnectable, out object preResult))
+                if (!_Results.TryGetValue(connectedConnectable, out object cachedResult))
                 {
                     var visitor = new Visitor<TArgument>(_Traits, _Results);
                     input.ConnectedOutput.Connectable.Accept(visitor);
@@ -59,7 +59,7 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
                 }
                 else
                 {
-                    return (TArgument)preResult;
+                    return (TArgument)cachedResult;
                 }
             }
 

@@ -186,8 +186,8 @@ namespace Zenlelio.WELVIREL.Threading.Legacy
 
         private void ExecuteWithLimitedDegreeOfParallelism(WorkItem workItem, ExecutionTraits traits, IDisposable execution)
         {
-            var task = new ExecutionItem(workItem, traits, execution);
-            _ExecutionBlock.Post(task);
+            var executionItem = new ExecutionItem(workItem, traits, execution);
+            _ExecutionBlock.Post(executionItem);
         }
 
         private void ExecuteParallelThreadPool(WorkItem workItem, ExecutionTraits traits, IDisposable execution)

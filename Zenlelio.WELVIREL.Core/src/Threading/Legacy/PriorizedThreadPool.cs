@@ -129,10 +129,10 @@ namespace Zenlelio.WELVIREL.Threading.Legacy
         {
             ThreadPoolExtensions.UnsafeQueueUserWorkItem(o =>
             { 
-                IPriorizedThreadPoolFuture function = null;
+                IPriorizedThreadPoolFuture future = null;
                 lock (_SyncRoot)
-                    function = _PriorityQueue.Dequeue();
-                function.Execute();
+                    future = _PriorityQueue.Dequeue();
+                future.Execute();
             }, null);
         }
     }

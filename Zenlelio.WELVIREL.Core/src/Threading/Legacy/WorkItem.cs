@@ -103,7 +103,7 @@ namespace Zenlelio.WELVIREL.Threading.Legacy
 
                 // The factory returns one shared work item per executable, so a dependency already
                 // created elsewhere is reused, not duplicated.
-                foreach (var dependency in _UnlinkedDependencies.Select(exectuable => _Factory.Create(exectuable)))
+                foreach (var dependency in _UnlinkedDependencies.Select(executable => _Factory.Create(executable)))
                 {
                     _Dependencies.Add(dependency);
 
