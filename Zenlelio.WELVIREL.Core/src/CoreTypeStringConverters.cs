@@ -655,7 +655,7 @@ namespace Zenlelio.WELVIREL
                 parser.ReadLine();
                 parser.ParseLine(bits);
 
-                return new BitArray(bits) { Length = Convert.ToInt32(size) };
+                return new BitArray(bits) { Length = size };
             }
 
             /// <seealso cref="StringConverter.ToString(Object)"/>

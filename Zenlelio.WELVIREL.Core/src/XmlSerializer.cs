@@ -26,7 +26,7 @@ namespace Zenlelio.WELVIREL
             _Parameters = parameters;
             // The converter table is copied into a new dictionary, so each serializer holds its
             // own table and the shared one is not changed through it.
-            _StringConverter = new Dictionary<Type, StringConverter>((IDictionary<Type, StringConverter>)CoreTypeStringConverters.StringConverter);
+            _StringConverter = new Dictionary<Type, StringConverter>(CoreTypeStringConverters.StringConverter);
         }
 
         #endregion Constructor(s)

@@ -214,14 +214,13 @@ namespace Zenlelio.WELVIREL.Core
         {
             System.Drawing.ImageConverter _converter = new System.Drawing.ImageConverter();
             //Convert Image to byte[]
-            byte[] imgbytes = new byte[1];
             // ImageConverter serializes the image to bytes, so the hash covers the encoded data,
             // not only the pixels.
-            imgbytes = (byte[])_converter.ConvertTo(image, imgbytes.GetType());
+            byte[] imgbytes = (byte[])_converter.ConvertTo(image, typeof(byte[]));
 
             int fnv1aHash = 216613626;
             for(int i = 0; i < imgbytes.Length; i++)
-                fnv1aHash = unchecked((fnv1aHash ^ imgbytes[i])*(int)16777619);
+                fnv1aHash = unchecked((fnv1aHash ^ imgbytes[i])*16777619);
 
             // The extra shift and add steps spread the bits of the FNV-style result; all
             // arithmetic wraps on overflow.

@@ -132,39 +132,39 @@ namespace Zenlelio.WELVIREL.DriveWay
                         edge2 = new Edge(-1, previousFace.Transform(previousPoint, true), tree.StartFace.Transform(tree.StartPoint, true));
                     }
 
-                    double oldValue = (thisNode as RouteNode).Point;
-                    (thisNode as RouteNode).Point = Edge.Cut(edge1, edge2);
+                    double oldValue = rNode.Point;
+                    rNode.Point = Edge.Cut(edge1, edge2);
 
                     // Parallel lines give NaN, which falls back to 0; results are kept on the
                     // edge, between 0 and 1.
-                    if (double.IsNaN((thisNode as RouteNode).Point))
+                    if (double.IsNaN(rNode.Point))
                     {
-                        (thisNode as RouteNode).Point = 0;
+                        rNode.Point = 0;
                     }
-                    else if ((thisNode as RouteNode).Point > 1)
+                    else if (rNode.Point > 1)
                     {
-                        (thisNode as RouteNode).Point = 1;
+                        rNode.Point = 1;
                     }
-                    else if ((thisNode as RouteNode).Point < 0)
+                    else if (rNode.Point < 0)
                     {
-                        (thisNode as RouteNode).Point = 0;
+                        rNode.Point = 0;
                     }
 
-                    if ((thisNode as RouteNode).Point > _MAX_BORDER_DISTANCE)
+                    if (rNode.Point > _MAX_BORDER_DISTANCE)
                     {
                         if (rNode.Face.GetNextEdge(rNode.Edge).Locked || previousFace.GetPrevEdge(rNode.Edge).Locked || CheckNeighbourLocksCW(rNode.Face, rNode.Edge))
                         {
-                            (thisNode as RouteNode).Point = _MAX_BORDER_DISTANCE;
+                            rNode.Point = _MAX_BORDER_DISTANCE;
                         }
                     }
-                    if ((thisNode as RouteNode).Point < _MIN_BORDER_DISTANCE)
+                    if (rNode.Point < _MIN_BORDER_DISTANCE)
                     {
                         if (rNode.Face.GetPrevEdge(rNode.Edge).Locked || previousFace.GetNextEdge(rNode.Edge).Locked || CheckNeighbourLocksCCW(rNode.Face, rNode.Edge))
                         {
-                            (thisNode as RouteNode).Point = _MIN_BORDER_DISTANCE;
+                            rNode.Point = _MIN_BORDER_DISTANCE;
                         }
                     }
-                    valueDifferenceSum += System.Math.Abs((thisNode as RouteNode).Point - oldValue);
+                    valueDifferenceSum += System.Math.Abs(rNode.Point - oldValue);
                     // Later nodes in the same pass already use this updated point.
                     previousPoint = rNode.Edge.GetPoint(rNode.Face, rNode.Point);
                     previousFace = rNode.Face;

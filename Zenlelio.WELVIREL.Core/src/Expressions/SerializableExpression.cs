@@ -150,7 +150,7 @@ namespace Zenlelio.WELVIREL.Expressions
             protected override ConstantExpression Deserialize(XmlElement e, XmlDeserializer deserializer,
                                                               ExpressionInfo info)
             {
-                XmlElement valueElement = (XmlElement) e["Value"];
+                XmlElement valueElement = e["Value"];
 
                 if (valueElement != null)
                 {
@@ -215,7 +215,7 @@ namespace Zenlelio.WELVIREL.Expressions
             /// </summary>
             protected override ParameterExpression Deserialize(XmlElement e, XmlDeserializer deserializer, ExpressionInfo info)
             {
-                XmlElement parameter = (XmlElement)e["Parameter"];
+                XmlElement parameter = e["Parameter"];
                 if (parameter != null)
                 {
                     var name = deserializer.Get<string>(parameter, "Name", string.Empty);
@@ -321,13 +321,13 @@ namespace Zenlelio.WELVIREL.Expressions
             protected override BinaryExpression Deserialize(XmlElement e, XmlDeserializer deserializer,
                                                              ExpressionInfo info)
             {
-                XmlElement leftElement = (XmlElement) e["Expression.Left"];
+                XmlElement leftElement = e["Expression.Left"];
                 if (leftElement != null)
                 {
                     SerializableExpression left = new SerializableExpression(Context);
                     left.DeserializeData(leftElement, deserializer);
 
-                    XmlElement rightElement = (XmlElement) e["Expression.Right"];
+                    XmlElement rightElement = e["Expression.Right"];
                     if (rightElement != null)
                     {
                         SerializableExpression right = new SerializableExpression(Context);

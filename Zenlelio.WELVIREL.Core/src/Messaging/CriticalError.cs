@@ -24,14 +24,12 @@ namespace Zenlelio.WELVIREL.Messaging
         /// </summary>
         public static CriticalError Create(Guid id, string reason, string details)
         {
-            CriticalError result = new CriticalError(id, reason, details, MessageFormat.Empty);
-            return result;
+            return new CriticalError(id, reason, details, MessageFormat.Empty);
         }
 
         public static CriticalError Create(Guid id, string reason, string details, MessageFormat format)
         {
-            CriticalError result = new CriticalError(id, reason, details, format);
-            return result;
+            return new CriticalError(id, reason, details, format);
         }
     }
 }

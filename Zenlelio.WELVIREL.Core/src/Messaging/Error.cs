@@ -15,14 +15,12 @@ namespace Zenlelio.WELVIREL.Messaging
 
         public static Error Create(Guid id, string reason)
         {
-            Error result = new Error(id, reason);
-            return result;
+            return new Error(id, reason);
         }
 
         public static Error Create(Guid id, string reason, MessageFormat format)
         {
-            Error result = new Error(id, reason, format);
-            return result;
+            return new Error(id, reason, format);
         }
 
         /// <summary>
@@ -30,14 +28,12 @@ namespace Zenlelio.WELVIREL.Messaging
         /// </summary>
         public static Error Create(Guid id, string reason, Exception exception)
         {
-            ExceptionError result = new ExceptionError(new Error(id, reason), exception);
-            return result;
+            return new ExceptionError(new Error(id, reason), exception);
         }
 
         public static Error Create(Guid id, string reason, MessageFormat format, Exception exception)
         {
-            ExceptionError result = new ExceptionError(new Error(id, reason, format), exception);
-            return result;
+            return new ExceptionError(new Error(id, reason, format), exception);
         }
 
         public static Error Create(Guid id, string reason, Error causingError)

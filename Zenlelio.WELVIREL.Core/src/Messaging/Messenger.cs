@@ -69,9 +69,7 @@ namespace Zenlelio.WELVIREL.Messaging
         /// </summary>
         private static TResponse PostCore<TResponse>(Message message, MessageSource source)
         {
-            var e = new MessageResponseEventArgs<TResponse>(message, source);
-            
-            return Instance.ResponderStack.Send(e);
+            return Instance.ResponderStack.Send(new MessageResponseEventArgs<TResponse>(message, source));
         }
 
         private Subject<MessageEventArgs> MessagePosted

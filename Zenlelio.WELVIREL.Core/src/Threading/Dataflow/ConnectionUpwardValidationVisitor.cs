@@ -86,7 +86,7 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
                 return false;
             }
             var visitor = new ConnectionUpwardValidationVisitor<TIn, TOut>(this);
-            ((IConnectableBase)input.ConnectedOutput.Connectable).Accept(visitor);
+            input.ConnectedOutput.Connectable.Accept(visitor);
             return visitor.Result;
         }
     }

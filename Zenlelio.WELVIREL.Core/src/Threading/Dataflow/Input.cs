@@ -12,7 +12,7 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
 		public Input<TResult> As<TResult>()
 			where TResult : TIn
 		{
-			var covariantTypeConverter = new Func<ExecutionTraits, TResult, TIn>((_, value) => (TIn)(object)value).AsConnectable();
+			var covariantTypeConverter = new Func<ExecutionTraits, TResult, TIn>((_, value) => value).AsConnectable();
 
 			covariantTypeConverter.Connect(this);
 			

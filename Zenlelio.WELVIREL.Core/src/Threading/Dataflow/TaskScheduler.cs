@@ -50,7 +50,7 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
                 var connectedConnectable = input.ConnectedOutput.Connectable;
                 // Reuses an existing task for an upstream step, so fan-out shares one computation
                 // instead of starting duplicates.
-                if (!_Tasks.TryGetValue(connectedConnectable, out Task preResult))
+                if (!_Tasks.TryGetValue(connectedConnectable, out Task cachedTask))
                 {
                     var visitor = new Visitor<TArgument>(_Traits, _Tasks);
                     input.ConnectedOutput.Connectable.Accept(visitor);
@@ -62,17 +62,16 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
                 }
                 else
                 {
-                    return (Task<TArgument>)preResult;
+                    return (Task<TArgument>)cachedTask;
                 }
             }
 
             public void Visit(IConnectable<TResult> connectable)
             {
-                var task = Task.Factory.StartNew(() =>
+                Result = Task.Factory.StartNew(() =>
                                         {
                                             return connectable.Execute(_Traits);
                                         });
-                Result = task;
             }
 
             public void Visit<T1>(IConnectable<T1, TResult> connectable)
@@ -80,11 +79,10 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
                 var task1 = ResolveArgument(connectable.FirstInput);
                 // ContinueWith runs even if the input task faulted; reading task1.Result then
                 // rethrows that fault inside this task.
-                var task = task1.ContinueWith(_ =>
+                Result = task1.ContinueWith(_ =>
                                     {
                                         return connectable.Execute(_Traits, task1.Result);
                                     });
-                Result = task;
             }
 
             public void Visit<T1, T2>(IConnectable<T1, T2, TResult> connectable)
@@ -93,12 +91,11 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
                 var task2 = ResolveArgument(connectable.SecondInput);
                 // Waits for all inputs to finish in any order, so independent upstream steps run
                 // in parallel.
-                var task = Task.Factory.ContinueWhenAll(new Task[] { task1, task2 },
+                Result = Task.Factory.ContinueWhenAll(new Task[] { task1, task2 },
                                     _ =>
                                     {
                                         return connectable.Execute(_Traits, task1.Result, task2.Result);
                                     });
-                Result = task;
             }
 
             public void Visit<T1, T2, T3>(IConnectable<T1, T2, T3, TResult> connectable)
@@ -106,12 +103,11 @@ namespace Zenlelio.WELVIREL.Threading.Dataflow
                 var task1 = ResolveArgument(connectable.FirstInput);
                 var task2 = ResolveArgument(connectable.SecondInput);
                 var task3 = ResolveArgument(connectable.ThirdInput);
-                var task = Task.Factory.ContinueWhenAll(new Task[] { task1, task2, task3 },
+                Result = Task.Factory.ContinueWhenAll(new Task[] { task1, task2, task3 },
                                     _ =>
                                     {
                                         return connectable.Execute(_Traits, task1.Result, task2.Result, task3.Result);
                                     });
-                Result = task;
             }
         }
     }
