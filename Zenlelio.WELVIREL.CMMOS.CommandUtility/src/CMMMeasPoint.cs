@@ -390,9 +390,9 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         {
             // R is appended only when it is a number, so a NaN R gives just the coordinate and
             // direction groups.
-            string tmp = string.Format("MeasPoint: ({0},{1},{2}), ({3},{4},{5})", X, Y, Z, I, J, K);
-            if (!double.IsNaN(R)) tmp += string.Format(", {0}", R);
-            return tmp;
+            string text = string.Format("MeasPoint: ({0},{1},{2}), ({3},{4},{5})", X, Y, Z, I, J, K);
+            if (!double.IsNaN(R)) text += string.Format(", {0}", R);
+            return text;
         }
 
         #endregion

@@ -577,12 +577,12 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             // and the import gets no path.
             ParameterUtility.ExtractNamedParameters(parameters, new string[] { "Path" }, true, true, out values, out remainder);
             // values[0] is the Path entry, because it is the only name in the list.
-            var pathName = values[0];
-            if (pathName != null)
+            var pathParam = values[0];
+            if (pathParam != null)
             {
                 // Path has to be given as a string method. Any other type is rejected here.
-                ParameterUtility.AssertParameterMethodType(pathName, CommandParameterType.MethodString);
-                this.path = pathName.StringValue;
+                ParameterUtility.AssertParameterMethodType(pathParam, CommandParameterType.MethodString);
+                this.path = pathParam.StringValue;
             }
 
             // Force is only looked for when a second parameter exists. With one parameter, force
@@ -592,13 +592,13 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
                 // The lookup runs again over the full parameter list with only the Force name, so
                 // values is replaced and values[0] now refers to Force.
                 ParameterUtility.ExtractNamedParameters(parameters, new string[] { "Force" }, true, true, out values, out remainder);
-                var forceSelection = values[0];
-                if (forceSelection != null)
+                var forceParam = values[0];
+                if (forceParam != null)
                 {
-                    ParameterUtility.AssertParameterMethodType(forceSelection, CommandParameterType.MethodString);
+                    ParameterUtility.AssertParameterMethodType(forceParam, CommandParameterType.MethodString);
                     // The comparison ignores case, so "true", "TRUE" and "True" all enable force.
                     // Any other string, such as "1" or "yes", leaves it false.
-                    this.force = String.Equals(forceSelection.StringValue, "True", StringComparison.InvariantCultureIgnoreCase);
+                    this.force = String.Equals(forceParam.StringValue, "True", StringComparison.InvariantCultureIgnoreCase);
                 }
             }
         }

@@ -796,10 +796,10 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         /// </summary>
         public AngleCombination AddMandatoryAngleCombination(params Angles[] angles)
         {
-            AngleCombination _ac = new AngleCombination(true, angles);
-            poolRows.Add(_ac);
+            AngleCombination combination = new AngleCombination(true, angles);
+            poolRows.Add(combination);
 
-            return _ac;
+            return combination;
         }
 
         /// <summary>
@@ -808,10 +808,10 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         /// <param name="angles">The angles.</param>
         public AngleCombination AddOptionalAngleCombination(params Angles[] angles)
         {
-            AngleCombination _ac = new AngleCombination(false, angles);
-            poolRows.Add(_ac);
+            AngleCombination combination = new AngleCombination(false, angles);
+            poolRows.Add(combination);
 
-            return _ac;
+            return combination;
         }
 
         /// <summary>
@@ -819,10 +819,10 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         /// </summary>
         public AngleCombination AddUserDefinedAngleCombination(double a, double b)
         {
-            AngleCombination _ac = new AngleCombination(a, b);
-            poolRows.Add(_ac);
+            AngleCombination combination = new AngleCombination(a, b);
+            poolRows.Add(combination);
 
-            return _ac;
+            return combination;
         }
 
         /// <summary>

@@ -356,7 +356,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 
     public class ServerEventIlluminationSegmentsSelectedOn : ServerEvent
     {
-        private double[] _SWitchedOnSegments;
+        private double[] _SwitchedOnSegments;
         private string _IlluminationSetName = string.Empty;
         private string _IlluminationObjectName = string.Empty;
 
@@ -368,7 +368,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             _IlluminationObjectName = illuminationObjectName;
             // A null or empty segment list becomes the single value -1, so clients always get a
             // non-empty array and read -1 as no segment.
-            _SWitchedOnSegments = ConvertIntArrayToDoubleArray(switchedOnSegments);
+            _SwitchedOnSegments = ConvertIntArrayToDoubleArray(switchedOnSegments);
         }
 
         protected override JobResponse CreateResponse(IJobExecutionInformationStorage informationStorage)
@@ -376,7 +376,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             Property[] properties = new Property[] {
                 new PropertyStringValue("IlluminationSetName", _IlluminationSetName),
                 new PropertyStringValue("IlluminationObjectName",_IlluminationObjectName),
-                new PropertyNumericArray("SwitchedOnSegments",_SWitchedOnSegments)
+                new PropertyNumericArray("SwitchedOnSegments",_SwitchedOnSegments)
             };
 
             // Same event tag as the segments-selected event, so clients tell the two apart by the

@@ -5,7 +5,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 {
     public class ParamCZGetControllerData : JobParameters
     {
-        private readonly ControllerParams _cParam;
+        private readonly ControllerParams _controllerParam;
         
         public enum ControllerParams
         {
@@ -30,11 +30,11 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             ParameterUtility.AssertEnumSymbolCorrectness(parameter, typeof(ControllerParams));
 
            ControllerParams param;
-           // TryParse only runs after the assertion has passed. If it still fails, _cParam keeps
+           // TryParse only runs after the assertion has passed. If it still fails, _controllerParam keeps
            // its default of All, the first enum member.
            if (Enum.TryParse(parameter, true, out param))
            {
-               _cParam = param;
+               _controllerParam = param;
            }
         }
 
@@ -45,7 +45,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             // checks below.
             if (parameters.Length == 0)
             {
-                _cParam = ControllerParams.All;
+                _controllerParam = ControllerParams.All;
                 return;
             }
 
@@ -57,10 +57,10 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             ControllerParams param;
             if (Enum.TryParse(parameters[0].StringValue, true, out param))
             {
-                _cParam = param;
+                _controllerParam = param;
             }
         }
 
-        public ControllerParams ControllerParam { get { return _cParam; } }
+        public ControllerParams ControllerParam { get { return _controllerParam; } }
     }
 }

@@ -146,69 +146,69 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 
             // The indexes follow the order of the id array above. Entries 3 to 9 may be null,
             // while the first two are used without a null check.
-            CommandParameter Param1 = ext[0];
-            CommandParameter Param2 = ext[1];
-            CommandParameter Param3 = ext[2];
-            CommandParameter Param4 = ext[3];
-            CommandParameter Param5 = ext[4];
-            CommandParameter Param6 = ext[5];
-            CommandParameter Param7 = ext[6];
-            CommandParameter Param8 = ext[7];
-            CommandParameter Param9 = ext[8];
-            ParameterUtility.AssertParameterType(Param1,
+            CommandParameter typeParam = ext[0];
+            CommandParameter nameParam = ext[1];
+            CommandParameter componentParam = ext[2];
+            CommandParameter directionParam = ext[3];
+            CommandParameter offsetParam = ext[4];
+            CommandParameter posAfterParam = ext[5];
+            CommandParameter posBeforeParam = ext[6];
+            CommandParameter posOverParam = ext[7];
+            CommandParameter safetyPosParam = ext[8];
+            ParameterUtility.AssertParameterType(typeParam,
                                                  CommandParameterType.MethodString);
             RackComponents type;
             // As in the flow constructor, an unparsable type string silently yields the enum's
             // default value.
-            Enum.TryParse(Param1.StringValue, out type);
+            Enum.TryParse(typeParam.StringValue, out type);
             Type = type;
-            ParameterUtility.AssertParameterType(Param2,
+            ParameterUtility.AssertParameterType(nameParam,
                                                  CommandParameterType.MethodString);
-            Name = Param2.StringValue;
-            if (Param3 != null)
+            Name = nameParam.StringValue;
+            if (componentParam != null)
             {
-                ParameterUtility.AssertParameterType(Param3,
+                ParameterUtility.AssertParameterType(componentParam,
                                                      CommandParameterType.MethodString);
-                // Component stays null when Param3 is absent.
-                Component = Param3.StringValue;
+                // Component stays null when componentParam is absent.
+                Component = componentParam.StringValue;
             }
-            if (Param4 != null)
+            if (directionParam != null)
             {
-                ParameterUtility.AssertParameterType(Param4,
+                ParameterUtility.AssertParameterType(directionParam,
                                                      CommandParameterType.MethodVector);
 				// Direction is the only MethodVector parameter that becomes a vector; the others
 				// become positions.
-				Direction = new ZMathVec(Param4.VectorValues);
+				Direction = new ZMathVec(directionParam.VectorValues);
             }
-            if (Param5 != null)
+            if (offsetParam != null)
             {
-                ParameterUtility.AssertParameterType(Param5,
+                ParameterUtility.AssertParameterType(offsetParam,
                                                      CommandParameterType.MethodVector);
-                Offset = new ZMathPos(Param5.VectorValues);
+                Offset = new ZMathPos(offsetParam.VectorValues);
             }
-            if (Param6 != null)
+            if (posAfterParam != null)
             {
-                ParameterUtility.AssertParameterType(Param6,
+                ParameterUtility.AssertParameterType(posAfterParam,
                                                      CommandParameterType.MethodVector);
-                PosAfter = new ZMathPos(Param6.VectorValues);
+                PosAfter = new ZMathPos(posAfterParam.VectorValues);
             }
-            if (Param7 != null)
+            if (posBeforeParam != null)
             {
-                ParameterUtility.AssertParameterType(Param7,
+                ParameterUtility.AssertParameterType(posBeforeParam,
                                                      CommandParameterType.MethodVector);
-                PosBefore = new ZMathPos(Param7.VectorValues);
+                PosBefore = new ZMathPos(posBeforeParam.VectorValues);
             }
-            if (Param8 != null)
+            if (posOverParam != null)
             {
-                ParameterUtility.AssertParameterType(Param8,
+                ParameterUtility.AssertParameterType(posOverParam,
                                                      CommandParameterType.MethodVector);
-                PosOver = new ZMathPos(Param8.VectorValues);
+                PosOver = new ZMathPos(posOverParam.VectorValues);
             }
-            if (Param9 != null)
+            if (safetyPosParam != null)
             {
-                ParameterUtility.AssertParameterType(Param9,
+                ParameterUtility.AssertParameterType(safetyPosParam,
                                                      CommandParameterType.MethodVector);
-                SafetyPos = new ZMathPos(Param9.VectorValues);
+                SafetyPos = new ZMathPos(safetyPosParam.VectorValues);
             }
         }
 

@@ -29,8 +29,8 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         {
             ParameterUtility.AssertParameterCountRange(parameters, 2, 3);
             ParameterUtility.AssertParameterMethodsWithValue(parameters);
-            string[] sheetName = new string[] { "Tool.A", "Tool.B", "Tool.C", "FoundTool.A", "FoundTool.B", "FoundTool.C" };
-            ParameterUtility.ExtractNamedParameters(parameters, sheetName, true, false, out var reqParameters, out var optParameters);
+            string[] acceptedNames = new string[] { "Tool.A", "Tool.B", "Tool.C", "FoundTool.A", "FoundTool.B", "FoundTool.C" };
+            ParameterUtility.ExtractNamedParameters(parameters, acceptedNames, true, false, out var reqParameters, out var optParameters);
             string[] propertyNames = ParameterUtility.GetPropertyNames(reqParameters);
             for (int i = 0; i < propertyNames.Length; i++)
             {
@@ -38,13 +38,13 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
                 {
                     continue;
                 }
-                if (string.IsNullOrEmpty(testString))
+                if (string.IsNullOrEmpty(prefix))
                 {
                     // The first named parameter fixes the prefix, and every later one must match
                     // it, so Tool.A cannot be mixed with FoundTool.B.
-                    testString = propertyNames[i].Substring(0, propertyNames[i].IndexOf('.'));
+                    prefix = propertyNames[i].Substring(0, propertyNames[i].IndexOf('.'));
                 }
-                if (propertyNames[i].Substring(0, propertyNames[i].IndexOf('.')) != testString)
+                if (propertyNames[i].Substring(0, propertyNames[i].IndexOf('.')) != prefix)
                 {
                     throw new Zenlelio.WELVIREL.CMMOS.ErrorHandling.BadCommandParametersException(string.Format("Wrong parameters"));
                 }
@@ -71,7 +71,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             }
             // The prefix decides the target: "Tool" means the current tool, "FoundTool" means a
             // found one.
-            currentTool = (testString == "Tool");
+            currentTool = (prefix == "Tool");
         }
         #endregion
         #region properties
@@ -80,7 +80,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         public double AngleC { get { return angleC; } }
         public bool CurrentTool { get { return currentTool; } }
 
-        private string testString = string.Empty;
+        private string prefix = string.Empty;
         private double angleA = invalid;
         private double angleB = invalid;
         private double angleC = invalid;
@@ -114,8 +114,8 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         {
             ParameterUtility.AssertExactParameterCount(parameters, 1);
             ParameterUtility.AssertParameterMethodsWithValue(parameters);
-            string[] sheetName = new string[] { "Tool.Alignment", "FoundTool.Alignment" };
-            ParameterUtility.ExtractNamedParameters(parameters, sheetName, true, false, out var reqParameters, out var optParameters);
+            string[] acceptedNames = new string[] { "Tool.Alignment", "FoundTool.Alignment" };
+            ParameterUtility.ExtractNamedParameters(parameters, acceptedNames, true, false, out var reqParameters, out var optParameters);
             // The prefix is read from the one parameter that was sent, whichever of the two names it has.
             string[] propertyNames = ParameterUtility.GetPropertyNames(parameters);
             string text = propertyNames[0].Substring(0, propertyNames[0].IndexOf('.'));

@@ -136,10 +136,10 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         public override void TransmitByCommand(string acqName)
         {
             //If an data track is available with the right name distribute it
-            if (_Data.TryGetValue(acqName, out BaseScanSet mydata))
+            if (_Data.TryGetValue(acqName, out BaseScanSet scanSet))
             {
                 BaseCalibScanSurface surface;
-                int numOfItems = (int)mydata.GetNumOfElements();
+                int numOfItems = (int)scanSet.GetNumOfElements();
                 
                 // If a live header was already sent since the last Prepare, the replay header is
                 // skipped and only the group data follow.
@@ -151,7 +151,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
                 //Distribute all data 
                 for (int j=0; j < numOfItems; j++)
                 {
-                    surface = (BaseCalibScanSurface)mydata[j];
+                    surface = (BaseCalibScanSurface)scanSet[j];
                     // Each surface is sent with its line count first, so the recipient knows how
                     // many point sets follow.
                     this._PointCloudStreamSocketSender.SendPointsetGroupHeader(false, (int)surface.GetNumOfElements());

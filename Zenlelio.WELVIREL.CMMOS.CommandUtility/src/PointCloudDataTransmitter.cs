@@ -113,12 +113,12 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         public void DeleteAllAcquisitions()
         {
             //On the context of creating a transmitter as in sampling action the current point set should not be disposed, because its disposed on close automatically
-            bool dispact = true;
+            bool disposeActualAcquisition = true;
             // If the active acquisition is still in the dictionary, the loop below disposes it, so
             // it must not be disposed a second time.
             if (_Data.Values.Contains(_ActualAcquisitionData))
             {
-                dispact = false;
+                disposeActualAcquisition = false;
             }
             BaseScanSet deleteItem;
             foreach (string data in _Data.Keys)
@@ -130,7 +130,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
                     deleteItem.Dispose();
                 }
             }
-            if (dispact && _ActualAcquisitionData != null)
+            if (disposeActualAcquisition && _ActualAcquisitionData != null)
             {
                 //Dispose the last created point set.
                 _ActualAcquisitionData.Dispose();
@@ -179,10 +179,10 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             if (_ActualSurface != null)
             {
                 //scan backwards and compare current frame with recent frames. Ignore exact duplicates and conflicting time stamps
-                int myNumElements = _ActualSurface.GetNumOfElements();
+                int lineCount = _ActualSurface.GetNumOfElements();
                 // Only the last ten frames are compared; with 25 frames, indices 15 to 24 are
                 // checked.
-                for (int j = System.Math.Max(0, (int)myNumElements - 10); j < myNumElements; j++)
+                for (int j = System.Math.Max(0, (int)lineCount - 10); j < lineCount; j++)
                 {
                     BaseCalibScanLine frame = _ActualSurface[j];
                     if (frame.Equals(newData))
