@@ -316,9 +316,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 			
 			// The result is the name followed by the numeric severity class, for example "Warning
 			// " plus the value of ZenlelioSeverityClass.Warning.
-			string result = TranslateSeverityName(info.severityClass) + " " + info.severityClass;
-
-			return result;
+			return TranslateSeverityName(info.severityClass) + " " + info.severityClass;
 		}
 
 		/// <summary>

@@ -24,7 +24,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
             int length = parameters.Length;
             ParameterUtility.AssertParameterCountRange(parameters, 2, 2);
             // The kind of zoom is passed on as given, without checking it against known values.
-            _ZoomValue = (double) parameters[0].NumberValue;
+            _ZoomValue = parameters[0].NumberValue;
             _KindOfZoom = parameters[1].StringValue;
         }
         #endregion

@@ -388,9 +388,8 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 
 			// The object kept is the owner of the final property, so later reads and writes go
 			// straight to it without walking the path again.
-			PropertyAccessInfo pai = new PropertyAccessInfo(currentObject, propInfo,
+			return new PropertyAccessInfo(currentObject, propInfo,
 				dmeFullName);
-			return pai;
 		}
 
 		/// <summary>

@@ -17,8 +17,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         /// </summary>
         public override string ToString()
         {
-            string message = "ServerEventCZGUICloseProgress [Guid=" + _Guid.ToString() + "]";
-            return message;
+            return "ServerEventCZGUICloseProgress [Guid=" + _Guid.ToString() + "]";
         }
 
     }

@@ -41,8 +41,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 
     public override String ToString()
     {
-      String message = "ServerEventCZGUIShowProgress [Guid=" + _Guid.ToString() + "]";
-      return message;
+      return "ServerEventCZGUIShowProgress [Guid=" + _Guid.ToString() + "]";
     }
 
 

@@ -25,8 +25,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
 		public static string DecodeToXmlString(string encodedString)
 		{
 			byte[] encodedByteArr = Convert.FromBase64String(encodedString);
-			string decodedString = Encoding.UTF8.GetString(encodedByteArr);
-			return decodedString;
+			return Encoding.UTF8.GetString(encodedByteArr);
 
 		}
 		#endregion

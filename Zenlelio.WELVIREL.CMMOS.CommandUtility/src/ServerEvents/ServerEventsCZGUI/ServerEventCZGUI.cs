@@ -60,8 +60,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsCZGUI
         protected override JobResponse CreateResponse(IJobExecutionInformationStorage informationStorage)
         {
             Property[] propertyList = new Property[1] { new PropertyStringValue(_KeyGuid, _Guid.ToString()) };
-            JobResponse response = new JobResponseEventProperties(JobTag.CreateEventTag(1111), Name, propertyList);
-            return response;
+            return new JobResponseEventProperties(JobTag.CreateEventTag(1111), Name, propertyList);
         }
 
         public override string ToString()

@@ -35,8 +35,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsCZGUI
             };
 
             // The close event uses event tag 1111, the same tag as the base ServerEventCZGUI.
-            JobResponse response = new JobResponseEventProperties(JobTag.CreateEventTag(1111), Name, propertyList);
-            return response;
+            return new JobResponseEventProperties(JobTag.CreateEventTag(1111), Name, propertyList);
         }
     }
 }

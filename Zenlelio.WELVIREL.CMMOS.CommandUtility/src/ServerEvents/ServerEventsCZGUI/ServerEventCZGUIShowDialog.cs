@@ -106,9 +106,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility.ServerEvents.ServerEventsCZGUI
                 propertyList.Add(GetButtonChoices());
             }
             // Show-dialog events use event tag 9683.
-            JobResponse response = new JobResponseEventProperties(JobTag.CreateEventTag(9683), Name, propertyList.ToArray());
-
-            return response;
+            return new JobResponseEventProperties(JobTag.CreateEventTag(9683), Name, propertyList.ToArray());
         }
 
         private List<string> GetPossibleAnswersAsStringList()
