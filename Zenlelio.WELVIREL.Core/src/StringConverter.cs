@@ -18,7 +18,7 @@ namespace Zenlelio.WELVIREL {
   /// <example>
   /// Suppose to generate a converter from points in the form (x,y) to strings
   /// <code>
-  /// public class SimplePointConverter : StringConveter
+  /// public class SimplePointConverter : StringConverter
   /// {
   ///   public override object FromString(string s)
   ///   {
