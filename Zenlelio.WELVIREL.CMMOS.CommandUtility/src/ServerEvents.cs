@@ -262,7 +262,7 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
         {
             // Reported as a numeric property carrying the authentication flag, under this event's
             // name.
-            Property[] props = new Property[] { new PropertyNumericValue( this.Name, _serviceIsAuthenticated ? 1.0 : 0 ) };
+            Property[] props = new Property[] { new PropertyNumericValue( this.Name, _serviceIsAuthenticated ) };
             return new JobResponseProperties( JobTag.CreateEventTag( eventTagNo ), props );
         }
     }
