@@ -97,47 +97,42 @@ namespace Zenlelio.WELVIREL.DriveWay
     {
       if (filename != null)
       {
-        try
+        System.Xml.XmlDocument xmldoc = new System.Xml.XmlDocument();
+        // The numbers are written in the invariant culture; reading accepts the invariant form
+        // and falls back to the current culture for files written in it.
+        xmldoc.AppendChild(xmldoc.CreateXmlDeclaration("1.0", "UTF-8", "yes"));
+        System.Xml.XmlElement route = xmldoc.CreateElement("Route");
+        xmldoc.AppendChild(route);
+
+        System.Xml.XmlElement sectionnode = xmldoc.CreateElement("TypeOfSafetyBody");
+        sectionnode.InnerText = typeofsafetybody;
+        route.AppendChild(sectionnode);
+
+        sectionnode = xmldoc.CreateElement("RouteItems");
+        route.AppendChild(sectionnode);
+        route = sectionnode;
+
+        foreach (RouteItem item in _InnerList)
         {
-          System.Xml.XmlDocument xmldoc = new System.Xml.XmlDocument();
-          // The numbers are written in the invariant culture; reading accepts the invariant form
-          // and falls back to the current culture for files written in it.
-          xmldoc.AppendChild(xmldoc.CreateXmlDeclaration("1.0", "UTF-8", "yes"));
-          System.Xml.XmlElement route = xmldoc.CreateElement("Route");
-          xmldoc.AppendChild(route);
+          System.Xml.XmlElement routeitem = route.OwnerDocument.CreateElement("RouteItem");
+          route.AppendChild(routeitem);
 
-          System.Xml.XmlElement sectionnode = xmldoc.CreateElement("TypeOfSafetyBody");
-          sectionnode.InnerText = typeofsafetybody;
-          route.AppendChild(sectionnode);
-
-          sectionnode = xmldoc.CreateElement("RouteItems");
-          route.AppendChild(sectionnode);
-          route = sectionnode;
-
-          foreach (RouteItem item in _InnerList)
-          {
-            System.Xml.XmlElement routeitem = route.OwnerDocument.CreateElement("RouteItem");
-            route.AppendChild(routeitem);
-
-            System.Xml.XmlElement node = routeitem.OwnerDocument.CreateElement("Face");
-            node.InnerText = item.Face.ToString();
-            routeitem.AppendChild(node);
-            node = routeitem.OwnerDocument.CreateElement("Point");
-            routeitem.AppendChild(node);
-            System.Xml.XmlElement pointnode = node.OwnerDocument.CreateElement("X");
-            pointnode.InnerText = item.Point.X.ToString(CultureInfo.InvariantCulture);
-            node.AppendChild(pointnode);
-            pointnode = node.OwnerDocument.CreateElement("Y");
-            pointnode.InnerText = item.Point.Y.ToString(CultureInfo.InvariantCulture);
-            node.AppendChild(pointnode);
-            pointnode = node.OwnerDocument.CreateElement("Z");
-            pointnode.InnerText = item.Point.Z.ToString(CultureInfo.InvariantCulture);
-            node.AppendChild(pointnode);
-          }
-          xmldoc.Save(filename);
+          System.Xml.XmlElement node = routeitem.OwnerDocument.CreateElement("Face");
+          node.InnerText = item.Face.ToString();
+          routeitem.AppendChild(node);
+          node = routeitem.OwnerDocument.CreateElement("Point");
+          routeitem.AppendChild(node);
+          System.Xml.XmlElement pointnode = node.OwnerDocument.CreateElement("X");
+          pointnode.InnerText = item.Point.X.ToString(CultureInfo.InvariantCulture);
+          node.AppendChild(pointnode);
+          pointnode = node.OwnerDocument.CreateElement("Y");
+          pointnode.InnerText = item.Point.Y.ToString(CultureInfo.InvariantCulture);
+          node.AppendChild(pointnode);
+          pointnode = node.OwnerDocument.CreateElement("Z");
+          pointnode.InnerText = item.Point.Z.ToString(CultureInfo.InvariantCulture);
+          node.AppendChild(pointnode);
         }
-        catch
-        { throw; }
+        xmldoc.Save(filename);
       }
     }
     private static double ParseCoordinate(string text)
