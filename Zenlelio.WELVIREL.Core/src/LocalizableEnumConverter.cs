@@ -43,18 +43,7 @@ namespace Zenlelio.WELVIREL
 
             foreach (var value in Enum.GetValues(enumType))
             {
-                string description = null;
-                // Lookup failures are swallowed; the value name is then used as the text.
-                try
-                {
-                    description = _Locator.GetString(value.ToString());
-                }
-                catch
-                {
-                }
-
-                if (String.IsNullOrEmpty(description))
-                    description = value.ToString();
+                string description = GetText(value.ToString());
 
                 // Two values whose texts differ only in case collide, and construction fails.
                 if (_Table.ContainsKey(description.ToLower()) && !_Table[description.ToLower()].Equals(value))
@@ -67,6 +56,21 @@ namespace Zenlelio.WELVIREL
         #endregion
 
         #region operations
+
+        private string GetText(string name)
+        {
+            string text = null;
+            // Lookup failures are swallowed; the value name is then used as the text.
+            try
+            {
+                text = _Locator.GetString(name);
+            }
+            catch
+            {
+            }
+
+            return String.IsNullOrEmpty(text) ? name : text;
+        }
 
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
         {
@@ -81,17 +85,7 @@ namespace Zenlelio.WELVIREL
                     if (i > 0)
                         output.Append(", ");
 
-                    var name = inputValues[i].Trim();
-                    string text = null;
-                    try
-                    {
-                        text = _Locator.GetString(name);
-                    }
-                    catch
-                    {
-                    }
-
-                    output.Append(String.IsNullOrEmpty(text) ? name : text);
+                    output.Append(GetText(inputValues[i].Trim()));
                 }
 
                 return output.ToString();
