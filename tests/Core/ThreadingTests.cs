@@ -102,6 +102,12 @@ namespace Zenlelio.WELVIREL.Tests.Core
             Assert.Equal(new[] { "scan1", "scan2", "scan3", "scan4" }, order.Skip(2).Take(4).OrderBy(s => s));
             Assert.Equal(new[] { "report", "print", "archive" }, order.Skip(6));
             Assert.Equal(1, maxRunning);
+
+            // Items naming the same two resources in either order still run one at a time.
+            var probe = new Resource();
+            var pairs = Enumerable.Range(0, 8).Select(i => Executable.From(new Work("pair" + i, log, exclusive) { Resources = i % 2 == 0 ? new[] { tool, probe } : new[] { probe, tool } }));
+            Bounded(() => { Engine.Execute(Executable.From(new Work("pairs", log) { Children = pairs.ToList(), ChildrenExecution = EExecution.Parallel }), new ExecutionTraits(CancellationToken.None, 4)); return 0; });
+            Assert.Equal(1, maxRunning);
         }
 
         [Fact]
@@ -173,14 +179,13 @@ namespace Zenlelio.WELVIREL.Tests.Core
             private readonly string _Name;
             private readonly ConcurrentQueue<string> _Log;
             private readonly Action _Body;
-            private readonly Resource _Resource;
 
             public Work(string name, ConcurrentQueue<string> log, Action body = null, Resource resource = null, Work dependency = null)
             {
                 _Name = name;
                 _Log = log;
                 _Body = body;
-                _Resource = resource;
+                Resources = resource == null ? Enumerable.Empty<Resource>() : new[] { resource };
                 Dependencies = dependency == null ? Enumerable.Empty<Executable>() : new[] { Executable.From(dependency) };
             }
 
@@ -190,7 +195,7 @@ namespace Zenlelio.WELVIREL.Tests.Core
 
             public EExecution ChildrenExecution { get; set; } = EExecution.Sequential;
 
-            public IEnumerable<Resource> Resources => _Resource == null ? Enumerable.Empty<Resource>() : new[] { _Resource };
+            public IEnumerable<Resource> Resources { get; set; }
 
             public void Execute(ExecutionTraits traits)
             {

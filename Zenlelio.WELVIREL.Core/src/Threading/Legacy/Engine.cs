@@ -205,7 +205,7 @@ namespace Zenlelio.WELVIREL.Threading.Legacy
 
         private void ExecuteExclusive(WorkItem item, ExecutionTraits traits, IDisposable execution)
         {
-            var resources = ImmutableStack.Create<Resource>(item.Resources);
+            var resources = ImmutableStack.Create<Resource>(item.Resources.OrderBy(resource => resource.Order).ToArray());
 
             var exclusive = new ExclusiveExecution(this, item, traits, execution);
             exclusive.ExecuteAsync(resources);
@@ -312,8 +312,8 @@ namespace Zenlelio.WELVIREL.Threading.Legacy
             /// <summary>
             /// Each step runs inside the current resource's block and posts itself to the next
             /// resource's block. Example: for resources A and B, A's block forwards to B's block,
-            /// and B's block runs the item. The item never occupies several resource blocks at
-            /// once; each block is held only while forwarding.
+            /// and B's block runs the item. Each block stays held until the item has run, as its
+            /// step returns the item's completion.
             /// </summary>
             public Task ExecuteAsync(ImmutableStack<Resource> resources)
             {
