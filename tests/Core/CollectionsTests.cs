@@ -51,6 +51,26 @@ namespace Zenlelio.WELVIREL.Tests.Core
             Assert.Equal(new[] { "camera", "probe" }, array.Skip(1).Select(p => p.Key).OrderBy(k => k));
             new Dictionary2Way<string, int>().CopyTo(new KeyValuePair<string, int>[0], 0);
             Assert.Throws<ArgumentException>(() => ports.CopyTo(new KeyValuePair<string, int>[2], 1));
+
+            // A key or value that another pair holds is refused, and both pairs stay as they were.
+            Assert.Throws<ArgumentException>(() => ports["probe"] = 4712);
+            Assert.Throws<ArgumentException>(() => ports[4712] = "probe");
+            Assert.Equal(new[] { "camera", "probe" }, ports.Keys.OrderBy(k => k));
+            Assert.Equal(("camera", 5000), (ports[4712], ports["probe"]));
+        }
+
+        [Fact]
+        public void LinkedSetPlacesAValueNextToAnAnchorOfTheSameValue()
+        {
+            var set = new LinkedSet<string> { "a", "b", "c" };
+            var anchor = set.Find("b");
+
+            Assert.Same(anchor, set.AddBefore(anchor, "b"));
+            Assert.Same(anchor, set.AddAfter(anchor, "b"));
+            var replacement = new LinkedSet<string>.Node("b");
+            set.AddAfter(anchor, replacement);
+            Assert.Equal(new[] { "a", "b", "c" }, set);
+            Assert.Same(replacement, set.Find("b"));
         }
 
         [Fact]

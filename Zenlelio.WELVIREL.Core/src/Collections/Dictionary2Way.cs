@@ -260,6 +260,9 @@ namespace Zenlelio.WELVIREL.Collections
                 // dropped the existing pair.
                 if (key == null) throw new ArgumentNullException(nameof(key));
                 if (value == null) throw new ArgumentNullException(nameof(value));
+                // A value held by another key is refused before anything is removed.
+                if (_ReverseDictionary.TryGetValue(value, out var holder) && !_OriginalDictionary.Comparer.Equals(holder, key))
+                    throw new ArgumentException("An element with the same value already was added.");
                 // Removing the existing pair first also drops its old reverse entry, so the old
                 // value is free again and Add does not reject the key as a duplicate.
                 Remove(key);
@@ -292,6 +295,9 @@ namespace Zenlelio.WELVIREL.Collections
                 // lookup value, which is why the parameter names in the exceptions look swapped.
                 if (value == null) throw new ArgumentNullException("key");
                 if (val == null) throw new ArgumentNullException(nameof(@value));
+                // A key that maps to another value is refused before anything is removed.
+                if (_OriginalDictionary.TryGetValue(value, out var held) && !_ReverseDictionary.Comparer.Equals(held, val))
+                    throw new ArgumentException("An element with the same key already was added.");
                 // Because val is a TValue, this resolves to the by-value overload and removes
                 // whatever pair currently holds val.
                 Remove(val);

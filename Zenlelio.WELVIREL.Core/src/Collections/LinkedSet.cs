@@ -123,6 +123,9 @@ namespace Zenlelio.WELVIREL.Collections
         public Node AddBefore(Node node, T value)
         {
             this.EnsureIsValidNode(node);
+            // The anchor's own value is already in its place.
+            if (_InnerDictionary.Comparer.Equals(node.Value, value))
+                return node;
             return this.AddCore(value, n => _InnerList.AddBefore(node.InnerNode, n));
         }
 
@@ -136,6 +139,8 @@ namespace Zenlelio.WELVIREL.Collections
         public Node AddAfter(Node node, T value)
         {
             this.EnsureIsValidNode(node);
+            if (_InnerDictionary.Comparer.Equals(node.Value, value))
+                return node;
             return this.AddCore(value, n => _InnerList.AddAfter(node.InnerNode, n));
         }
 
@@ -186,8 +191,8 @@ namespace Zenlelio.WELVIREL.Collections
 
         /// <summary>
         /// The existing node is unlinked before onAdd relinks it, since a LinkedListNode cannot be
-        /// added while still attached. If value equals the anchor's value, the anchor itself gets
-        /// unlinked first and the AddBefore/AddAfter call then throws.
+        /// added while still attached. AddBefore and AddAfter return the anchor itself for its own
+        /// value before they get here.
         /// </summary>
         private Node AddCore(T value, Action<LinkedListNode<Node>> onAdd)
         {
@@ -212,11 +217,13 @@ namespace Zenlelio.WELVIREL.Collections
         private void AddCore(Node node, Action<LinkedListNode<Node>> onAdd)
         {
             Node oldNode;
+            // The new node is linked before the old one is unlinked, as the old one may be the
+            // anchor it is placed next to.
+            onAdd(node.InnerNode);
             if (_InnerDictionary.TryGetValue(node.Value, out oldNode))
             {
                 _InnerList.Remove(oldNode.InnerNode);
             }
-            onAdd(node.InnerNode);
             // Indexer instead of Add because an equal value may already be mapped to the old node
             // being replaced.
             _InnerDictionary[node.Value] = node;
