@@ -239,6 +239,11 @@ namespace Zenlelio.WELVIREL.Tests.Core
 
             Assert.Equal(new[] { 1, 4, 16, -5 }, new[] { 0, 1, 5, -2 }.Select(first));
             Assert.Equal(new[] { 1, 4 }, new[] { "abc", "probes" }.Select(second));
+
+            // A null constant and a static field keep their meaning; a value with no written form is refused.
+            Expression<Func<string, bool>> blank = s => s == null || s == string.Empty;
+            Assert.Equal(new[] { true, true, false }, new[] { null, "", "x" }.Select(RoundTrip(blank).Compile()));
+            Assert.Throws<NotImplementedException>(() => RoundTrip<Func<object>>(() => DayOfWeek.Friday));
         }
 
         private static Expression<TDelegate> RoundTrip<TDelegate>(Expression<TDelegate> expression)

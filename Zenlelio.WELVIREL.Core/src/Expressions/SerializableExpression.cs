@@ -121,8 +121,12 @@ namespace Zenlelio.WELVIREL.Expressions
             protected override void Serialize(XmlElement e, XmlSerializer serializer)
             {
                 base.Serialize(e, serializer);
-                // Expression.Value.GetType() throws for a null constant, so null constants cannot
-                // be written here.
+                // A null constant writes only its declared type, under Null instead of Value.
+                if (Expression.Value == null)
+                {
+                    serializer.AppendTypeInfo(serializer.AppendElement(e, "Null"), Expression.Type);
+                    return;
+                }
                 Type type = Expression.Value.GetType();
 
                 var valueElement = serializer.AppendElement(e, "Value");
@@ -130,8 +134,7 @@ namespace Zenlelio.WELVIREL.Expressions
                 StringConverter converter;
                 
                 // Known core types are written as text; any other value is written only if it
-                // implements IXMLSerializable, otherwise just the type info is left and it reads
-                // back as null.
+                // implements IXMLSerializable, and one that does neither is refused.
                 if (CoreTypeStringConverters.StringConverter.TryGetValue(type, out converter))
                 {
                     valueElement.InnerText = converter.ToString(Expression.Value);
@@ -143,6 +146,10 @@ namespace Zenlelio.WELVIREL.Expressions
                     {
                         var serializableObjectElement = serializer.AppendElement(valueElement, "SerializableObject");
                         xmlSerializableValue.SerializeData(serializableObjectElement, serializer);
+                    }
+                    else
+                    {
+                        throw new NotImplementedException(string.Format("there's no serializable equivalent for {0}", type));
                     }
                 }
             }
@@ -181,6 +188,12 @@ namespace Zenlelio.WELVIREL.Expressions
                     }
 
                     return System.Linq.Expressions.Expression.Constant(value);
+                }
+
+                XmlElement nullElement = e["Null"];
+                if (nullElement != null)
+                {
+                    return System.Linq.Expressions.Expression.Constant(null, deserializer.GetTypeFromTypeInfo(nullElement));
                 }
 
                 // Missing or incomplete elements fall through to the base handling instead of
@@ -262,7 +275,9 @@ namespace Zenlelio.WELVIREL.Expressions
                 // operand element; Deserialize reads Member from inside that element, so the
                 // nesting must stay matched.
                 SerializableExpression operand = new SerializableExpression(Expression.Expression);
-                operand.SerializeData(operandElement, serializer);
+                // A static member has no target, and then only the member is written.
+                if (operand.Expression != null)
+                    operand.SerializeData(operandElement, serializer);
 
                 XmlElement member = serializer.AppendElement(operandElement, "Member");
                 SerializableMemberInfo serializableMember = new SerializableMemberInfo(Expression.Member);
@@ -278,7 +293,8 @@ namespace Zenlelio.WELVIREL.Expressions
                     // Passing the shared context keeps parameter identity across the operand
                     // subtree.
                     SerializableExpression operand = new SerializableExpression(Context);
-                    operand.DeserializeData(operandElement, deserializer);
+                    if (operandElement["Expression"] != null)
+                        operand.DeserializeData(operandElement, deserializer);
 
                     XmlElement member = (XmlElement)operandElement["Member"];
                     if (member != null)
