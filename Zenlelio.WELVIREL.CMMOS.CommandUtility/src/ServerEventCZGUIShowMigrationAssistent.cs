@@ -10,14 +10,19 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
     /// </summary>
     sealed class ServerEventCZGUIShowMigrationAssistent : ServerEventCZGUI
     {
+        /// <summary>
+        /// As in the progress dialog, the message goes out under the shared message key and the
+        /// text after it under this one; both read "Text", so the order tells them apart.
+        /// </summary>
+        private static readonly String _KeyText = "Text";
+        private readonly String _Text;
+
         public ServerEventCZGUIShowMigrationAssistent(Guid guid, String message, String instruction, String text, List<CZDialogResult> possibleResults, string questionText = null)
           : base("ServerEventCZGUIShowMigrationAssistent", guid)
         {
             _MessageText = message;
             _Instruction = instruction;
-            // This overwrites the message set just above, so only the text parameter ends up in
-            // _MessageText.
-            _MessageText = text;
+            _Text = text;
             _PossibleAnswers = possibleResults;
             _QuestionText = questionText;
         }
@@ -43,11 +48,10 @@ namespace Zenlelio.WELVIREL.CMMOS.CommandUtility
                 properties.Add(new PropertyStringValue(_KeyInstruction, _Instruction));
             }
 
-            // With a non-empty text the message key is added twice, the second time with all
-            // double quotes removed.
-            if (!String.IsNullOrEmpty(_MessageText))
+            // The text is sent with all double quotes removed.
+            if (!String.IsNullOrEmpty(_Text))
             {
-                properties.Add(new PropertyStringValue(_KeyMessageText, _MessageText.Replace("\"", "")));
+                properties.Add(new PropertyStringValue(_KeyText, _Text.Replace("\"", "")));
             }
 
             // Without possible answers no button property is sent.

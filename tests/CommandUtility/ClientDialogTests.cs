@@ -88,6 +88,13 @@ namespace Zenlelio.WELVIREL.Tests.CommandUtility
             Assert.IsType<ServerEventCZGUIToolSelection>(shown[1]);
             Assert.Equal(new[] { input.ID, selection.ID, dialog.ID }, new[] { shown[0].GUID, shown[1].GUID, shown[2].GUID });
             Assert.Null(CZGuiEventResponseHelper.FindResponseWithIdAndSetResult(dialog.ID, CZDialogResult.Cancel, null, null));
+
+            // The migration assistant sends its message and then its text.
+            var migration = AskClient(() => CZGuiEventResponseHelper.CreateAndAddResponseShowMigrationAssistent("Migrate?", "Import", "Press \"OK\"", OkCancel), client);
+            ServerEventCZGUI assistant;
+            lock (_Seen) assistant = _Seen.Find(e => e.GUID == migration.ID);
+            assistant.InitResponse(null);
+            Assert.Contains("Text(\"Migrate?\"), Instruction(\"Import\"), Text(\"Press OK\")", assistant.Response.ToString());
         }
 
         [Fact]
