@@ -224,7 +224,8 @@ namespace Zenlelio.WELVIREL
         {
             Contract.Requires<ArgumentException>(typeof(T).IsAssignableFrom(property.ValueType), "Specified type differs from property value type");
 
-            return (T)GetLocalValue(property);
+            // Nothing stored locally gives default(T); HasLocalValue tells it apart.
+            return GetLocalValue(property) is T value ? value : default(T);
         }
 
         public object GetLocalValue(Property property)

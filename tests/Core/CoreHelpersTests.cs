@@ -161,6 +161,8 @@ namespace Zenlelio.WELVIREL.Tests.Core
                 Assert.False(Value.TryParse(3L, out _));
                 Assert.False(Name.TryParse("", out _));
                 Assert.Throws<ArgumentException>(() => values.Add(new NamedValue(Name.Parse("Speed"), 1)));
+                Assert.Throws<NotSupportedException>(() => NamedValues.Empty[Name.Parse("Speed")] = 1);
+                Assert.Empty(NamedValues.Empty);
             }
             finally
             {

@@ -175,6 +175,7 @@ namespace Zenlelio.WELVIREL.Tests.Core
             Assert.Equal(3.0, probe.GetValue<double>(Probe.DiameterProperty));
             Assert.Equal("none", probe.GetValue<string>(Probe.NameProperty));
             Assert.Same(ExtendableObject.Property.UnsetValue, probe.GetLocalValue(Probe.DiameterProperty));
+            Assert.Equal(0.0, probe.GetLocalValue<double>(Probe.DiameterProperty));
 
             probe.SetValue(Probe.NameProperty, "P1");
             probe.SetValue(Probe.NameProperty, "P1");

@@ -29,7 +29,8 @@ namespace Zenlelio.WELVIREL.Values
         /// The <see cref="Value"/> associated with the <paramref name="Name"/>;
         /// otherwise <see langword="null"/>.
         /// </returns>
-        public Value this[Name Name] { get => this._NamedValues[Name]; set => this._NamedValues[Name] = value; }
+        /// <exception cref="NotSupportedException">On a set, as the view is read-only.</exception>
+        public Value this[Name Name] { get => this._NamedValues[Name]; set => throw new NotSupportedException("The named values are read-only."); }
         /// <summary>
         /// Retrieves the <see cref="NamedValue"/> associated with the given <paramref name="name"/>.
         /// </summary>
