@@ -111,7 +111,8 @@ namespace Zenlelio.WELVIREL.Extensions
 
         /// <summary>
         /// Goes through a PNG round trip so any BitmapSource becomes a System.Drawing Bitmap.
-        /// Throws when source is not a BitmapSource.
+        /// Throws when source is not a BitmapSource. The bitmap reads from the stream for as long
+        /// as it lives, so the stream is left open; a MemoryStream holds no handle.
         /// </summary>
         public static Bitmap GetBitmapFromImageSource(ImageSource source)
         {
@@ -121,7 +122,6 @@ namespace Zenlelio.WELVIREL.Extensions
             MemoryStream outStream = new MemoryStream();
             encoder.Save(outStream);
             Bitmap bitmap = new Bitmap(outStream);
-            outStream.Close();
             return bitmap;
         }
 
@@ -135,9 +135,9 @@ namespace Zenlelio.WELVIREL.Extensions
             {
                 return false;
             }
-            Bitmap a = GetBitmapFromImageSource(first);
-            Bitmap b = GetBitmapFromImageSource(second);
-            return CompareBitmaps(a, b);
+            using (Bitmap a = GetBitmapFromImageSource(first))
+            using (Bitmap b = GetBitmapFromImageSource(second))
+                return CompareBitmaps(a, b);
         }
 
         public static bool CompareBitmaps(Bitmap first, Bitmap second)
