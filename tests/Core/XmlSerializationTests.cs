@@ -245,6 +245,9 @@ namespace Zenlelio.WELVIREL.Tests.Core
             Expression<Func<string, bool>> blank = s => s == null || s == string.Empty;
             Assert.Equal(new[] { true, true, false }, new[] { null, "", "x" }.Select(RoundTrip(blank).Compile()));
             Assert.Throws<NotImplementedException>(() => RoundTrip<Func<object>>(() => DayOfWeek.Friday));
+            // A lambda keeps its delegate type, also where the body's type differs from its result.
+            Assert.True(RoundTrip<Predicate<string>>(s => s.Length > 3).Compile()("probe"));
+            Assert.Equal("probe", RoundTrip<Func<string, object>>(s => s).Compile()("probe"));
         }
 
         private static Expression<TDelegate> RoundTrip<TDelegate>(Expression<TDelegate> expression)

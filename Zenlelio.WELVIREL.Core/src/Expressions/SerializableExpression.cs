@@ -420,7 +420,8 @@ namespace Zenlelio.WELVIREL.Expressions
                     SerializableExpression body = new SerializableExpression(deserializationContext);
                     body.DeserializeData(bodyElement, deserializer);
 
-                    return System.Linq.Expressions.Expression.Lambda(body.Expression, deserializationContext.Parameters.ToArray());
+                    // The lambda's own type, Expression<TDelegate>, names its delegate type.
+                    return System.Linq.Expressions.Expression.Lambda(info.Type.GetGenericArguments()[0], body.Expression, deserializationContext.Parameters.ToArray());
                 }
 
                 return base.Deserialize(e, deserializer, info);
