@@ -121,8 +121,7 @@ namespace Zenlelio.WELVIREL.Extensions
             encoder.Frames.Add(frame);
             MemoryStream outStream = new MemoryStream();
             encoder.Save(outStream);
-            Bitmap bitmap = new Bitmap(outStream);
-            return bitmap;
+            return new Bitmap(outStream);
         }
 
         /// <summary>
